@@ -245,7 +245,7 @@ public class AdsManager
                 int startLevelPopShopItem = JsonManager.Instance.adsConfigure.freeHintPop.startLevel;
                 // The shop-close reward has no cooldown or purchase check here. Its daily cap is
                 // enforced only when loading.
-                if (LevelController.GetUnlockLevel() < startLevelPopShopItem)
+                if (GameLevelController.getMaxLevel() < startLevelPopShopItem)
                 {
                     return false;
                 }
@@ -254,7 +254,7 @@ public class AdsManager
             case AdsType.FREE_HINT_ICON:
                 int startLevelHint = JsonManager.Instance.adsConfigure.freeHintIcon.startLevel;
                 int cdIconHint = JsonManager.Instance.adsConfigure.freeHintIcon.cd;
-                if (LevelController.GetUnlockLevel() < startLevelHint)
+                if (GameLevelController.getMaxLevel() < startLevelHint)
                 {
                     return false;
                 }
@@ -378,7 +378,7 @@ public class AdsManager
             case AdsType.CLOSE_SHOP_FREE_HINT:
                 int startLevelCloseShop = JsonManager.Instance.adsConfigure.freeHintPop.startLevel;
                 int capCloseShop = JsonManager.Instance.adsConfigure.freeHintPop.cap;
-                if (LevelController.GetUnlockLevel() < startLevelCloseShop)
+                if (GameLevelController.getMaxLevel() < startLevelCloseShop)
                 {
                     return;
                 }
@@ -413,7 +413,7 @@ public class AdsManager
             case AdsType.FREE_HINT_ICON:
                 int startLevelHint = JsonManager.Instance.adsConfigure.freeHintIcon.startLevel;
                 int capIconHint = JsonManager.Instance.adsConfigure.freeHintIcon.cap;
-                if (LevelController.GetUnlockLevel() < startLevelHint)
+                if (GameLevelController.getMaxLevel() < startLevelHint)
                 {
                     return;
                 }
@@ -526,7 +526,7 @@ public class AdsManager
                 break;
             case AdsType.BANNER:
                 // Banners start from unlock level 3. A null AdMob ID loads nothing.
-                if (LevelController.GetUnlockLevel() < 3)
+                if (GameLevelController.getMaxLevel() < 3)
                 {
                     return;
                 }

@@ -2,7 +2,6 @@ using UnityEngine;
 using AudienceNetwork;
 using Facebook.Unity;
 using GoogleMobileAds.Api;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Plain holder for one native ad's images and texts.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.EventSystems;
 
 public class BaseUI : MonoBehaviour {
     public GameObject Currobj;

@@ -356,9 +356,9 @@ public class CourseHttpRequestHelper
                     Fabric.Crashlytics.Crashlytics.Log("tag deserialize faild!");
                 }
             }
-            // Odd utype selects Business, even selects General: 3 gives Business, 2 gives General.
-            // Because C# keeps the sign, -3 % 2 is -1, so -3 gives General.
-            EnumPlanType planType = uid.utype % 2 == 1 ? EnumPlanType.Business : EnumPlanType.General;
+            // Odd utype selects plan B, even selects plan A: 3 gives B, 2 gives A.
+            // Because C# keeps the sign, -3 % 2 is -1, so -3 gives A.
+            EnumPlanType planType = uid.utype % 2 == 1 ? EnumPlanType.enumPlanB : EnumPlanType.enumPlanA;
             // Ads are initialised before the ad configuration request, so its success or failure
             // arrives after Init. The follow-up requests are issued here because they need the
             // user_id just received.

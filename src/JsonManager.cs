@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using System;
-using Assets.Script;
 using Firebase.Analytics;
 using Firebase;
 using System.Collections.Generic;

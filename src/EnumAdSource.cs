@@ -1,0 +1,6 @@
+public enum EnumAdSource
+{
+    Admob,
+    Facebook,
+    Unity
+}

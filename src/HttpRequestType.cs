@@ -1,0 +1,11 @@
+public enum HttpRequestType
+{
+    USER_ID,
+    AD_NEW_CONFIGURE,
+    AD_ID_CONFIGURE,
+    SHOP_CONFIG,
+    GET_PROBLEMS,
+    GET_DAILY_PROBLEMS,
+    SHOP_FIX_INFO,
+    SHOP_FIX_FINISH
+}

@@ -1,0 +1,9 @@
+public enum TutorialState
+{
+    NONE,
+    INIT,
+    SHOWING,
+    WAITING_ACT,
+    DONE,
+    RESET
+}

@@ -1,0 +1,98 @@
+// Stands in for the Java classes com.calrilio.notification.AndroidNotificator and com.calrilio.window.UnlockScreenReceiver: schedules are kept and printed.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace com.calrilio.notification
+{
+    public class AndroidNotificator
+    {
+        public class Notification
+        {
+            public int Id;
+            public string ProductName;
+            public string Title;
+            public string Content;
+            public int DelaySeconds;
+            public bool DailyLoop;
+        }
+
+        public static List<Notification> Scheduled = new List<Notification>();
+
+        public static void Reset()
+        {
+            Scheduled.Clear();
+        }
+
+        public static void ShowNotification(int id, string productName, string title, string content, int delaySeconds, bool dailyLoop)
+        {
+            Scheduled.RemoveAll(n => n.Id == id);
+            Scheduled.Add(new Notification { Id = id, ProductName = productName, Title = title, Content = content, DelaySeconds = delaySeconds, DailyLoop = dailyLoop });
+            Debug.Log("[Notify] " + id + " in " + delaySeconds + "s" + (dailyLoop ? " daily" : "") + ": " + title + " / " + content);
+        }
+
+        public static void ClearNotification(int id)
+        {
+            Scheduled.RemoveAll(n => n.Id == id);
+        }
+
+        public static bool PackageInstalled(string packageName)
+        {
+            return false;
+        }
+    }
+}
+
+namespace com.calrilio.window
+{
+    public class UnlockScreenReceiver
+    {
+        public class WindowTip
+        {
+            public string Word;
+            public int Seconds;
+            public int Hints;
+        }
+
+        public static List<WindowTip> Scheduled = new List<WindowTip>();
+        public static int MaxTimes;
+        public static int Hints;
+        public static bool Enabled;
+
+        public static void Reset()
+        {
+            Scheduled.Clear();
+            MaxTimes = 0;
+            Hints = 0;
+            Enabled = false;
+        }
+
+        public static void ShowWindowNotification(string word, int sec, int hints)
+        {
+            Scheduled.Add(new WindowTip { Word = word, Seconds = sec, Hints = hints });
+            Debug.Log("[Window] " + word + " in " + sec + "s, " + hints + " hints");
+        }
+
+        public static void SaveMaxTimes(int times)
+        {
+            MaxTimes = times;
+        }
+
+        public static int GetHintsAndResetIt()
+        {
+            int ret = Hints;
+            Hints = 0;
+            return ret;
+        }
+
+        public static void SetEnable(bool enable)
+        {
+            Enabled = enable;
+        }
+
+        public static bool GetEnable()
+        {
+            return Enabled;
+        }
+    }
+}
+
