@@ -34,14 +34,17 @@ public class GameLevelController
         return PlayerPrefs.GetInt("MaxLevel" + JsonManager.Instance.GetLanguageIndex(), 0);
     }
 
+    /// <summary>
+    /// The level being played in the current language, 0-based; a daily puzzle has no number of its own.
+    /// </summary>
     public static int getCurLevel(bool isDaily)
     {
-        throw new System.NotImplementedException("issue 4 Play a level");
+        return PlayerPrefs.GetInt("CurrLevel" + JsonManager.Instance.GetLanguageIndex(), 0);
     }
 
     public static void saveCurLevel(bool isDaily, int level)
     {
-        throw new System.NotImplementedException("issue 4 Play a level");
+        PlayerPrefs.SetInt("CurrLevel" + JsonManager.Instance.GetLanguageIndex(), level);
     }
 
     public void InitLevel()

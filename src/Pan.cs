@@ -18,11 +18,26 @@ public class Pan : MonoBehaviour
 
     public void EnableLetters(bool enable)
     {
-        throw new System.NotImplementedException("issue 4 Play a level");
+        for (int i = 0; i < letterTexts.Count; i++)
+        {
+            EnableLetter(letterTexts[i], enable);
+        }
     }
 
+    /// <summary>
+    /// Only the letters marked true can be touched; the others are masked.
+    /// </summary>
     public void EnableLetters(bool[] enables)
     {
-        throw new System.NotImplementedException("issue 4 Play a level");
+        for (int i = 0; i < letterTexts.Count && i < enables.Length; i++)
+        {
+            EnableLetter(letterTexts[i], enables[i]);
+        }
+    }
+
+    void EnableLetter(LetterText letterText, bool enable)
+    {
+        letterText.CanBeTouch = enable;
+        letterText.ShowMask = !enable;
     }
 }

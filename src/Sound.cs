@@ -13,6 +13,10 @@ public class Sound : MonoBehaviour
     }
 
     public static Sound instance;
+    public AudioSource audioSource;
+    // One clip per member of Button and of Others, in enum order.
+    public AudioClip[] buttonClips;
+    public AudioClip[] otherClips;
 
     void Awake()
     {
@@ -21,11 +25,11 @@ public class Sound : MonoBehaviour
 
     public void PlayButton(Button type = Button.Default)
     {
-        throw new System.NotImplementedException("issue 4 Play a level");
+        audioSource.PlayOneShot(buttonClips[(int)type]);
     }
 
     public void Play(Others type)
     {
-        throw new System.NotImplementedException("issue 4 Play a level");
+        audioSource.PlayOneShot(otherClips[(int)type]);
     }
 }
