@@ -1,18 +1,37 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+
+/// <summary>
+/// The daily puzzle: unlocked from a level on, one a day, keyed by its date as the daily lists
+/// write it.
+/// </summary>
 public class DailyController
 {
+    public static int DAILY_START_LEVEL = 5;
+
+    /// <summary>
+    /// Prefix of the key, with the language index, holding the date of the last daily puzzle
+    /// finished.
+    /// </summary>
+    public static string PrefKey_DailyFinishDate = "DailyFinishDate";
+
     public static int getStartLevel()
     {
-        throw new System.NotImplementedException("issue 3 Start");
+        return DAILY_START_LEVEL;
     }
 
     public static string getTodayDateString()
     {
-        throw new System.NotImplementedException("issue 3 Start");
+        return DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
     }
 
+    /// <summary>
+    /// True until today's puzzle of the current language is finished.
+    /// </summary>
     public static bool isTodayAvailable()
     {
-        throw new System.NotImplementedException("issue 3 Start");
+        return PlayerPrefs.GetString(PrefKey_DailyFinishDate + JsonManager.Instance.GetLanguageIndex(), string.Empty) != getTodayDateString();
     }
 
     public static int getInitStepsLeft(GameLevel level)

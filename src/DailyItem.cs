@@ -2,26 +2,32 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One day's slot of PopUpDailyRewardUI.
+/// One day's slot of PopUpDailyRewardUI: a claimed mark for days already taken and a highlight
+/// for today.
 /// </summary>
 public class DailyItem : MonoBehaviour
 {
     public Text CoinsNum;
     public Text DayText;
     public Transform CoinsParent;
+    public GameObject ReceivedMark;
+    public GameObject CurrentMark;
 
     public void NoReceive()
     {
-        throw new System.NotImplementedException("issue 3 Start");
+        ReceivedMark.SetActive(false);
+        CurrentMark.SetActive(false);
     }
 
     public void Receive()
     {
-        throw new System.NotImplementedException("issue 3 Start");
+        ReceivedMark.SetActive(true);
+        CurrentMark.SetActive(false);
     }
 
     public void Current()
     {
-        throw new System.NotImplementedException("issue 3 Start");
+        ReceivedMark.SetActive(false);
+        CurrentMark.SetActive(true);
     }
 }

@@ -4,4 +4,7 @@
 [System.Serializable]
 public class DailyRewardStruct
 {
+    public string user_id;
+    public int day;
+    public int coins;
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// Promotion pop-ups of activity products, configured by JsonManager.SetActivityConfig.
@@ -6,6 +7,8 @@ using System.Collections.Generic;
 public class PromotionsManager
 {
     public static string Pref_LogPromotionSource = "Pref_LogPromotionSource";
+    private static string Pref_LoginDays = "PromotionLoginDays";
+    private static string Pref_LastLoginDay = "PromotionLastLoginDay";
 
     private static PromotionsManager instance = null;
 
@@ -38,19 +41,42 @@ public class PromotionsManager
         }
     }
 
+    /// <summary>
+    /// A launch is a login.
+    /// </summary>
     public void OnApplicationLaunch()
     {
-        throw new System.NotImplementedException("issue 3 Start");
+        CountGameLogin();
     }
 
+    /// <summary>
+    /// Counts the days with a login since the last login promotion.
+    /// </summary>
     public void CountGameLogin()
     {
-        throw new System.NotImplementedException("issue 3 Start");
+        string today = DailyController.getTodayDateString();
+        if (PlayerPrefs.GetString(Pref_LastLoginDay, string.Empty) != today)
+        {
+            PlayerPrefs.SetString(Pref_LastLoginDay, today);
+            PlayerPrefs.SetInt(Pref_LoginDays, PlayerPrefs.GetInt(Pref_LoginDays, 0) + 1);
+        }
     }
 
+    /// <summary>
+    /// Shows the activity promotion on login when the shop config asks for it for this user,
+    /// once every dayInterval login days; true when it was shown.
+    /// </summary>
     public bool OnGameLoginIn()
     {
-        throw new System.NotImplementedException("issue 3 Start");
+        if (!needPromotionForUser || !IsAfterLogin || PlayerPrefs.GetInt(Pref_LoginDays, 0) < dayInterval
+            || JsonManager.Instance.getActivityProductInfo() == null)
+        {
+            return false;
+        }
+        PlayerPrefs.SetInt(Pref_LoginDays, 0);
+        PlayerPrefs.SetString(Pref_LogPromotionSource, "login");
+        UIManager.Instance.Show(UIManager.Instance.PopUpPromoteActivityUIName);
+        return true;
     }
 
     public void OnAdClose()

@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using Newtonsoft.Json.Linq;
+using Player;
+using Server;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game through the player, on a fresh data folder and the local server, as a user would.
+public static class TestGame
+{
+    static LocalServer server;
+
+    public static string NewDataFolder()
+    {
+        return Path.Combine(Path.GetTempPath(), "wordgame-test-" + Guid.NewGuid().ToString("N"));
+    }
+
+    public static GamePlayer Start(string data, string country = "United States")
+    {
+        if (server == null)
+            server = new LocalServer();
+        server.Country = country;
+        GamePlayer game = new GamePlayer();
+        Assert.Equal("", game.Start(new PlayerOptions { Data = data, Server = server.Url, Log = TextWriter.Null }));
+        return game;
+    }
+
+    // Edits the prefs file of a data folder while the game is not running.
+    public static void SetPref(string data, string key, int value)
+    {
+        string file = Path.Combine(data, "playerprefs.json");
+        JObject prefs = JObject.Parse(File.ReadAllText(file));
+        prefs[key] = value;
+        File.WriteAllText(file, prefs.ToString());
+    }
+}
