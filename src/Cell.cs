@@ -83,7 +83,7 @@ public class Cell : MonoBehaviour
         isShown = true;
         originLetterScale = letterText.transform.localScale;
         Animate();
-        PlayFInishEct(0);
+        StartCoroutine(PlayFInishEct(0));
         GameLevelController.Instance.changeCellTouchState(this);
     }
 

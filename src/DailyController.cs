@@ -39,13 +39,25 @@ public class DailyController
         throw new System.NotImplementedException("issue 6 Daily puzzle");
     }
 
+    /// <summary>
+    /// Prefix of the key, with the language index and the date, holding the bees caught in that day's
+    /// puzzle.
+    /// </summary>
+    public static string PrefKey_BeeCatched = "DailyBeeCatched";
+
+    public static int COINS_PER_BEE = 10;
+
+    /// <summary>
+    /// The bees caught in today's puzzle of the current language; the level pass pop-up reads it after
+    /// every level.
+    /// </summary>
     public static int getBeeCatched()
     {
-        throw new System.NotImplementedException("issue 6 Daily puzzle");
+        return PlayerPrefs.GetInt(PrefKey_BeeCatched + JsonManager.Instance.GetLanguageIndex() + getTodayDateString(), 0);
     }
 
     public static int getCoinsPerBee()
     {
-        throw new System.NotImplementedException("issue 6 Daily puzzle");
+        return COINS_PER_BEE;
     }
 }

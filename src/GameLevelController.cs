@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -49,16 +50,237 @@ public class GameLevelController
 
     public void InitLevel()
     {
-        throw new System.NotImplementedException("issue 4 Play a level");
+        PlayUI playUI = UIManager.Instance.DicUI[UIManager.Instance.PlayUIName] as PlayUI;
+        ClearLevel(playUI);
+        curGameLevel = DictionaryManager.Instance.LoadCurLevel(mIsDaily);
+        playUI.mIsDaily = mIsDaily;
+        GameLevel level = curGameLevel;
+        float step = Cell.cellSize + Cell.cellDelta;
+        // The grid keeps its cell size unless it is too big for the board.
+        float scale = Mathf.Min(1f, Mathf.Min(playUI.LinesTF.rect.width / (level.w * step), playUI.LinesTF.rect.height / (level.h * step)));
+        // Cells by Cell.getCacheIndex, so that two crossing words share one cell.
+        Dictionary<int, Cell> cellDic = new Dictionary<int, Cell>();
+        foreach (WordStruct ws in level.wordsList)
+        {
+            LineWord line = LineWordPoolManager.Instance.getItem();
+            line.transform.SetParent(playUI.LinesTF, false);
+            line.transform.localPosition = Vector3.zero;
+            line.transform.localScale = Vector3.one * scale;
+            line.answer = ws.word;
+            line.numLetters = ws.word.Length;
+            // d 0 and 2 run across, 1 and 3 run down; 2 and 3 mark the reward word.
+            line.direction = ws.d % 2 == 0 ? LineWord.LineDir.Horizontal : LineWord.LineDir.Vertical;
+            line.IsRewardHit = ws.d >= 2;
+            line.isShown = false;
+            line.isCheckable = true;
+            for (int i = 0; i < ws.word.Length; i++)
+            {
+                int col = line.direction == LineWord.LineDir.Horizontal ? ws.x + i : ws.x;
+                int row = line.direction == LineWord.LineDir.Vertical ? ws.y + i : ws.y;
+                Cell cell;
+                if (!cellDic.TryGetValue(col * 100 + row, out cell))
+                {
+                    cell = CellPoolManager.Instance.getItem();
+                    cell.gameObject.SetActive(true);
+                    cell.transform.SetParent(line.transform, false);
+                    cell.transform.localScale = Vector3.one;
+                    cell.transform.localPosition = new Vector3((col - (level.w - 1) / 2f) * step, ((level.h - 1) / 2f - row) * step, 0);
+                    cell.setCoordinate(col, row);
+                    cell.letter = ws.word[i].ToString();
+                    cell.SetText(string.Empty);
+                    cell.isShown = false;
+                    cell.IsReward = false;
+                    cellDic.Add(cell.getCacheIndex(), cell);
+                }
+                // A reward cell carries its coin until the reward word is found.
+                cell.IsReward |= line.IsRewardHit;
+                cell.HItImage.gameObject.SetActive(cell.IsReward);
+                cell.lines.Add(line);
+                line.cells.Add(cell);
+            }
+            playUI.lines.Add(line);
+        }
+        Pan.instance.SetLetters(level.word);
+        ExtraWord.instance.extraWords.Clear();
+        UIManager.Instance.Wrong_Num = 0;
+        playUI.UpdateExtraProgress();
+        LineWord rewardLine = playUI.lines.Find(x => x.IsRewardHit);
+        Blog.Instance.begintime = Blog.Instance.last_start_time = Time.time;
+        Blog.Instance.word_count = playUI.lines.Count;
+        Blog.Instance.has_bonus_word = rewardLine != null ? 1 : 0;
+        Blog.Instance.bonus_word_len = rewardLine != null ? rewardLine.answer.Length : 0;
+        Blog.Instance.is_daily_puzzle = mIsDaily ? 1 : 0;
+        Blog.Instance.daily_puzzle_id = mIsDaily ? level.dailyDateStr : string.Empty;
+        UpdateNextWord(playUI);
+        // The level's tutorial starts here (issue 7): TutorialManager.Instance.EnterGame(curGameLevel).
+    }
+
+    /// <summary>
+    /// Gives the lines, cells and pan letters of the level shown back to their pools.
+    /// </summary>
+    void ClearLevel(PlayUI playUI)
+    {
+        foreach (LineWord line in playUI.lines)
+        {
+            foreach (Cell cell in line.cells)
+            {
+                CellPoolManager.Instance.DestroyItem(cell);
+            }
+            LineWordPoolManager.Instance.DestroyItem(line);
+        }
+        playUI.lines.Clear();
+        foreach (LetterText letterText in Pan.instance.letterTexts)
+        {
+            LetterTextPoolManager.Instance.DestroyItem(letterText.gameObject);
+        }
+        Pan.instance.letterTexts.Clear();
     }
 
     public void StartNextLevel()
     {
-        throw new System.NotImplementedException("issue 4 Play a level");
+        InitLevel();
+    }
+
+    /// <summary>
+    /// Checks a word drawn on the pan: an answer, an answer found before, a bonus word or a wrong word.
+    /// </summary>
+    public void CheckWord(string word)
+    {
+        PlayUI playUI = UIManager.Instance.DicUI[UIManager.Instance.PlayUIName] as PlayUI;
+        LineWord line = playUI.lines.Find(x => x.answer == word);
+        if (line != null)
+        {
+            // A tutorial leaves only its own word checkable.
+            if (!line.isCheckable)
+            {
+                return;
+            }
+            if (line.isShown)
+            {
+                foreach (Cell cell in line.cells)
+                {
+                    cell.SetRepeatShow();
+                    cell.RepeatAnimate();
+                }
+                return;
+            }
+            line.isShown = true;
+            foreach (Cell cell in line.cells)
+            {
+                cell.isShown = true;
+                cell.Animate();
+                if (line.IsRewardHit && cell.IsReward)
+                {
+                    cell.IsReward = false;
+                    cell.CoinsMove();
+                }
+            }
+            if (word.Length > 3)
+            {
+                playUI.StartCoroutine(playUI.ComplimentScript.ShowRandom());
+            }
+            TutorialManager.DealMessage(TutorialMessageType.FINISH_A_WORD);
+            CheckLines(playUI);
+        }
+        else if (curGameLevel.extraWordsList.Contains(word) && !ExtraWord.instance.extraWords.Contains(word))
+        {
+            ExtraWord.instance.extraWords.Add(word);
+            string lang = JsonManager.Instance.GetLanguageIndex().ToString();
+            PlayerPrefs.SetInt("ExtraWordPorgress" + lang, PlayerPrefs.GetInt("ExtraWordPorgress" + lang) + 1);
+            playUI.UpdateExtraProgress();
+            Blog.Instance.extraword++;
+            TutorialManager.DealMessage(TutorialMessageType.ADD_EXTRA_WORD);
+        }
+        else
+        {
+            UIManager.Instance.Wrong_Num++;
+        }
+    }
+
+    /// <summary>
+    /// Reveals the first hidden cell of the first word not found: free while the tutorial grants
+    /// hints, else for coins; without enough coins the shop opens.
+    /// </summary>
+    public void ShowHint()
+    {
+        PlayUI playUI = UIManager.Instance.DicUI[UIManager.Instance.PlayUIName] as PlayUI;
+        LineWord line = playUI.lines.Find(x => !x.isShown);
+        if (line == null)
+        {
+            return;
+        }
+        if (TutorialManager.Instance != null && TutorialManager.Instance.tutorialHint > 0)
+        {
+            // The tutorial takes its hints back when it ends.
+            TutorialManager.DealMessage(TutorialMessageType.USE_TUTORIAL_HINT);
+        }
+        else if (CurrencyController.getCoins() >= CurrencyController.getCoinsPerHint())
+        {
+            CurrencyController.setCoins(CurrencyController.getCoins() - CurrencyController.getCoinsPerHint());
+            Blog.Instance.hint++;
+        }
+        else
+        {
+            Blog.Instance.notEnoughHint++;
+            UIManager.Instance.Show(UIManager.Instance.ShopUIName);
+            return;
+        }
+        line.cells.Find(x => !x.isShown).ShowHint();
+        CheckLines(playUI);
+    }
+
+    /// <summary>
+    /// A word whose cells are all revealed counts as found; the level is passed when every word is.
+    /// </summary>
+    void CheckLines(PlayUI playUI)
+    {
+        foreach (LineWord line in playUI.lines)
+        {
+            if (!line.isShown && line.cells.TrueForAll(x => x.isShown))
+            {
+                line.isShown = true;
+            }
+        }
+        UpdateNextWord(playUI);
+        if (playUI.lines.TrueForAll(x => x.isShown))
+        {
+            LevelPass(playUI);
+        }
+    }
+
+    void UpdateNextWord(PlayUI playUI)
+    {
+        LineWord line = playUI.lines.Find(x => !x.isShown);
+        nextWord = line != null ? line.answer : string.Empty;
+        PlayerPrefs.SetString("nextword", nextWord);
+    }
+
+    void LevelPass(PlayUI playUI)
+    {
+        LineDrawer.instance.IsDrag = false;
+        int level = getCurLevel(false);
+        PlayUI.IsNextBigLevel = curGameLevel.HaveMarkWord == 2;
+        // Reported before the level prefs move on, so the report carries the level just played.
+        Blog.Instance.endtime = Time.time;
+        Blog.Instance.leveltype = 1;
+        Blog.Instance.upload(mIsDaily);
+        if (!mIsDaily)
+        {
+            PlayerPrefs.SetInt("MaxLevel" + JsonManager.Instance.GetLanguageIndex(), Mathf.Max(getMaxLevel(), level + 1));
+            saveCurLevel(false, level + 1);
+        }
+        ScoreController.addScore(playUI.lines.Count);
+        PlayerPrefs.Save();
+        playUI.StartCoroutine(playUI.ShowLevelPass());
     }
 
     public void changeCellTouchState(Cell cell)
     {
+        // Only the daily puzzle tracks cell touches (issue 6).
+        if (!mIsDaily)
+        {
+            return;
+        }
         throw new System.NotImplementedException("issue 6 Daily puzzle");
     }
 }

@@ -5,8 +5,12 @@ using UnityEngine;
 /// </summary>
 public class ParticleSystemMove : MonoBehaviour
 {
+    public ParticleSystem Particle;
+
     public void Play(Transform from, Transform to, int count)
     {
-        throw new System.NotImplementedException("issue 4 Play a level");
+        transform.position = from.position;
+        Particle.Play();
+        iTween.MoveTo(gameObject, iTween.Hash("position", to.position, "time", 0.8f));
     }
 }

@@ -31,11 +31,11 @@ public class PopUpExtraWordUI : BaseUI
     public override void Show()
     {
         playUI = UIManager.Instance.DicUI[UIManager.Instance.PlayUIName] as PlayUI;
+        base.Show();
         Init();
         CreateExtraWord();
         LineDrawer.instance.IsDrag = false;
         Break.SetActive(true);
-        base.Show();
     }
 
     public override void Hide()

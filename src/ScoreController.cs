@@ -1,7 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// The running total of words found in passed levels.
+/// </summary>
 public class ScoreController
 {
     public static int getTotoalScore()
     {
-        throw new System.NotImplementedException("issue 4 Play a level");
+        return PlayerPrefs.GetInt("TotalScore", 0);
+    }
+
+    public static void addScore(int words)
+    {
+        PlayerPrefs.SetInt("TotalScore", getTotoalScore() + words);
     }
 }

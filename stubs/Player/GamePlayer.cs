@@ -176,6 +176,8 @@ namespace Player
             {
                 foreach (string line in texts[group])
                     sb.AppendLine(line);
+                if (group == "PlayUI")
+                    sb.Append(Board());
                 if (buttons[group].Count > 0)
                     sb.AppendLine(string.Join(" ", buttons[group]));
             }
@@ -184,7 +186,8 @@ namespace Player
 
         static void Walk(Transform t, string path, string group, List<string> order, Dictionary<string, List<string>> texts, Dictionary<string, List<string>> buttons, List<string> open)
         {
-            if (!t.gameObject.activeSelf)
+            // Board() shows the grid and the pan letters.
+            if (!t.gameObject.activeSelf || t.GetComponent<LineWord>() != null || t.GetComponent<Cell>() != null || t.GetComponent<LetterText>() != null)
                 return;
             string name = t.name.Replace("(Clone)", "");
             path = path == null ? name : path + "/" + name;

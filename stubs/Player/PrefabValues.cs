@@ -48,6 +48,68 @@ namespace Player
             ui.ClaimBtn = Replace(ui.ClaimBtn, Handler(ui, "OnPressReceiveHandler", ui.BtnAni.gameObject));
         }
 
+        // The board above the pan, its effects, praises and the extra-word meter; the tutorial's "got it" on its
+        // background.
+        static void PlayUI(GameObject root)
+        {
+            PlayUI ui = root.GetComponent<PlayUI>();
+            ui.LinesTF.sizeDelta = new Vector2(720, 560);
+            ui.LinesTF.localPosition = new Vector3(0, 250, 0);
+            ui.PanScript.transform.localPosition = new Vector3(0, -330, 0);
+            ui.ExtraProgressScript.GetComponent<RectTransform>().sizeDelta = new Vector2(200, 20);
+            ui.CellEct = new GameObject[2];
+            for (int i = 0; i < ui.CellEct.Length; i++)
+            {
+                ui.CellEct[i] = PrefabBuilder.Child(ui.CellEctTF.gameObject, "CellEct" + i);
+                ui.CellEct[i].SetActive(false);
+            }
+            ui.ComplimentScript.sprites = PrefabBuilder.Parts<Animation>(ui.ComplimentScript.gameObject, "Compliment", 3).ToArray();
+            foreach (Animation sprite in ui.ComplimentScript.sprites)
+                sprite.gameObject.SetActive(false);
+            TutorialManager tutorial = ui.TutorialScript;
+            Transform gotit = tutorial.transform.Find("OnPressGotitButton");
+            gotit.SetParent(tutorial.backGround.transform, false);
+            tutorial.GotitBtn = Replace(tutorial.GotitBtn, gotit.GetComponent<Button>());
+        }
+
+        static void Cell(GameObject root)
+        {
+            Cell cell = root.GetComponent<Cell>();
+            cell.BeeAni.gameObject.SetActive(false);
+            cell.CellBG.SetActive(false);
+        }
+
+        static void Letter(GameObject root)
+        {
+            root.GetComponent<LetterText>().Mask.SetColorAlpha(0);
+        }
+
+        // Title sprites by wrong words tried; the next button is revealed by Next, the flying icons by the count.
+        static void PopupLevelPassUI(GameObject root)
+        {
+            PopupLevelPassUI ui = root.GetComponent<PopupLevelPassUI>();
+            for (int i = 0; i < 3; i++)
+                ui.TitleSprs.Add(new Sprite { name = "Title" + i });
+            for (int i = 1; i <= 5; i++)
+            {
+                GameObject icon = PrefabBuilder.Child(ui.ExtraWordObj, "ExtraWordIcon" + i);
+                icon.SetActive(false);
+                ui.ExtraWordIcons.Add(icon);
+            }
+            Handler(ui, "OnPressNextLevel", ui.Next.gameObject);
+            ui.Next.gameObject.SetActive(false);
+            ui.DailyNext.gameObject.SetActive(false);
+        }
+
+        // A found word's row is a copy of Prefab; claiming is the button ClaimObj enables.
+        static void PopUpExtraWordUI(GameObject root)
+        {
+            PopUpExtraWordUI ui = root.GetComponent<PopUpExtraWordUI>();
+            ui.Prefab.AddComponent<Text>();
+            ui.Prefab.SetActive(false);
+            ui.ClaimObj = Replace(ui.ClaimObj, Handler(ui, "OnPressClaimHandler", ui.Break));
+        }
+
         // The button PrefabBuilder wired to that handler, moved under the part it belongs to.
         static Button Handler(BaseUI ui, string method, GameObject part)
         {

@@ -1,0 +1,114 @@
+using System.Linq;
+using Player;
+using Xunit;
+
+// Level 1 of the English list: pan STAR; ART runs down from (1,0), RAT and STAR across rows 0 and 2; TSAR, SAT
+// and others are its extra words.
+public class PlayTests
+{
+    static string Board(GamePlayer game)
+    {
+        return string.Join("|", game.Run("screen").Split('\n').Where(x => x.StartsWith("board: ")).Select(x => x.Substring(7)));
+    }
+
+    static string Pan(GamePlayer game)
+    {
+        string pan = game.Run("screen").Split('\n').First(x => x.StartsWith("pan: "));
+        return new string(pan.Substring(5).Replace(" ", "").OrderBy(c => c).ToArray());
+    }
+
+    [Fact]
+    public void PlayingTheFirstLevelOpensThePassPopUpAndItsNextButtonTheSecondLevel()
+    {
+        GamePlayer game = TestGame.Start(TestGame.NewDataFolder());
+        Assert.Equal("___ | _  |____", Board(game));
+        Assert.Equal("ARST", Pan(game));
+
+        Assert.Equal("", game.Run("drag ART"));
+        Assert.Equal("", game.Run("drag RAT"));
+        Assert.Equal("", game.Run("drag STAR"));
+        game.Run("wait 5");
+        string screen = game.Run("screen");
+        Assert.StartsWith("screens: PlayUI, PopupLevelPassUI\n", screen);
+        Assert.Equal("RAT | R  |STAR", Board(game));
+        Assert.Contains("PopupLevelPassUI/Currobj/ScoreText: 3\n", screen);
+        Assert.Contains("PopupLevelPassUI/Currobj/LevelText: Level-1\n", screen);
+        Assert.Equal("MaxLevel22: 1\n", game.Run("prefs MaxLevel22"));
+        Assert.Equal("CurrLevel22: 1\n", game.Run("prefs CurrLevel22"));
+        Assert.Equal("TotalScore: 3\n", game.Run("prefs TotalScore"));
+
+        // Notifications are off, so the free-hints offer comes before the next level.
+        Assert.Equal("", game.Run("tap PopupLevelPassUI.OnPressNextLevel"));
+        Assert.Equal("", game.Run("tap PopUpFreeHintsUI.OnpressNoHandler"));
+        Assert.StartsWith("screens: PlayUI\n", game.Run("screen"));
+        Assert.Equal("ENOT", Pan(game));
+        Assert.Equal("_  _|_  _|____|_ _ |  _ ", Board(game));
+        game.Run("quit");
+    }
+
+    [Fact]
+    public void WordsAreFoundRepeatedExtraOrWrong()
+    {
+        GamePlayer game = TestGame.Start(TestGame.NewDataFolder());
+        game.Run("drag ART");
+        Assert.Equal("_A_ | R  |_T__", Board(game));
+        Assert.Equal("nextword: RAT\n", game.Run("prefs nextword"));
+
+        // A repeated answer only flashes its cells.
+        game.Run("drag ART");
+        Assert.Equal("_A_ | R  |_T__", Board(game));
+        Assert.Equal(0, UIManager.Instance.Wrong_Num);
+
+        game.Run("drag TSAR");
+        Assert.Equal("ExtraWordPorgress22: 1\n", game.Run("prefs ExtraWordPorgress22"));
+        Assert.Equal("ExtraWordMaxProgress22: 5\n", game.Run("prefs ExtraWordMaxProgress22"));
+        Assert.Equal(new[] { "TSAR" }, ExtraWord.instance.extraWords);
+
+        game.Run("drag TRAS");
+        // The pan has one T: passing over it again adds nothing, so STAT reads STA.
+        game.Run("drag STAT");
+        Assert.Equal(2, UIManager.Instance.Wrong_Num);
+        Assert.Equal("_A_ | R  |_T__", Board(game));
+        Assert.Equal("ExtraWordPorgress22: 1\n", game.Run("prefs ExtraWordPorgress22"));
+        game.Run("quit");
+    }
+
+    [Fact]
+    public void HintsAreFreeInTheTutorialThenCostCoinsThenOpenTheShop()
+    {
+        string data = TestGame.NewDataFolder();
+        GamePlayer game = TestGame.Start(data);
+        TutorialManager.Instance.tutorialHint = 2;
+        game.Run("tap PlayUI.OnPressHint");
+        Assert.Equal("_A_ | _  |____", Board(game));
+        Assert.Equal("Coins: (none)\n", game.Run("prefs Coins"));
+
+        TutorialManager.Instance.tutorialHint = 0;
+        game.Run("tap PlayUI.OnPressHint");
+        Assert.Equal("_A_ | R  |____", Board(game));
+        Assert.Equal("Coins: 175\n", game.Run("prefs Coins"));
+        game.Run("quit");
+
+        TestGame.SetPref(data, "Coins", 10);
+        game = TestGame.Start(data);
+        game.Run("tap PlayUI.OnPressHint");
+        Assert.StartsWith("screens: PlayUI, PopUpShopUI\n", game.Run("screen"));
+        Assert.Equal("___ | _  |____", Board(game));
+        Assert.Equal("Coins: 10\n", game.Run("prefs Coins"));
+        game.Run("quit");
+    }
+
+    [Fact]
+    public void CrossingWordsShareTheirCell()
+    {
+        GamePlayer game = TestGame.Start(TestGame.NewDataFolder());
+        PlayUI playUI = (PlayUI)UIManager.Instance.DicUI["PlayUI"];
+        LineWord art = playUI.lines[0], rat = playUI.lines[1];
+        Assert.Same(art.cells[0], rat.cells[1]);
+        Assert.Equal(new[] { art, rat }, art.cells[0].lines);
+
+        game.Run("drag RAT");
+        Assert.Equal("RAT | _  |____", Board(game));
+        game.Run("quit");
+    }
+}
