@@ -66,10 +66,21 @@ namespace com.calrilio.window
             Enabled = false;
         }
 
+        // One window is due at a time: a new schedule replaces the one before.
         public static void ShowWindowNotification(string word, int sec, int hints)
         {
+            Scheduled.Clear();
             Scheduled.Add(new WindowTip { Word = word, Seconds = sec, Hints = hints });
             Debug.Log("[Window] " + word + " in " + sec + "s, " + hints + " hints");
+        }
+
+        // The user takes hints in the lock-screen window: they are counted until the game asks for them, and
+        // their coins are sent to the game as an AddHint message (delivered once the game runs again).
+        public static void TakeHints(int hints)
+        {
+            Hints += hints;
+            Debug.Log("[Window] took " + hints + " hints");
+            com.unity3d.player.UnityPlayer.UnitySendMessage("AndroidNotificationListener", "AddHint", hints.ToString());
         }
 
         public static void SaveMaxTimes(int times)
