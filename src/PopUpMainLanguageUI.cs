@@ -17,4 +17,71 @@ public class PopUpMainLanguageUI : BaseUI
         int index = System.Array.IndexOf(LanguageNames, PlayerPrefs.GetString("Languages", "English"));
         return Flags[Mathf.Max(index, 0)];
     }
+
+    public void OnPressEnglish()
+    {
+        ChangeLanguage(0);
+    }
+
+    public void OnPressFrench()
+    {
+        ChangeLanguage(1);
+    }
+
+    public void OnPressGerman()
+    {
+        ChangeLanguage(2);
+    }
+
+    public void OnPressDenmark()
+    {
+        ChangeLanguage(3);
+    }
+
+    public void OnPressSweden()
+    {
+        ChangeLanguage(4);
+    }
+
+    public void OnPressNorway()
+    {
+        ChangeLanguage(5);
+    }
+
+    public void OnPressFinland()
+    {
+        ChangeLanguage(6);
+    }
+
+    public void OnPressClose()
+    {
+        Sound.instance.PlayButton(Sound.Button.Default);
+        Close();
+    }
+
+    /// <summary>
+    /// Texts, level and daily lists and progress all follow the stored name; progress is kept per
+    /// language under its own index, so the other languages' progress stays as it was.
+    /// </summary>
+    void ChangeLanguage(int index)
+    {
+        Sound.instance.PlayButton(Sound.Button.Default);
+        string language = LanguageNames[index];
+        PlayerPrefs.SetString(DictionaryManager.PrefKeyLan, language);
+        JsonManager.Instance.ChangeLanguage(language);
+        UIManager.Instance.StartCoroutine(DictionaryManager.Instance.ChangeDictionary(language));
+        UIManager.Instance.UpDateAllText();
+        (UIManager.Instance.DicUI[UIManager.Instance.MainUIName] as MainUI).UpdateLanguageIcon();
+        Close();
+    }
+
+    void Close()
+    {
+        Hide();
+        // Opened by the launcher on a first launch: the first screen opens only now.
+        if (Luancher.instance != null && Luancher.instance.needJump)
+        {
+            Luancher.instance.gotoNectPage();
+        }
+    }
 }

@@ -1,4 +1,6 @@
 // Stands in for the values saved in the Unity prefabs: per prefab, the lists, counts and links the code indexes.
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,6 +16,42 @@ namespace Player
             MethodInfo m = typeof(PrefabValues).GetMethod(prefab, BindingFlags.Static | BindingFlags.NonPublic);
             if (m != null)
                 m.Invoke(null, new object[] { root });
+            Labels(prefab, root);
+        }
+
+        // The fixed labels of the screens: the part that shows each (a wired button by its handler's name, or Title
+        // for a title on the panel) and the key of its text in the language tables.
+        static readonly Dictionary<string, string[]> LabelKeys = new Dictionary<string, string[]>
+        {
+            { "MainUI", new[] { "OnPressPlayHanlder", "play", "OnPressDailyHanlder", "daily", "OnPressShopUIHandler", "shop", "OnPressMainSetting", "settings", "OnPressLanguage", "language" } },
+            { "PlayUI", new[] { "OnPressHint", "hint", "OnPressShuffle", "shuffle", "OnPressExtraWord", "extra_words", "OnPressShop", "shop", "OnPressBack", "home", "OnPressSetting", "settings", "OnPressGotitButton", "got_it" } },
+            { "LevelSelectUI", new[] { "Title", "levels" } },
+            { "PopUpMainLanguageUI", new[] { "Title", "language", "OnPressClose", "close" } },
+            { "PopupLevelPassUI", new[] { "Title", "well_done", "OnPressNextLevel", "next" } },
+            { "PopUpExtraWordUI", new[] { "Title", "extra_words", "OnPressClaimHandler", "claim" } },
+            { "PopUpDailyRewardUI", new[] { "Title", "daily_reward", "OnPressReceiveHandler", "claim" } },
+            { "PopUpLoadingUI", new[] { "Title", "loading" } },
+        };
+
+        static void Labels(string prefab, GameObject root)
+        {
+            string[] labels;
+            if (!LabelKeys.TryGetValue(prefab, out labels))
+                return;
+            GameObject panel = root.GetComponent<BaseUI>().Currobj;
+            for (int i = 0; i < labels.Length; i += 2)
+            {
+                GameObject label;
+                if (labels[i] == "Title")
+                {
+                    label = PrefabBuilder.Child(panel, "Title");
+                    label.transform.SetSiblingIndex(0);
+                }
+                else
+                    label = PrefabBuilder.Child(panel.GetComponentsInChildren<Button>(true).First(b => b.name == labels[i]).gameObject, "Label");
+                label.AddComponent<Text>();
+                label.AddComponent<LocalizationText>().key = labels[i + 1];
+            }
         }
 
         static void MainUI(GameObject root)
@@ -32,6 +70,15 @@ namespace Player
             PopUpMainLanguageUI ui = root.GetComponent<PopUpMainLanguageUI>();
             foreach (string language in global::PopUpMainLanguageUI.LanguageNames)
                 ui.Flags.Add(new Sprite { name = "Flag" + language });
+            // A row per language: its flag, its name as the language calls itself, and its choice button.
+            string[] names = { "English", "Français", "Deutsch", "Dansk", "Svenska", "Norsk", "Suomi" };
+            for (int i = 0; i < names.Length; i++)
+            {
+                GameObject row = PrefabBuilder.Child(ui.Currobj, "Language" + (i + 1));
+                PrefabBuilder.Child(row, "Flag").AddComponent<Image>().sprite = ui.Flags[i];
+                PrefabBuilder.Child(row, "Name").AddComponent<Text>().text = names[i];
+                Handler(ui, "OnPress" + global::PopUpMainLanguageUI.LanguageNames[i], row);
+            }
         }
 
         static void PopUpDailyRewardUI(GameObject root)
