@@ -635,6 +635,7 @@ public class DictionaryManager
     {
         // num is not reset between chapters, so each WordLength entry is the longest answer word
         // up to and including that chapter and never decreases.
+        WordLength.Clear();
         int num = 0;
         for (int i = 0; i < LevelList.Count; i++)
         {
