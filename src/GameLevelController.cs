@@ -138,6 +138,7 @@ public class GameLevelController
 
     public void StartNextLevel()
     {
+        PromotionsManager.Instance.OnGameLevelPass();
         InitLevel();
     }
 
