@@ -636,7 +636,6 @@ public class JsonManager
             requestLocalProductData();
             return;
         }
-        SetActivityConfig();
         shopDevide = PlayerPrefs.GetInt("shopDevide", -1);
         // -1 means no group has been drawn yet. The drawn group is saved, so it stays the same on
         // later launches.
@@ -664,6 +663,7 @@ public class JsonManager
             PlayerPrefs.SetInt("shopDevide", shopDevide);
             PlayerPrefs.Save();
         }
+        SetActivityConfig();
 
         String localProdId = string.Empty;
         StringBuilder productIDbuilder = new StringBuilder();
