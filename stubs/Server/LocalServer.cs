@@ -126,7 +126,7 @@ namespace Server
                 case "getnewconfig":
                     return Data(new { content = Bundled("AdsNewConfigure") });
                 case "getconf":
-                    return Data(new { content = Bundled(Get(q, "ctype").StartsWith("7") ? "AdsIdConfigure" : "ShopConfig") });
+                    return Data(new { content = Get(q, "ctype").StartsWith("7") ? Bundled("AdsIdConfigure") : ShopConfig() });
                 case "querytable":
                     return Data(new { qtype = 0, content = Levels(Get(q, "language")), language = int.Parse(Get(q, "language")), qid = "q" + Get(q, "language") });
                 case "getquestion":
@@ -202,14 +202,24 @@ namespace Server
             }
         }
 
-        // A fix of server.json's "shopFixes" (user id to coins) is pending until its report is kept.
+        // The bundled shop config with the fields of server.json's "shopConfig" put over it.
+        string ShopConfig()
+        {
+            JObject config = JObject.Parse(Bundled("ShopConfig"));
+            JObject changes = settings["shopConfig"] as JObject;
+            if (changes != null)
+                config.Merge(changes, new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace });
+            return config.ToString(Formatting.None);
+        }
+
+        // A fix of server.json's "shopFixes" (user id to {"coins": N, "type": T}) is pending until its report is kept.
         string PatchList(string uid)
         {
-            JToken coins = settings["shopFixes"][uid];
+            JToken fix = settings["shopFixes"][uid];
             bool reported = File.Exists(Path.Combine(folder, "log.txt")) && File.ReadLines(Path.Combine(folder, "log.txt")).Any(l => l.StartsWith("patchreport uid=" + uid + "&"));
-            if (coins == null || reported)
+            if (fix == null || reported)
                 return "{\"code\":0,\"data\":[]}";
-            return Data(new { uid = uid, coins = (int)coins });
+            return Data(new { uid = uid, coins = (int)fix["coins"], type = (int)fix["type"] });
         }
 
         void Keep(string name, string row)
