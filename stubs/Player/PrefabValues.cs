@@ -110,6 +110,26 @@ namespace Player
             ui.ClaimObj = Replace(ui.ClaimObj, Handler(ui, "OnPressClaimHandler", ui.Break));
         }
 
+        // A product row is a copy of ItemPrefab under ItemParent; the remove-ads price and button are on NoAdsObj.
+        static void PopUpShopUI(GameObject root)
+        {
+            PopUpShopUI ui = root.GetComponent<PopUpShopUI>();
+            ui.ItemPrefab.transform.SetParent(ui.ItemParent, false);
+            ui.ItemPrefab.gameObject.SetActive(false);
+            ui.NoAdsPriceText.transform.SetParent(ui.NoAdsObj.transform, false);
+            Handler(ui, "OnPressNoAdsBtn", ui.NoAdsObj);
+        }
+
+        // The coins offer's texts on CoinsObj, the remove-ads offer's on AdsObj.
+        static void PopUpPromoteActivityUI(GameObject root)
+        {
+            PopUpPromoteActivityUI ui = root.GetComponent<PopUpPromoteActivityUI>();
+            foreach (Component part in new Component[] { ui.CoinsNumText, ui.CurrPriceText, ui.OriginalPriceText, ui.CoinsDisText, ui.PlayAniCoin })
+                part.transform.SetParent(ui.CoinsObj.transform, false);
+            foreach (Component part in new Component[] { ui.AddCoinsNumText, ui.AdsPriceText, ui.PlayAniAd })
+                part.transform.SetParent(ui.AdsObj.transform, false);
+        }
+
         // The button PrefabBuilder wired to that handler, moved under the part it belongs to.
         static Button Handler(BaseUI ui, string method, GameObject part)
         {
