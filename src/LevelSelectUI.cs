@@ -47,7 +47,6 @@ public class LevelSelectUI : BaseUI
         showTimeDeltaTime = 0;
         ChangeLangueHandle ();
         GetCurrBigLevel ();
-        BigLevel = 3;
         itemCount = DictionaryManager.Instance.LevelList.Count;
         // This holds the viewport width (sizeDelta.x). It is used as the visible span in the
         // backward-scroll bound.

@@ -103,6 +103,13 @@ public class PlayUI : BaseUI
         UIManager.Instance.Show(UIManager.Instance.MainUIName);
     }
 
+    public void OnPressLevelList()
+    {
+        Sound.instance.PlayButton(Sound.Button.Default);
+        Hide();
+        UIManager.Instance.Show(UIManager.Instance.LevelSelectUIUIIName);
+    }
+
     public void OnPressShop()
     {
         Sound.instance.PlayButton(Sound.Button.Default);

@@ -187,11 +187,11 @@ namespace Player
         static void Walk(Transform t, string path, string group, List<string> order, Dictionary<string, List<string>> texts, Dictionary<string, List<string>> buttons, List<string> open)
         {
             // Board() shows the grid and the pan letters.
-            if (!t.gameObject.activeSelf || t.GetComponent<LineWord>() != null || t.GetComponent<Cell>() != null || t.GetComponent<LetterText>() != null)
+            if (!t.gameObject.activeSelf || t.GetComponent<LineWord>() != null || t.GetComponent<Cell>() != null || t.GetComponent<LetterText>() != null || OutOfView(t))
                 return;
             string name = t.name.Replace("(Clone)", "");
             path = path == null ? name : path + "/" + name;
-            BaseUI screen = t.GetComponent<BaseUI>();
+            BaseUI screen = InScreen(t.parent) ? null : t.GetComponent<BaseUI>();
             if (screen != null)
             {
                 path = name;
@@ -213,6 +213,26 @@ namespace Player
                     buttons[group].Add("[tap " + handler + "]");
             for (int i = 0; i < t.childCount; i++)
                 Walk(t.GetChild(i), path, group, order, texts, buttons, open);
+        }
+
+        // A part of a screen (a stage card) is no screen of its own.
+        static bool InScreen(Transform t)
+        {
+            for (; t != null; t = t.parent)
+                if (t.GetComponent<BaseUI>() != null)
+                    return true;
+            return false;
+        }
+
+        // What a scroll view's content holds shows only inside the view, as its mask draws it.
+        static bool OutOfView(Transform t)
+        {
+            ScrollRect view = t.parent != null && t.parent.parent != null ? t.parent.parent.GetComponent<ScrollRect>() : null;
+            if (view == null || view.content != t.parent)
+                return false;
+            Vector2 size = ((RectTransform)view.transform).sizeDelta;
+            Vector3 at = view.content.localPosition + t.localPosition;
+            return Mathf.Abs(at.x) >= size.x / 2 || Mathf.Abs(at.y) >= size.y / 2;
         }
 
         static bool Pressable(Button button)

@@ -110,6 +110,43 @@ namespace Player
             ui.ClaimObj = Replace(ui.ClaimObj, Handler(ui, "OnPressClaimHandler", ui.Break));
         }
 
+        // The stage scroller: a view one card wide over the grid it scrolls, the centre positions on the view, the
+        // cards copies of the LevelItems template; the page buttons are the wired ones.
+        static void LevelSelectUI(GameObject root)
+        {
+            LevelSelectUI ui = root.GetComponent<LevelSelectUI>();
+            ui.itemWidth = 600;
+            ui.scrollRect.GetComponent<RectTransform>().sizeDelta = new Vector2(600, 1000);
+            UnityEngine.Object.Destroy(ui.scrollRect.content.gameObject);
+            ui.gridRect.SetParent(ui.scrollRect.transform, false);
+            ui.scrollRect.content = ui.gridRect;
+            UnityEngine.Object.Destroy(ui.SRCenter.gameObject);
+            ui.SRCenter = ui.scrollRect.gameObject.AddComponent<ScrollRectCenter>();
+            UnityEngine.Object.Destroy(ui.prefab);
+            ui.prefab = PrefabBuilder.Template("LevelItems", typeof(LevelItems));
+            ui.LastPage = Replace(ui.LastPage, Handler(ui, "OnPressLastPage", ui.Currobj));
+            ui.NextPage = Replace(ui.NextPage, Handler(ui, "OnPressNextPage", ui.Currobj));
+        }
+
+        // A stage card: its level tiles are copies of the Item template.
+        static void LevelItems(GameObject root)
+        {
+            LevelItems card = root.GetComponent<LevelItems>();
+            UnityEngine.Object.Destroy(card.Prefab);
+            card.Prefab = PrefabBuilder.Template("Item", typeof(Item));
+        }
+
+        // A level tile: the open and the current/locked backgrounds, the wired button as the one the tile
+        // enables; its ring and lock pictures read as words on screen.
+        static void Item(GameObject root)
+        {
+            Item item = root.GetComponent<Item>();
+            item.Sprites = new[] { new Sprite { name = "LevelOpen" }, new Sprite { name = "LevelLocked" } };
+            item.Btn = Replace(item.Btn, root.transform.Find("OnPressPlayUI").GetComponent<Button>());
+            item.RingObj.AddComponent<Text>().text = "ring";
+            item.LockObj.AddComponent<Text>().text = "lock";
+        }
+
         // The button PrefabBuilder wired to that handler, moved under the part it belongs to.
         static Button Handler(BaseUI ui, string method, GameObject part)
         {
