@@ -51,6 +51,7 @@ public class Luancher : MonoBehaviour
         {
             AsyncGetWithWebRequest ("http://geoip.example");
         }
+        StartCoroutine (UIManager.Instance.LoadAtlasAsync (delegate { }));
         //加载 playUI
         StartCoroutine (UIManager.Instance.LoadUIAsync
             ("PlayUI", delegate

@@ -7,6 +7,11 @@ public class UICamera : MonoBehaviour
 {
     public static UICamera instance;
 
+    /// <summary>
+    /// The canvas's reference resolution; the canvas scales it to fill the screen.
+    /// </summary>
+    public Vector2 canvasSize = new Vector2(1080, 1920);
+
     void Awake()
     {
         instance = this;
@@ -14,11 +19,11 @@ public class UICamera : MonoBehaviour
 
     public float GetWidth()
     {
-        throw new System.NotImplementedException("issue 12 remaining components");
+        return canvasSize.x / 2;
     }
 
     public float GetHeight()
     {
-        throw new System.NotImplementedException("issue 12 remaining components");
+        return canvasSize.y / 2;
     }
 }

@@ -207,6 +207,9 @@ namespace Player
             Text text = t.GetComponent<Text>();
             if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
                 texts[group].Add(path + ": " + text.text.Replace("\n", " / "));
+            // An animated image by the name of the frame it shows.
+            if (t.GetComponent<SpriteFrame>() != null && t.GetComponent<Image>().sprite != null)
+                texts[group].Add(path + ": <" + t.GetComponent<Image>().sprite.name + ">");
             Button button = t.GetComponent<Button>();
             if (Pressable(button))
                 foreach (string handler in Handlers(button))

@@ -28,6 +28,19 @@ namespace Player
                 EngineHost.RegisterPrefab("Prefab/UI/" + name, Screen(name));
         }
 
+        // The sprite atlas: a blank sprite for each frame <name>0..n-1 that a SpriteFrame of the screens plays.
+        public static void RegisterAtlas()
+        {
+            List<Sprite> sprites = new List<Sprite>();
+            foreach (string name in UINames)
+                foreach (SpriteFrame frames in ((GameObject)Resources.Load("Prefab/UI/" + name)).GetComponentsInChildren<SpriteFrame>(true))
+                    for (int i = 0; i < frames.spritesNumber; i++)
+                        sprites.Add(new Sprite { name = frames.name + i });
+            GameObject root = EngineHost.CreatePrefab("Atlas", typeof(RectTransform));
+            root.AddComponent<SpritesAtlas>().sprites = sprites.ToArray();
+            EngineHost.RegisterPrefab("Prefab/SpritesRef/Atlas", root);
+        }
+
         // MaskObj is the root (BaseUI sends it OnShowFinish/OnHideFinsh), Currobj the panel holding the rest.
         // Only PlayUI is saved active: it wakes when loaded and Luancher hides it; the others wait for Show.
         static GameObject Screen(string name)

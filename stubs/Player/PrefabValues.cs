@@ -57,6 +57,7 @@ namespace Player
             ui.LinesTF.localPosition = new Vector3(0, 250, 0);
             ui.PanScript.transform.localPosition = new Vector3(0, -330, 0);
             ui.ExtraProgressScript.GetComponent<RectTransform>().sizeDelta = new Vector2(200, 20);
+            ui.ExtraProgressScript.transform.SetParent(ui.Currobj.transform.Find("OnPressExtraWord"), false);
             ui.CellEct = new GameObject[2];
             for (int i = 0; i < ui.CellEct.Length; i++)
             {
@@ -108,6 +109,12 @@ namespace Player
             ui.Prefab.AddComponent<Text>();
             ui.Prefab.SetActive(false);
             ui.ClaimObj = Replace(ui.ClaimObj, Handler(ui, "OnPressClaimHandler", ui.Break));
+            // The claim button plays the atlas frames ClaimFrame0..3 while claiming is on, its off sprite while not.
+            UnityEngine.Object.Destroy(ui.ClaimFram.gameObject);
+            ui.ClaimFram = ui.ClaimObj.gameObject.AddComponent<SpriteFrame>();
+            ui.ClaimFram.name = "ClaimFrame";
+            ui.ClaimFram.spritesNumber = 4;
+            ui.ClaimFram.offState = new Sprite { name = "ClaimOff" };
         }
 
         // The stage scroller: a view one card wide over the grid it scrolls, the centre positions on the view, the

@@ -12,6 +12,7 @@ namespace Player
         public static void Build()
         {
             PrefabBuilder.RegisterUI();
+            PrefabBuilder.RegisterAtlas();
 
             Sound sound = Add<Sound>("Sound");
             sound.audioSource = sound.gameObject.AddComponent<AudioSource>();
@@ -24,6 +25,8 @@ namespace Player
             utils.letter = PrefabBuilder.Template("Letter", typeof(LetterText));
             utils.lineWord = PrefabBuilder.Template("LineWord", typeof(LineWord)).GetComponent<LineWord>();
             utils.gameObject.SetActive(true);
+
+            Add<UICamera>("UICamera").gameObject.SetActive(true);
 
             UIManager ui = Add<UIManager>("UIManager");
             ui.CanvasTrans = PrefabBuilder.Child(ui.gameObject, "Canvas").transform;

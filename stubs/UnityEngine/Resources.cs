@@ -75,6 +75,10 @@ namespace UnityEngine
             this.data = data;
         }
 
+        public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text))
+        {
+        }
+
         public string text
         {
             get { return new StreamReader(new MemoryStream(data), Encoding.UTF8, true).ReadToEnd(); }
