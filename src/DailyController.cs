@@ -34,9 +34,28 @@ public class DailyController
         return PlayerPrefs.GetString(PrefKey_DailyFinishDate + JsonManager.Instance.GetLanguageIndex(), string.Empty) != getTodayDateString();
     }
 
+    /// <summary>
+    /// Prefix of the key, with the language index and the date, holding the steps left in that day's
+    /// puzzle.
+    /// </summary>
+    public static string PrefKey_StepsLeft = "DailyStepsLeft";
+
+    /// <summary>
+    /// The steps left in today's puzzle; it starts with one step for each of its words.
+    /// </summary>
     public static int getInitStepsLeft(GameLevel level)
     {
-        throw new System.NotImplementedException("issue 6 Daily puzzle");
+        return PlayerPrefs.GetInt(PrefKey_StepsLeft + JsonManager.Instance.GetLanguageIndex() + getTodayDateString(), level.wordsList.Count);
+    }
+
+    public static void setStepsLeft(int steps)
+    {
+        PlayerPrefs.SetInt(PrefKey_StepsLeft + JsonManager.Instance.GetLanguageIndex() + getTodayDateString(), steps);
+    }
+
+    public static void setTodayFinished()
+    {
+        PlayerPrefs.SetString(PrefKey_DailyFinishDate + JsonManager.Instance.GetLanguageIndex(), getTodayDateString());
     }
 
     /// <summary>
@@ -54,6 +73,11 @@ public class DailyController
     public static int getBeeCatched()
     {
         return PlayerPrefs.GetInt(PrefKey_BeeCatched + JsonManager.Instance.GetLanguageIndex() + getTodayDateString(), 0);
+    }
+
+    public static void setBeeCatched(int num)
+    {
+        PlayerPrefs.SetInt(PrefKey_BeeCatched + JsonManager.Instance.GetLanguageIndex() + getTodayDateString(), num);
     }
 
     public static int getCoinsPerBee()

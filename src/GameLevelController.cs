@@ -100,6 +100,22 @@ public class GameLevelController
             }
             playUI.lines.Add(line);
         }
+        if (mIsDaily)
+        {
+            dailyStepsLeft = DailyController.getInitStepsLeft(level);
+            // Bees caught earlier today stay caught; once the steps are used up the others are gone too.
+            int gone = dailyStepsLeft > 0 ? DailyController.getBeeCatched() : level.dailyPosList.Count;
+            for (int i = gone; i < level.dailyPosList.Count; i++)
+            {
+                Cell cell;
+                if (cellDic.TryGetValue(level.dailyPosList[i].x * 100 + level.dailyPosList[i].y, out cell))
+                {
+                    cell.dailyTouchState = Cell.TouchState_NotYet;
+                    cell.showDailyIcon();
+                }
+            }
+        }
+        playUI.BeeManagerScript.SetBeeShowNum(level);
         Pan.instance.SetLetters(level.word);
         ExtraWord.instance.extraWords.Clear();
         UIManager.Instance.Wrong_Num = 0;
@@ -162,6 +178,7 @@ public class GameLevelController
                     cell.SetRepeatShow();
                     cell.RepeatAnimate();
                 }
+                UseDailyStep(playUI);
                 return;
             }
             line.isShown = true;
@@ -169,6 +186,7 @@ public class GameLevelController
             {
                 cell.isShown = true;
                 cell.Animate();
+                changeCellTouchState(cell);
                 if (line.IsRewardHit && cell.IsReward)
                 {
                     cell.IsReward = false;
@@ -179,6 +197,7 @@ public class GameLevelController
             {
                 playUI.StartCoroutine(playUI.ComplimentScript.ShowRandom());
             }
+            UseDailyStep(playUI);
             TutorialManager.DealMessage(TutorialMessageType.FINISH_A_WORD);
             CheckLines(playUI);
         }
@@ -189,11 +208,13 @@ public class GameLevelController
             PlayerPrefs.SetInt("ExtraWordPorgress" + lang, PlayerPrefs.GetInt("ExtraWordPorgress" + lang) + 1);
             playUI.UpdateExtraProgress();
             Blog.Instance.extraword++;
+            UseDailyStep(playUI);
             TutorialManager.DealMessage(TutorialMessageType.ADD_EXTRA_WORD);
         }
         else
         {
             UIManager.Instance.Wrong_Num++;
+            UseDailyStep(playUI);
         }
     }
 
@@ -269,18 +290,58 @@ public class GameLevelController
             PlayerPrefs.SetInt("MaxLevel" + JsonManager.Instance.GetLanguageIndex(), Mathf.Max(getMaxLevel(), level + 1));
             saveCurLevel(false, level + 1);
         }
+        else
+        {
+            DailyController.setTodayFinished();
+        }
         ScoreController.addScore(playUI.lines.Count);
         PlayerPrefs.Save();
         playUI.StartCoroutine(playUI.ShowLevelPass());
     }
 
+    /// <summary>
+    /// A revealed cell catches its bee while the daily puzzle has steps left.
+    /// </summary>
     public void changeCellTouchState(Cell cell)
     {
-        // Only the daily puzzle tracks cell touches (issue 6).
-        if (!mIsDaily)
+        if (!mIsDaily || cell.dailyTouchState != Cell.TouchState_NotYet || dailyStepsLeft <= 0)
         {
             return;
         }
-        throw new System.NotImplementedException("issue 6 Daily puzzle");
+        cell.dailyTouchState = Cell.TouchState_Already;
+        DailyController.setBeeCatched(DailyController.getBeeCatched() + 1);
+        Blog.Instance.catch_bee_num = DailyController.getBeeCatched();
+        PlayUI playUI = UIManager.Instance.DicUI[UIManager.Instance.PlayUIName] as PlayUI;
+        playUI.BeeManagerScript.ShowBeeFlyAni(cell);
+        TutorialManager.DealMessage(TutorialMessageType.CATCH_BEE);
+    }
+
+    /// <summary>
+    /// Each word tried in the daily puzzle uses a step; when none is left the bees not caught fly away.
+    /// </summary>
+    void UseDailyStep(PlayUI playUI)
+    {
+        if (!mIsDaily || dailyStepsLeft <= 0)
+        {
+            return;
+        }
+        dailyStepsLeft--;
+        DailyController.setStepsLeft(dailyStepsLeft);
+        playUI.BeeManagerScript.DailyNumText.text = dailyStepsLeft.ToString();
+        if (dailyStepsLeft > 0)
+        {
+            return;
+        }
+        foreach (LineWord line in playUI.lines)
+        {
+            foreach (Cell cell in line.cells)
+            {
+                if (cell.dailyTouchState == Cell.TouchState_NotYet)
+                {
+                    cell.dailyTouchState = Cell.TouchState_Already;
+                    playUI.BeeManagerScript.ClearBeeFlyAni(cell);
+                }
+            }
+        }
     }
 }

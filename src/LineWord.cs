@@ -21,8 +21,11 @@ public class LineWord : MonoBehaviour
     public bool IsRewardHit = false;
     public bool isCheckable = true;
 
+    /// <summary>
+    /// True while a bee not yet caught sits on one of its cells.
+    /// </summary>
     public bool hasBee()
     {
-        throw new System.NotImplementedException("issue 6 Daily puzzle");
+        return cells.Exists(x => x.dailyTouchState == Cell.TouchState_NotYet);
     }
 }

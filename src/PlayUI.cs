@@ -24,6 +24,7 @@ public class PlayUI : BaseUI
     public Pan PanScript;
     public LineDrawer LineDrawerScript;
     public ExtraWord ExtraWordScript;
+    public BeeManager BeeManagerScript;
     public bool mIsDaily = false;
 
     public override void Show()

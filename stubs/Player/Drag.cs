@@ -33,7 +33,8 @@ namespace Player
             return "";
         }
 
-        // The grid row by row (a hidden cell is '_') and the pan letters clockwise from the top.
+        // The grid row by row (a hidden cell is '_'), the pan letters clockwise from the top and, in the daily
+        // puzzle, the cells where bees wait (col&row) and the bee slots filled.
         static string Board()
         {
             PlayUI ui = UIManager.Instance.DicUI[UIManager.Instance.PlayUIName] as PlayUI;
@@ -56,6 +57,13 @@ namespace Player
             }
             IEnumerable<LetterText> letters = Pan.instance.letterTexts.OrderBy(x => Clockwise(x.transform.localPosition));
             sb.AppendLine("pan: " + string.Join(" ", letters.Select(x => x.Text.text)));
+            if (ui.mIsDaily)
+            {
+                IEnumerable<Cell> waiting = ui.lines.SelectMany(x => x.cells).Distinct()
+                    .Where(x => x.dailyTouchState == Cell.TouchState_NotYet && x.BeeAni.gameObject.activeSelf);
+                int caught = ui.BeeManagerScript.ListBeeItem.Count(x => x.item.activeInHierarchy);
+                sb.AppendLine("bees: waiting " + string.Join(" ", waiting.Select(x => x.getColIndex() + "&" + x.getRowIndex())) + ", caught " + caught);
+            }
             return sb.ToString();
         }
 

@@ -22,6 +22,8 @@ namespace Player
             ui.NeedSetAlpha = new MaskableGraphic[] { ui.TotalCoinsText, ui.Language };
             Handler(ui, "OnPressDailyHanlder", ui.DaluPuzzle);
             Handler(ui, "OnPressCloseMess", ui.DaluPuzzleMes);
+            PrefabBuilder.Child(ui.DaluPuzzleMes, "Message").AddComponent<Text>().text = "Come back tomorrow for a new puzzle!";
+            PrefabBuilder.Child(ui.FinishDalyPuzzle, "Done").AddComponent<Text>().text = "Done";
             ui.GuideBtn = Replace(ui.GuideBtn, Handler(ui, "OnPressGuideBtn", ui.GuideBG.gameObject));
             foreach (GameObject hidden in new[] { ui.DaluPuzzleMes, ui.FinishDalyPuzzle, ui.GuideBG.gameObject, ui.GuideTitleBG.gameObject, ui.GuideTitle.gameObject })
                 hidden.SetActive(false);
@@ -70,6 +72,22 @@ namespace Player
             Transform gotit = tutorial.transform.Find("OnPressGotitButton");
             gotit.SetParent(tutorial.backGround.transform, false);
             tutorial.GotitBtn = Replace(tutorial.GotitBtn, gotit.GetComponent<Button>());
+            BeeRow(ui.BeeManagerScript);
+        }
+
+        // The daily puzzle's bee slots (in MFParent, the row it centres), the steps counter, the flying bee and
+        // the five nodes the bees fly away to.
+        static void BeeRow(BeeManager bees)
+        {
+            bees.Circle = PrefabBuilder.Parts<ParticleSystem>(bees.gameObject, "Circle", 5).ToArray();
+            bees.ListBeeItem = PrefabBuilder.Parts<MFItem>(bees.MFParent.gameObject, "BeeItem", 5);
+            foreach (MFItem item in bees.ListBeeItem)
+                item.item.SetActive(false);
+            for (int i = 1; i <= 5; i++)
+                bees.Node.Add(PrefabBuilder.Child(bees.gameObject, "Node" + i));
+            bees.DailyNumText.transform.SetParent(bees.DailyNumObj.transform, false);
+            bees.DailyNumObj.SetActive(false);
+            bees.BeeAni.gameObject.SetActive(false);
         }
 
         static void Cell(GameObject root)
@@ -84,7 +102,8 @@ namespace Player
             root.GetComponent<LetterText>().Mask.SetColorAlpha(0);
         }
 
-        // Title sprites by wrong words tried; the next button is revealed by Next, the flying icons by the count.
+        // Title sprites by wrong words tried; the next button is revealed by Next (DailyNext after a daily), the
+        // flying icons by the count.
         static void PopupLevelPassUI(GameObject root)
         {
             PopupLevelPassUI ui = root.GetComponent<PopupLevelPassUI>();
@@ -97,6 +116,7 @@ namespace Player
                 ui.ExtraWordIcons.Add(icon);
             }
             Handler(ui, "OnPressNextLevel", ui.Next.gameObject);
+            PrefabBuilder.Child(ui.DailyNext.gameObject, "OnPressNextLevel").AddComponent<Button>().onClick.AddListener(ui.OnPressNextLevel);
             ui.Next.gameObject.SetActive(false);
             ui.DailyNext.gameObject.SetActive(false);
         }
