@@ -128,7 +128,10 @@ public class GameLevelController
         Blog.Instance.is_daily_puzzle = mIsDaily ? 1 : 0;
         Blog.Instance.daily_puzzle_id = mIsDaily ? level.dailyDateStr : string.Empty;
         UpdateNextWord(playUI);
-        // The level's tutorial starts here (issue 7): TutorialManager.Instance.EnterGame(curGameLevel).
+        if (TutorialManager.Instance != null)
+        {
+            TutorialManager.Instance.EnterGame(curGameLevel);
+        }
     }
 
     /// <summary>

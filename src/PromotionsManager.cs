@@ -81,7 +81,7 @@ public class PromotionsManager
 
     public void OnAdClose()
     {
-        throw new System.NotImplementedException("issue 8 Shop");
+        TutorialManager.DealMessage(TutorialMessageType.ADD_CLOSE);
     }
 
     public void OnPurchaseFinish(string productId)

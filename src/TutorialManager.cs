@@ -453,6 +453,10 @@ public class TutorialManager : MonoBehaviour
         {
             extraWordBtn.gameObject.transform.parent = playUI.transform;
         }
+        else if (mType == TutorialType.REMOVE_AD)
+        {
+            shopBtn.transform.parent = playUI.transform;
+        }
         stateStarted = false;
         backGround.gameObject.SetActive(false);
         // This keeps the tutorial layer drawn above everything else under the same parent, ready
@@ -643,6 +647,7 @@ public class TutorialManager : MonoBehaviour
                 {
                     mType = TutorialType.REMOVE_AD;
                     mState = TutorialState.INIT;
+                    stateStarted = true;
                     ChangeState(TutorialState.SHOWING);
                 }
                 break;

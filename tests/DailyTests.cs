@@ -7,11 +7,13 @@ using Xunit;
 // word. Five words give five steps.
 public class DailyTests
 {
-    // A player past the daily's start level opens it from the main menu, the day's login reward claimed first.
+    // A player past the daily's start level, who has done the bee tutorial (TutorialTests has it), opens the daily
+    // from the main menu, the day's login reward claimed first.
     static GamePlayer OpenDaily(string data)
     {
         TestGame.Start(data).Run("quit");
         TestGame.SetPref(data, "MaxLevel22", DailyController.DAILY_START_LEVEL);
+        TestGame.SetPref(data, "DAILY_BEE", 1);
         GamePlayer game = TestGame.Start(data);
         game.Run("tap PopUpDailyRewardUI.OnPressReceiveHandler");
         Assert.Equal("", game.Run("tap MainUI.OnPressDailyHanlder"));

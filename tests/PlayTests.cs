@@ -6,6 +6,14 @@ using Xunit;
 // and others are its extra words.
 public class PlayTests
 {
+    // A new player who has done the first words' tutorial (TutorialTests has it).
+    static string NewData()
+    {
+        string data = TestGame.NewDataFolder();
+        TestGame.SetPref(data, "WORD_1", 1);
+        return data;
+    }
+
     static string Board(GamePlayer game)
     {
         return string.Join("|", game.Run("screen").Split('\n').Where(x => x.StartsWith("board: ")).Select(x => x.Substring(7)));
@@ -20,7 +28,7 @@ public class PlayTests
     [Fact]
     public void PlayingTheFirstLevelOpensThePassPopUpAndItsNextButtonTheSecondLevel()
     {
-        GamePlayer game = TestGame.Start(TestGame.NewDataFolder());
+        GamePlayer game = TestGame.Start(NewData());
         Assert.Equal("___ | _  |____", Board(game));
         Assert.Equal("ARST", Pan(game));
 
@@ -49,7 +57,7 @@ public class PlayTests
     [Fact]
     public void WordsAreFoundRepeatedExtraOrWrong()
     {
-        GamePlayer game = TestGame.Start(TestGame.NewDataFolder());
+        GamePlayer game = TestGame.Start(NewData());
         game.Run("drag ART");
         Assert.Equal("_A_ | R  |_T__", Board(game));
         Assert.Equal("nextword: RAT\n", game.Run("prefs nextword"));
@@ -76,7 +84,7 @@ public class PlayTests
     [Fact]
     public void HintsAreFreeInTheTutorialThenCostCoinsThenOpenTheShop()
     {
-        string data = TestGame.NewDataFolder();
+        string data = NewData();
         GamePlayer game = TestGame.Start(data);
         TutorialManager.Instance.tutorialHint = 2;
         game.Run("tap PlayUI.OnPressHint");
@@ -101,7 +109,7 @@ public class PlayTests
     [Fact]
     public void CrossingWordsShareTheirCell()
     {
-        GamePlayer game = TestGame.Start(TestGame.NewDataFolder());
+        GamePlayer game = TestGame.Start(NewData());
         PlayUI playUI = (PlayUI)UIManager.Instance.DicUI["PlayUI"];
         LineWord art = playUI.lines[0], rat = playUI.lines[1];
         Assert.Same(art.cells[0], rat.cells[1]);

@@ -27,11 +27,12 @@ public static class TestGame
         return game;
     }
 
-    // Edits the prefs file of a data folder while the game is not running.
+    // Edits the prefs file of a data folder while the game is not running (of a new folder too).
     public static void SetPref(string data, string key, int value)
     {
         string file = Path.Combine(data, "playerprefs.json");
-        JObject prefs = JObject.Parse(File.ReadAllText(file));
+        Directory.CreateDirectory(data);
+        JObject prefs = File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
         prefs[key] = value;
         File.WriteAllText(file, prefs.ToString());
     }

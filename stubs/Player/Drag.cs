@@ -33,8 +33,8 @@ namespace Player
             return "";
         }
 
-        // The grid row by row (a hidden cell is '_'), the pan letters clockwise from the top and, in the daily
-        // puzzle, the cells where bees wait (col&row) and the bee slots filled.
+        // The grid row by row (a hidden cell is '_'), the pan letters clockwise from the top (one a tutorial masks
+        // in lower case) and, in the daily puzzle, the cells where bees wait (col&row) and the bee slots filled.
         static string Board()
         {
             PlayUI ui = UIManager.Instance.DicUI[UIManager.Instance.PlayUIName] as PlayUI;
@@ -56,7 +56,7 @@ namespace Player
                 sb.AppendLine();
             }
             IEnumerable<LetterText> letters = Pan.instance.letterTexts.OrderBy(x => Clockwise(x.transform.localPosition));
-            sb.AppendLine("pan: " + string.Join(" ", letters.Select(x => x.Text.text)));
+            sb.AppendLine("pan: " + string.Join(" ", letters.Select(x => x.ShowMask ? x.Text.text.ToLower() : x.Text.text)));
             if (ui.mIsDaily)
             {
                 IEnumerable<Cell> waiting = ui.lines.SelectMany(x => x.cells).Distinct()

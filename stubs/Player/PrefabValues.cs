@@ -50,8 +50,8 @@ namespace Player
             ui.ClaimBtn = Replace(ui.ClaimBtn, Handler(ui, "OnPressReceiveHandler", ui.BtnAni.gameObject));
         }
 
-        // The board above the pan, its effects, praises and the extra-word meter; the tutorial's "got it" on its
-        // background.
+        // The board above the pan, its effects, praises and the extra-word meter; the tutorial's layer and the
+        // daily puzzle's bee row.
         static void PlayUI(GameObject root)
         {
             PlayUI ui = root.GetComponent<PlayUI>();
@@ -70,9 +70,45 @@ namespace Player
                 sprite.gameObject.SetActive(false);
             TutorialManager tutorial = ui.TutorialScript;
             Transform gotit = tutorial.transform.Find("OnPressGotitButton");
-            gotit.SetParent(tutorial.backGround.transform, false);
+            gotit.SetParent(tutorial.tutorialTitleBGWithBtn.transform, false);
             tutorial.GotitBtn = Replace(tutorial.GotitBtn, gotit.GetComponent<Button>());
+            gotit.gameObject.AddComponent<Image>();
             BeeRow(ui.BeeManagerScript);
+            TutorialLayer(ui, tutorial);
+        }
+
+        // The tutorial dims the screen with its background and lifts the play screen's own buttons onto it; its
+        // title boxes (one with the "got it" button) and the pan overlay with the pointer lie on the background.
+        static void TutorialLayer(PlayUI ui, TutorialManager tutorial)
+        {
+            tutorial.resetBtn = Button(ui, "OnPressShuffle", tutorial.resetBtn);
+            tutorial.hintBtn = Button(ui, "OnPressHint", tutorial.hintBtn);
+            tutorial.settingBtn = Button(ui, "OnPressSetting", tutorial.settingBtn);
+            tutorial.shopBtn = Button(ui, "OnPressShop", tutorial.shopBtn);
+            tutorial.extraWordBtn = Button(ui, "OnPressExtraWord", tutorial.extraWordBtn);
+            UnityEngine.Object.Destroy(tutorial.DailyNumObj);
+            tutorial.DailyNumObj = ui.BeeManagerScript.DailyNumObj;
+            Transform background = tutorial.backGround.transform;
+            tutorial.tutorialTitleNoBtn.transform.SetParent(tutorial.tutorialTitleBGNoBtn.transform, false);
+            tutorial.tutorialTitleWithBtn.transform.SetParent(tutorial.tutorialTitleBGWithBtn.transform, false);
+            foreach (Component part in new Component[] { tutorial.tutorialTitleBGNoBtn, tutorial.tutorialTitleBGWithBtn, tutorial.panTutorial })
+                part.transform.SetParent(background, false);
+            foreach (GameObject arrow in new[] { tutorial.arrowPointHint, tutorial.arrowPointShuffle })
+            {
+                arrow.transform.SetParent(background, false);
+                arrow.SetActive(false);
+            }
+            tutorial.panTutorial.transform.localPosition = ui.PanScript.transform.localPosition;
+            tutorial.pointer.transform.SetParent(tutorial.panTutorial.transform, false);
+            foreach (Component hidden in new Component[] { tutorial.tutorialTitleBGNoBtn, tutorial.tutorialTitleBGWithBtn, tutorial.pointer })
+                hidden.gameObject.SetActive(false);
+        }
+
+        // The play screen's button wired to that handler, in place of a blank part.
+        static GameObject Button(BaseUI ui, string method, GameObject blank)
+        {
+            UnityEngine.Object.Destroy(blank);
+            return ui.Currobj.transform.Find(method).gameObject;
         }
 
         // The daily puzzle's bee slots (in MFParent, the row it centres), the steps counter, the flying bee and

@@ -1,0 +1,85 @@
+using System.Linq;
+using Player;
+using Xunit;
+
+// Level 1 of the English list: pan STAR, answers ART, RAT and STAR in that order. Level 3: pan SNOW, a hint costs 25.
+public class TutorialTests
+{
+    static string Title(GamePlayer game)
+    {
+        string title = game.Run("screen").Split('\n').FirstOrDefault(x => x.StartsWith("PlayUI/Currobj/TutorialScript/"));
+        return title == null ? null : title.Substring(title.IndexOf(": ") + 2);
+    }
+
+    static string Pan(GamePlayer game)
+    {
+        string pan = game.Run("screen").Split('\n').First(x => x.StartsWith("pan: "));
+        return new string(pan.Substring(5).Replace(" ", "").OrderBy(c => char.ToUpper(c)).ToArray());
+    }
+
+    static string Board(GamePlayer game)
+    {
+        return string.Join("|", game.Run("screen").Split('\n').Where(x => x.StartsWith("board: ")).Select(x => x.Substring(7)));
+    }
+
+    [Fact]
+    public void TheFirstLevelTeachesItsFirstWordThenItsSecondThenNone()
+    {
+        string data = TestGame.NewDataFolder();
+        GamePlayer game = TestGame.Start(data);
+        Assert.Equal("Connect the letters to spell <color=#ce3702>ART</color>", Title(game));
+        Assert.Equal("ARsT", Pan(game));
+        Assert.DoesNotContain("[tap PlayUI.OnPressHint]", game.Run("screen"));
+
+        // The S is masked and RAT is not checkable yet.
+        game.Run("drag STAR");
+        game.Run("drag RAT");
+        Assert.Equal("___ | _  |____", Board(game));
+        game.Run("drag ART");
+        Assert.Equal("_A_ | R  |_T__", Board(game));
+        Assert.Equal("Good job! Now spell <color=#ce3702>RAT</color>", Title(game));
+        Assert.Equal("ARsT", Pan(game));
+
+        game.Run("drag RAT");
+        Assert.Null(Title(game));
+        Assert.Equal("ARST", Pan(game));
+        Assert.Equal("WORD_1: 1\n", game.Run("prefs WORD_1"));
+        Assert.Equal("WORD_2: 1\n", game.Run("prefs WORD_2"));
+        game.Run("quit");
+
+        game = TestGame.Start(data);
+        Assert.Null(Title(game));
+        Assert.Equal("ARST", Pan(game));
+        game.Run("quit");
+    }
+
+    [Fact]
+    public void TheHintTutorialGivesTwoFreeHintsAndTakesThemBackWhenItEnds()
+    {
+        string data = TestGame.NewDataFolder();
+        TestGame.SetPref(data, "MaxLevel22", 2);
+        TestGame.SetPref(data, "CurrLevel22", 2);
+        GamePlayer game = TestGame.Start(data);
+        Assert.Equal("Stuck? A hint reveals a letter, or shuffle the letters.", Title(game));
+        Assert.Equal(2, TutorialManager.Instance.tutorialHint);
+
+        game.Run("tap PlayUI.OnPressHint");
+        Assert.Equal("Coins: (none)\n", game.Run("prefs Coins"));
+        Assert.Null(Title(game));
+        Assert.Equal(0, TutorialManager.Instance.tutorialHint);
+        game.Run("tap PlayUI.OnPressHint");
+        Assert.Equal("Coins: 175\n", game.Run("prefs Coins"));
+        game.Run("quit");
+
+        // Leaving it with "got it" takes them back too.
+        data = TestGame.NewDataFolder();
+        TestGame.SetPref(data, "MaxLevel22", 2);
+        TestGame.SetPref(data, "CurrLevel22", 2);
+        game = TestGame.Start(data);
+        game.Run("tap TutorialManager.OnPressGotitButton");
+        Assert.Null(Title(game));
+        Assert.Equal(0, TutorialManager.Instance.tutorialHint);
+        Assert.Equal("HINT_RESET: 1\n", game.Run("prefs HINT_RESET"));
+        game.Run("quit");
+    }
+}
