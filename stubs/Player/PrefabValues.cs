@@ -60,6 +60,8 @@ namespace Player
             ui.NeedSetAlpha = new MaskableGraphic[] { ui.TotalCoinsText, ui.Language };
             Handler(ui, "OnPressDailyHanlder", ui.DaluPuzzle);
             Handler(ui, "OnPressCloseMess", ui.DaluPuzzleMes);
+            PrefabBuilder.Child(ui.DaluPuzzleMes, "Message").AddComponent<Text>().text = "Come back tomorrow for a new puzzle!";
+            PrefabBuilder.Child(ui.FinishDalyPuzzle, "Done").AddComponent<Text>().text = "Done";
             ui.GuideBtn = Replace(ui.GuideBtn, Handler(ui, "OnPressGuideBtn", ui.GuideBG.gameObject));
             foreach (GameObject hidden in new[] { ui.DaluPuzzleMes, ui.FinishDalyPuzzle, ui.GuideBG.gameObject, ui.GuideTitleBG.gameObject, ui.GuideTitle.gameObject })
                 hidden.SetActive(false);
@@ -95,8 +97,8 @@ namespace Player
             ui.ClaimBtn = Replace(ui.ClaimBtn, Handler(ui, "OnPressReceiveHandler", ui.BtnAni.gameObject));
         }
 
-        // The board above the pan, its effects, praises and the extra-word meter; the tutorial's "got it" on its
-        // background.
+        // The board above the pan, its effects, praises and the extra-word meter; the tutorial's layer and the
+        // daily puzzle's bee row.
         static void PlayUI(GameObject root)
         {
             PlayUI ui = root.GetComponent<PlayUI>();
@@ -116,8 +118,60 @@ namespace Player
                 sprite.gameObject.SetActive(false);
             TutorialManager tutorial = ui.TutorialScript;
             Transform gotit = tutorial.transform.Find("OnPressGotitButton");
-            gotit.SetParent(tutorial.backGround.transform, false);
+            gotit.SetParent(tutorial.tutorialTitleBGWithBtn.transform, false);
             tutorial.GotitBtn = Replace(tutorial.GotitBtn, gotit.GetComponent<Button>());
+            gotit.gameObject.AddComponent<Image>();
+            BeeRow(ui.BeeManagerScript);
+            TutorialLayer(ui, tutorial);
+        }
+
+        // The tutorial dims the screen with its background and lifts the play screen's own buttons onto it; its
+        // title boxes (one with the "got it" button) and the pan overlay with the pointer lie on the background.
+        static void TutorialLayer(PlayUI ui, TutorialManager tutorial)
+        {
+            tutorial.resetBtn = Button(ui, "OnPressShuffle", tutorial.resetBtn);
+            tutorial.hintBtn = Button(ui, "OnPressHint", tutorial.hintBtn);
+            tutorial.settingBtn = Button(ui, "OnPressSetting", tutorial.settingBtn);
+            tutorial.shopBtn = Button(ui, "OnPressShop", tutorial.shopBtn);
+            tutorial.extraWordBtn = Button(ui, "OnPressExtraWord", tutorial.extraWordBtn);
+            UnityEngine.Object.Destroy(tutorial.DailyNumObj);
+            tutorial.DailyNumObj = ui.BeeManagerScript.DailyNumObj;
+            Transform background = tutorial.backGround.transform;
+            tutorial.tutorialTitleNoBtn.transform.SetParent(tutorial.tutorialTitleBGNoBtn.transform, false);
+            tutorial.tutorialTitleWithBtn.transform.SetParent(tutorial.tutorialTitleBGWithBtn.transform, false);
+            foreach (Component part in new Component[] { tutorial.tutorialTitleBGNoBtn, tutorial.tutorialTitleBGWithBtn, tutorial.panTutorial })
+                part.transform.SetParent(background, false);
+            foreach (GameObject arrow in new[] { tutorial.arrowPointHint, tutorial.arrowPointShuffle })
+            {
+                arrow.transform.SetParent(background, false);
+                arrow.SetActive(false);
+            }
+            tutorial.panTutorial.transform.localPosition = ui.PanScript.transform.localPosition;
+            tutorial.pointer.transform.SetParent(tutorial.panTutorial.transform, false);
+            foreach (Component hidden in new Component[] { tutorial.tutorialTitleBGNoBtn, tutorial.tutorialTitleBGWithBtn, tutorial.pointer })
+                hidden.gameObject.SetActive(false);
+        }
+
+        // The play screen's button wired to that handler, in place of a blank part.
+        static GameObject Button(BaseUI ui, string method, GameObject blank)
+        {
+            UnityEngine.Object.Destroy(blank);
+            return ui.Currobj.transform.Find(method).gameObject;
+        }
+
+        // The daily puzzle's bee slots (in MFParent, the row it centres), the steps counter, the flying bee and
+        // the five nodes the bees fly away to.
+        static void BeeRow(BeeManager bees)
+        {
+            bees.Circle = PrefabBuilder.Parts<ParticleSystem>(bees.gameObject, "Circle", 5).ToArray();
+            bees.ListBeeItem = PrefabBuilder.Parts<MFItem>(bees.MFParent.gameObject, "BeeItem", 5);
+            foreach (MFItem item in bees.ListBeeItem)
+                item.item.SetActive(false);
+            for (int i = 1; i <= 5; i++)
+                bees.Node.Add(PrefabBuilder.Child(bees.gameObject, "Node" + i));
+            bees.DailyNumText.transform.SetParent(bees.DailyNumObj.transform, false);
+            bees.DailyNumObj.SetActive(false);
+            bees.BeeAni.gameObject.SetActive(false);
         }
 
         static void Cell(GameObject root)
@@ -132,7 +186,8 @@ namespace Player
             root.GetComponent<LetterText>().Mask.SetColorAlpha(0);
         }
 
-        // Title sprites by wrong words tried; the next button is revealed by Next, the flying icons by the count.
+        // Title sprites by wrong words tried; the next button is revealed by Next (DailyNext after a daily), the
+        // flying icons by the count.
         static void PopupLevelPassUI(GameObject root)
         {
             PopupLevelPassUI ui = root.GetComponent<PopupLevelPassUI>();
@@ -145,6 +200,7 @@ namespace Player
                 ui.ExtraWordIcons.Add(icon);
             }
             Handler(ui, "OnPressNextLevel", ui.Next.gameObject);
+            PrefabBuilder.Child(ui.DailyNext.gameObject, "OnPressNextLevel").AddComponent<Button>().onClick.AddListener(ui.OnPressNextLevel);
             ui.Next.gameObject.SetActive(false);
             ui.DailyNext.gameObject.SetActive(false);
         }
