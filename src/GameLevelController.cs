@@ -51,6 +51,10 @@ public class GameLevelController
     public void InitLevel()
     {
         PlayUI playUI = UIManager.Instance.DicUI[UIManager.Instance.PlayUIName] as PlayUI;
+        // A level start requests the result ad and the reward video of the free hints.
+        AdsManager.Instance.LoadAds(UIManager.Instance.gameObject, AdsType.GAME_RESULT);
+        AdsManager.Instance.LoadAds(UIManager.Instance.gameObject, AdsType.FREE_HINT_ICON);
+        AdsManager.Instance.LoadAds(UIManager.Instance.gameObject, AdsType.CLOSE_SHOP_FREE_HINT);
         ClearLevel(playUI);
         curGameLevel = DictionaryManager.Instance.LoadCurLevel(mIsDaily);
         playUI.mIsDaily = mIsDaily;

@@ -24,6 +24,7 @@ public class PlayUI : BaseUI
     public Pan PanScript;
     public LineDrawer LineDrawerScript;
     public ExtraWord ExtraWordScript;
+    public FreeCoins FreeCoinsScript;
     public bool mIsDaily = false;
 
     public override void Show()
@@ -62,6 +63,7 @@ public class PlayUI : BaseUI
         // The title sprite is picked by the number of wrong words, the last sprite for many.
         passUI.InitData(lines.Count, mIsDaily, Mathf.Min(UIManager.Instance.Wrong_Num, passUI.TitleSprs.Count - 1));
         passUI.Show();
+        AdsManager.Instance.ShowAd(AdsType.GAME_RESULT);
     }
 
     public void FreeHintsAndStarsUIShow()
@@ -101,12 +103,31 @@ public class PlayUI : BaseUI
         Sound.instance.PlayButton(Sound.Button.Default);
         Hide();
         UIManager.Instance.Show(UIManager.Instance.MainUIName);
+        // A loaded exit ad shows now; otherwise one is requested and shows once loaded.
+        AdsManager.Instance.ShowAd(AdsType.GAME_EXIT);
+        AdsManager.Instance.LoadAds(UIManager.Instance.gameObject, AdsType.GAME_EXIT);
     }
 
     public void OnPressShop()
     {
         Sound.instance.PlayButton(Sound.Button.Default);
         UIManager.Instance.Show(UIManager.Instance.ShopUIName);
+    }
+
+    void Start()
+    {
+        UIManager.Instance.DicUI[UIManager.Instance.ShopUIName].OnHideComplete = OnShopHideComplete;
+    }
+
+    /// <summary>
+    /// Closing the shop on the play screen offers a free hint for a reward video when one is loaded.
+    /// </summary>
+    void OnShopHideComplete()
+    {
+        if (gameObject.activeSelf && AdsManager.Instance.isLoaded(AdsType.CLOSE_SHOP_FREE_HINT))
+        {
+            UIManager.Instance.Show(UIManager.Instance.FreeTipUIName);
+        }
     }
 
     public void OnPressSetting()

@@ -70,6 +70,17 @@ namespace Player
             Transform gotit = tutorial.transform.Find("OnPressGotitButton");
             gotit.SetParent(tutorial.backGround.transform, false);
             tutorial.GotitBtn = Replace(tutorial.GotitBtn, gotit.GetComponent<Button>());
+            // The free-hint icon is pressed where it shows, and hidden until a reward video is loaded.
+            FreeCoins free = ui.FreeCoinsScript;
+            free.transform.Find("OnPressFreeHitAdsHandler").SetParent(free.AdsAni.transform, false);
+            free.AdsAni.gameObject.SetActive(false);
+        }
+
+        // The ad's call to action is the text of the button that passes the click on.
+        static void PopUpAdsUI(GameObject root)
+        {
+            PopupAdsUI ui = root.GetComponent<PopupAdsUI>();
+            ui.CallToActionText.transform.SetParent(ui.Currobj.transform.Find("OnPressAdsHandler"), false);
         }
 
         static void Cell(GameObject root)

@@ -28,6 +28,7 @@ namespace Player
             com.words.course.wordgame.MainActivity.Reset();
             com.calrilio.notification.AndroidNotificator.Reset();
             com.calrilio.window.UnlockScreenReceiver.Reset();
+            GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
         }
 
         // Reflection runs a type initializer only once per process, so it is called from emitted code.

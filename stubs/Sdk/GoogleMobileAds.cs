@@ -126,7 +126,7 @@ namespace GoogleMobileAds.Api
 
     public class RewardBasedVideoAd
     {
-        static readonly RewardBasedVideoAd instance = new RewardBasedVideoAd();
+        static RewardBasedVideoAd instance = new RewardBasedVideoAd();
         string adUnitId;
         bool loaded;
         public event EventHandler<EventArgs> OnAdLoaded;
@@ -138,6 +138,12 @@ namespace GoogleMobileAds.Api
         public static RewardBasedVideoAd Instance
         {
             get { return instance; }
+        }
+
+        // The one video and its handlers last for the process; a new start gets a fresh one.
+        public static void Reset()
+        {
+            instance = new RewardBasedVideoAd();
         }
 
         RewardBasedVideoAd()

@@ -5,12 +5,14 @@ using System.IO;
 
 namespace UnityEngine
 {
-    // Simulated time: every frame lasts 1/45 s, from 0.
+    // Simulated time: every frame lasts 1/45 s, from 0. While the app is paused no frames run, but real time
+    // goes on.
     public static class Time
     {
         const double FrameSeconds = 1.0 / 45;
         static int frames;
         static double fixedClock;
+        static double pausedSeconds;
 
         public static int frameCount
         {
@@ -29,7 +31,7 @@ namespace UnityEngine
 
         public static float realtimeSinceStartup
         {
-            get { return time; }
+            get { return (float)(frames * FrameSeconds + pausedSeconds); }
         }
 
         public static float fixedTime
@@ -43,12 +45,18 @@ namespace UnityEngine
         {
             frames = 0;
             fixedClock = 0;
+            pausedSeconds = 0;
             fixedDeltaTime = 0.02f;
         }
 
         internal static void Advance()
         {
             frames++;
+        }
+
+        internal static void AdvancePaused()
+        {
+            pausedSeconds += FrameSeconds;
         }
 
         internal static bool NextFixedStep()

@@ -17,6 +17,7 @@ namespace UnityEngine
         static readonly List<Object> pendingDestroy = new List<Object>();
         static readonly Queue<Action> mainThread = new Queue<Action>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static bool paused;
 
         public static RuntimePlatform Platform { get; set; } = RuntimePlatform.Android;
         public static List<Exception> Exceptions { get; } = new List<Exception>();
@@ -45,6 +46,7 @@ namespace UnityEngine
             lock (mainThread)
                 mainThread.Clear();
             Exceptions.Clear();
+            paused = false;
             Platform = RuntimePlatform.Android;
             Time.Reset();
             Input.Reset();
@@ -55,8 +57,14 @@ namespace UnityEngine
             PlayerPrefs.Load();
         }
 
+        // While paused, as on Android, the player runs no frames; only real time passes.
         public static void Step()
         {
+            if (paused)
+            {
+                Time.AdvancePaused();
+                return;
+            }
             FlushDestroys();
             Action[] actions;
             lock (mainThread)
@@ -124,6 +132,7 @@ namespace UnityEngine
 
         public static void SendApplicationPause(bool paused)
         {
+            EngineHost.paused = paused;
             foreach (MonoBehaviour b in behaviours.ToArray())
                 if (b.awoken && b.gameObject.Live)
                     Message(b, "OnApplicationPause", paused);
