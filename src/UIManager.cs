@@ -389,12 +389,13 @@ public class UIManager : MonoBehaviour
     /// </summary>
     void LogicPause()
     {
-        LastPauseTime = Time.realtimeSinceStartup;
         if (DicUI[PlayUIName] != null && DicUI[PlayUIName].gameObject.activeSelf)
         {
             isPlaying = true;
         }
         RegisterNotifys();
+        // After RegisterNotifys, whose clearNotify sets it back to -1.
+        LastPauseTime = Time.realtimeSinceStartup;
     }
 
     void Day_1min()

@@ -30,6 +30,8 @@ namespace Server
 
         public string Url { get; private set; }
         public string Country { get; set; }
+        // The user type handed to new and known users alike; an odd one puts them on ad plan B.
+        public int UserType { get; set; } = 2;
         public Action<string> Log { get; set; } = line => UnityEngine.Debug.Log(line);
 
         // The data next to the program: ServerData/ and Resources/Json/.
@@ -122,7 +124,7 @@ namespace Server
                     Log("[Server] geoip: " + Country);
                     return JsonConvert.SerializeObject(new { countryName = Country });
                 case "insertrow":
-                    return Data(new { user_id = UserId(Get(q, "device_id")), utype = 2, tag = "" });
+                    return Data(new { user_id = UserId(Get(q, "device_id")), utype = UserType, tag = "" });
                 case "getnewconfig":
                     return Data(new { content = Bundled("AdsNewConfigure") });
                 case "getconf":
