@@ -123,6 +123,10 @@ namespace Player
             gotit.gameObject.AddComponent<Image>();
             BeeRow(ui.BeeManagerScript);
             TutorialLayer(ui, tutorial);
+            // The free-hint icon is pressed where it shows, and hidden until a reward video is loaded.
+            FreeCoins free = ui.FreeCoinsScript;
+            free.transform.Find("OnPressFreeHitAdsHandler").SetParent(free.AdsAni.transform, false);
+            free.AdsAni.gameObject.SetActive(false);
         }
 
         // The tutorial dims the screen with its background and lifts the play screen's own buttons onto it; its
@@ -172,6 +176,13 @@ namespace Player
             bees.DailyNumText.transform.SetParent(bees.DailyNumObj.transform, false);
             bees.DailyNumObj.SetActive(false);
             bees.BeeAni.gameObject.SetActive(false);
+        }
+
+        // The ad's call to action is the text of the button that passes the click on.
+        static void PopUpAdsUI(GameObject root)
+        {
+            PopupAdsUI ui = root.GetComponent<PopupAdsUI>();
+            ui.CallToActionText.transform.SetParent(ui.Currobj.transform.Find("OnPressAdsHandler"), false);
         }
 
         static void Cell(GameObject root)
