@@ -7,7 +7,7 @@ public class TutorialTests
 {
     static string Title(GamePlayer game)
     {
-        string title = game.Run("screen").Split('\n').FirstOrDefault(x => x.StartsWith("PlayUI/Currobj/TutorialScript/"));
+        string title = game.Run("screen").Split('\n').FirstOrDefault(x => x.StartsWith("PlayUI/Currobj/TutorialScript/") && !x.Contains("/Label: "));
         return title == null ? null : title.Substring(title.IndexOf(": ") + 2);
     }
 
