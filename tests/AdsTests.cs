@@ -8,13 +8,15 @@ using Xunit;
 // free hint from level 3 and the free-hint icon from level 5, each 5 a day; ad units for plans A and B.
 public class AdsTests
 {
-    // A player who has passed the given levels, on the menu with today's reward claimed, once the user id (and
-    // with it the plan and the ad units) has arrived.
+    // A player who has passed the given levels and seen the bonus-word tip (TutorialManager shows it on a level
+    // with a bonus word, letters locked until "got it"), on the menu with today's reward claimed, once the user id
+    // (and with it the plan and the ad units) has arrived.
     static GamePlayer StartAt(string data, int level, string pref = null, int value = 1)
     {
         TestGame.Start(data).Run("quit");
         TestGame.SetPref(data, "MaxLevel22", level);
         TestGame.SetPref(data, "CurrLevel22", level);
+        TestGame.SetPref(data, "BONOUS_WORD", 1);
         if (pref != null)
             TestGame.SetPref(data, pref, value);
         GamePlayer game = TestGame.Start(data);

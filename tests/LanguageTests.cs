@@ -21,7 +21,10 @@ public class LanguageTests
     [Fact]
     public void ChoosingGermanFromTheMenuSwitchesTextsFlagAndLevelList()
     {
-        GamePlayer game = TestGame.Start(TestGame.NewDataFolder());
+        // Past the first words' tutorial, which hides the hint button (TutorialTests has it).
+        string data = TestGame.NewDataFolder();
+        TestGame.SetPref(data, "WORD_1", 1);
+        GamePlayer game = TestGame.Start(data);
         Assert.Contains("PlayUI/Currobj/OnPressHint/Label: Hint\n", game.Run("screen"));
         ChooseFromMenu(game, "OnPressGerman", "Deutsch");
         string screen = game.Run("screen");

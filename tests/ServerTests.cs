@@ -67,7 +67,10 @@ public class ServerTests
     [Fact]
     public void PassingALevelPausingAndQuittingPostARowEachAndTheCountersStartAgain()
     {
-        GamePlayer game = TestGame.Start(TestGame.NewDataFolder());
+        // Past the first words' tutorial, which hides the hint button (TutorialTests has it).
+        string data = TestGame.NewDataFolder();
+        TestGame.SetPref(data, "WORD_1", 1);
+        GamePlayer game = TestGame.Start(data);
         TutorialManager.Instance.tutorialHint = 0;
         game.Run("tap PlayUI.OnPressHint");
         game.Run("drag ART");
