@@ -6,11 +6,6 @@ using Xunit;
 // come from the chosen language's list.
 public class LanguageTests
 {
-    static string Board(GamePlayer game)
-    {
-        return string.Join("|", game.Run("screen").Split('\n').Where(x => x.StartsWith("board: ")).Select(x => x.Substring(7)));
-    }
-
     static void ChooseFromMenu(GamePlayer game, string handler, string name)
     {
         Assert.Equal("", game.Run("tap PlayUI.OnPressBack"));
@@ -21,10 +16,7 @@ public class LanguageTests
     [Fact]
     public void ChoosingGermanFromTheMenuSwitchesTextsFlagAndLevelList()
     {
-        // Past the first words' tutorial, which hides the hint button (TutorialTests has it).
-        string data = TestGame.NewDataFolder();
-        TestGame.SetPref(data, "WORD_1", 1);
-        GamePlayer game = TestGame.Start(data);
+        GamePlayer game = TestGame.Start(TestGame.NewDataFolderPastFirstWords());
         Assert.Contains("PlayUI/Currobj/OnPressHint/Label: Hint\n", game.Run("screen"));
         ChooseFromMenu(game, "OnPressGerman", "Deutsch");
         string screen = game.Run("screen");
@@ -41,7 +33,7 @@ public class LanguageTests
         Assert.Equal("", game.Run("tap MainUI.OnPressPlayHanlder"));
         screen = game.Run("screen");
         Assert.Contains("PlayUI/Currobj/OnPressHint/Label: Tipp\n", screen);
-        Assert.Equal("____| _  | ___", Board(game));
+        Assert.Equal("____| _  | ___", TestGame.Board(game));
         game.Run("quit");
     }
 
@@ -54,15 +46,15 @@ public class LanguageTests
         TestGame.SetPref(data, "CurrLevel22", 1);
 
         GamePlayer game = TestGame.Start(data);
-        string english2 = Board(game);
+        string english2 = TestGame.Board(game);
         ChooseFromMenu(game, "OnPressGerman", "Deutsch");
         game.Run("tap MainUI.OnPressPlayHanlder");
-        Assert.Equal("____| _  | ___", Board(game));
+        Assert.Equal("____| _  | ___", TestGame.Board(game));
         Assert.Equal("MaxLevel33: (none)\n", game.Run("prefs MaxLevel33"));
 
         ChooseFromMenu(game, "OnPressEnglish", "English");
         game.Run("tap MainUI.OnPressPlayHanlder");
-        Assert.Equal(english2, Board(game));
+        Assert.Equal(english2, TestGame.Board(game));
         Assert.Equal("MaxLevel22: 1\n", game.Run("prefs MaxLevel22"));
         Assert.Equal("CurrLevel22: 1\n", game.Run("prefs CurrLevel22"));
         game.Run("quit");
@@ -75,14 +67,14 @@ public class LanguageTests
         Assert.StartsWith("screens: PopUpMainLanguageUI\n", game.Run("screen"));
         Assert.Equal("", game.Run("tap PopUpMainLanguageUI.OnPressGerman Deutsch"));
         Assert.StartsWith("screens: PlayUI\n", game.Run("screen"));
-        Assert.Equal("____| _  | ___", Board(game));
+        Assert.Equal("____| _  | ___", TestGame.Board(game));
         game.Run("quit");
 
         // Closing it goes on too, in the device's language.
         game = TestGame.Start(TestGame.NewDataFolder(), "Germany");
         Assert.Equal("", game.Run("tap PopUpMainLanguageUI.OnPressClose"));
         Assert.StartsWith("screens: PlayUI\n", game.Run("screen"));
-        Assert.Equal("___ | _  |____", Board(game));
+        Assert.Equal("___ | _  |____", TestGame.Board(game));
         game.Run("quit");
     }
 }

@@ -12,8 +12,7 @@ public class LevelSelectTests
     static GamePlayer OpenList(int maxLevel)
     {
         string data = TestGame.NewDataFolder();
-        Directory.CreateDirectory(data);
-        File.WriteAllText(Path.Combine(data, "playerprefs.json"), "{\"MaxLevel22\":" + maxLevel + "}");
+        TestGame.SetPref(data, "MaxLevel22", maxLevel);
         GamePlayer game = TestGame.Start(data);
         Assert.Equal("", game.Run("tap PlayUI.OnPressLevelList"));
         return game;

@@ -6,31 +6,12 @@ using Xunit;
 // and others are its extra words.
 public class PlayTests
 {
-    // A new player who has done the first words' tutorial (TutorialTests has it).
-    static string NewData()
-    {
-        string data = TestGame.NewDataFolder();
-        TestGame.SetPref(data, "WORD_1", 1);
-        return data;
-    }
-
-    static string Board(GamePlayer game)
-    {
-        return string.Join("|", game.Run("screen").Split('\n').Where(x => x.StartsWith("board: ")).Select(x => x.Substring(7)));
-    }
-
-    static string Pan(GamePlayer game)
-    {
-        string pan = game.Run("screen").Split('\n').First(x => x.StartsWith("pan: "));
-        return new string(pan.Substring(5).Replace(" ", "").OrderBy(c => c).ToArray());
-    }
-
     [Fact]
     public void PlayingTheFirstLevelOpensThePassPopUpAndItsNextButtonTheSecondLevel()
     {
-        GamePlayer game = TestGame.Start(NewData());
-        Assert.Equal("___ | _  |____", Board(game));
-        Assert.Equal("ARST", Pan(game));
+        GamePlayer game = TestGame.Start(TestGame.NewDataFolderPastFirstWords());
+        Assert.Equal("___ | _  |____", TestGame.Board(game));
+        Assert.Equal("ARST", TestGame.Pan(game));
 
         Assert.Equal("", game.Run("drag ART"));
         Assert.Equal("", game.Run("drag RAT"));
@@ -38,7 +19,7 @@ public class PlayTests
         game.Run("wait 5");
         string screen = game.Run("screen");
         Assert.StartsWith("screens: PlayUI, PopupLevelPassUI\n", screen);
-        Assert.Equal("RAT | R  |STAR", Board(game));
+        Assert.Equal("RAT | R  |STAR", TestGame.Board(game));
         Assert.Contains("PopupLevelPassUI/Currobj/ScoreText: 3\n", screen);
         Assert.Contains("PopupLevelPassUI/Currobj/LevelText: Level-1\n", screen);
         Assert.Equal("MaxLevel22: 1\n", game.Run("prefs MaxLevel22"));
@@ -49,22 +30,22 @@ public class PlayTests
         Assert.Equal("", game.Run("tap PopupLevelPassUI.OnPressNextLevel"));
         Assert.Equal("", game.Run("tap PopUpFreeHintsUI.OnpressNoHandler"));
         Assert.StartsWith("screens: PlayUI\n", game.Run("screen"));
-        Assert.Equal("ENOT", Pan(game));
-        Assert.Equal("_  _|_  _|____|_ _ |  _ ", Board(game));
+        Assert.Equal("ENOT", TestGame.Pan(game));
+        Assert.Equal("_  _|_  _|____|_ _ |  _ ", TestGame.Board(game));
         game.Run("quit");
     }
 
     [Fact]
     public void WordsAreFoundRepeatedExtraOrWrong()
     {
-        GamePlayer game = TestGame.Start(NewData());
+        GamePlayer game = TestGame.Start(TestGame.NewDataFolderPastFirstWords());
         game.Run("drag ART");
-        Assert.Equal("_A_ | R  |_T__", Board(game));
+        Assert.Equal("_A_ | R  |_T__", TestGame.Board(game));
         Assert.Equal("nextword: RAT\n", game.Run("prefs nextword"));
 
         // A repeated answer only flashes its cells.
         game.Run("drag ART");
-        Assert.Equal("_A_ | R  |_T__", Board(game));
+        Assert.Equal("_A_ | R  |_T__", TestGame.Board(game));
         Assert.Equal(0, UIManager.Instance.Wrong_Num);
 
         game.Run("drag TSAR");
@@ -76,7 +57,7 @@ public class PlayTests
         // The pan has one T: passing over it again adds nothing, so STAT reads STA.
         game.Run("drag STAT");
         Assert.Equal(2, UIManager.Instance.Wrong_Num);
-        Assert.Equal("_A_ | R  |_T__", Board(game));
+        Assert.Equal("_A_ | R  |_T__", TestGame.Board(game));
         Assert.Equal("ExtraWordPorgress22: 1\n", game.Run("prefs ExtraWordPorgress22"));
         game.Run("quit");
     }
@@ -84,16 +65,16 @@ public class PlayTests
     [Fact]
     public void HintsAreFreeInTheTutorialThenCostCoinsThenOpenTheShop()
     {
-        string data = NewData();
+        string data = TestGame.NewDataFolderPastFirstWords();
         GamePlayer game = TestGame.Start(data);
         TutorialManager.Instance.tutorialHint = 2;
         game.Run("tap PlayUI.OnPressHint");
-        Assert.Equal("_A_ | _  |____", Board(game));
+        Assert.Equal("_A_ | _  |____", TestGame.Board(game));
         Assert.Equal("Coins: (none)\n", game.Run("prefs Coins"));
 
         TutorialManager.Instance.tutorialHint = 0;
         game.Run("tap PlayUI.OnPressHint");
-        Assert.Equal("_A_ | R  |____", Board(game));
+        Assert.Equal("_A_ | R  |____", TestGame.Board(game));
         Assert.Equal("Coins: 175\n", game.Run("prefs Coins"));
         game.Run("quit");
 
@@ -101,7 +82,7 @@ public class PlayTests
         game = TestGame.Start(data);
         game.Run("tap PlayUI.OnPressHint");
         Assert.StartsWith("screens: PlayUI, PopUpShopUI\n", game.Run("screen"));
-        Assert.Equal("___ | _  |____", Board(game));
+        Assert.Equal("___ | _  |____", TestGame.Board(game));
         Assert.Equal("Coins: 10\n", game.Run("prefs Coins"));
         game.Run("quit");
     }
@@ -109,14 +90,14 @@ public class PlayTests
     [Fact]
     public void CrossingWordsShareTheirCell()
     {
-        GamePlayer game = TestGame.Start(NewData());
+        GamePlayer game = TestGame.Start(TestGame.NewDataFolderPastFirstWords());
         PlayUI playUI = (PlayUI)UIManager.Instance.DicUI["PlayUI"];
         LineWord art = playUI.lines[0], rat = playUI.lines[1];
         Assert.Same(art.cells[0], rat.cells[1]);
         Assert.Equal(new[] { art, rat }, art.cells[0].lines);
 
         game.Run("drag RAT");
-        Assert.Equal("RAT | _  |____", Board(game));
+        Assert.Equal("RAT | _  |____", TestGame.Board(game));
         game.Run("quit");
     }
 }

@@ -67,10 +67,7 @@ public class ServerTests
     [Fact]
     public void PassingALevelPausingAndQuittingPostARowEachAndTheCountersStartAgain()
     {
-        // Past the first words' tutorial, which hides the hint button (TutorialTests has it).
-        string data = TestGame.NewDataFolder();
-        TestGame.SetPref(data, "WORD_1", 1);
-        GamePlayer game = TestGame.Start(data);
+        GamePlayer game = TestGame.Start(TestGame.NewDataFolderPastFirstWords());
         TutorialManager.Instance.tutorialHint = 0;
         game.Run("tap PlayUI.OnPressHint");
         game.Run("drag ART");

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using Player;
 using Server;
@@ -15,6 +16,14 @@ public static class TestGame
     public static string NewDataFolder()
     {
         return Path.Combine(Path.GetTempPath(), "wordgame-test-" + Guid.NewGuid().ToString("N"));
+    }
+
+    // A new player who has done the first words' tutorial (TutorialTests has it), which hides the hint button.
+    public static string NewDataFolderPastFirstWords()
+    {
+        string data = NewDataFolder();
+        SetPref(data, "WORD_1", 1);
+        return data;
     }
 
     public static GamePlayer Start(string data, string country = "United States")
@@ -35,5 +44,18 @@ public static class TestGame
         JObject prefs = File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
         prefs[key] = value;
         File.WriteAllText(file, prefs.ToString());
+    }
+
+    // The board's rows on the play screen, joined by "|".
+    public static string Board(GamePlayer game)
+    {
+        return string.Join("|", game.Run("screen").Split('\n').Where(x => x.StartsWith("board: ")).Select(x => x.Substring(7)));
+    }
+
+    // The pan's letters in alphabetical order, a masked one in lower case.
+    public static string Pan(GamePlayer game)
+    {
+        string pan = game.Run("screen").Split('\n').First(x => x.StartsWith("pan: "));
+        return new string(pan.Substring(5).Replace(" ", "").OrderBy(c => char.ToUpper(c)).ToArray());
     }
 }

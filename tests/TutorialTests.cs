@@ -11,45 +11,34 @@ public class TutorialTests
         return title == null ? null : title.Substring(title.IndexOf(": ") + 2);
     }
 
-    static string Pan(GamePlayer game)
-    {
-        string pan = game.Run("screen").Split('\n').First(x => x.StartsWith("pan: "));
-        return new string(pan.Substring(5).Replace(" ", "").OrderBy(c => char.ToUpper(c)).ToArray());
-    }
-
-    static string Board(GamePlayer game)
-    {
-        return string.Join("|", game.Run("screen").Split('\n').Where(x => x.StartsWith("board: ")).Select(x => x.Substring(7)));
-    }
-
     [Fact]
     public void TheFirstLevelTeachesItsFirstWordThenItsSecondThenNone()
     {
         string data = TestGame.NewDataFolder();
         GamePlayer game = TestGame.Start(data);
         Assert.Equal("Connect the letters to spell <color=#ce3702>ART</color>", Title(game));
-        Assert.Equal("ARsT", Pan(game));
+        Assert.Equal("ARsT", TestGame.Pan(game));
         Assert.DoesNotContain("[tap PlayUI.OnPressHint]", game.Run("screen"));
 
         // The S is masked and RAT is not checkable yet.
         game.Run("drag STAR");
         game.Run("drag RAT");
-        Assert.Equal("___ | _  |____", Board(game));
+        Assert.Equal("___ | _  |____", TestGame.Board(game));
         game.Run("drag ART");
-        Assert.Equal("_A_ | R  |_T__", Board(game));
+        Assert.Equal("_A_ | R  |_T__", TestGame.Board(game));
         Assert.Equal("Good job! Now spell <color=#ce3702>RAT</color>", Title(game));
-        Assert.Equal("ARsT", Pan(game));
+        Assert.Equal("ARsT", TestGame.Pan(game));
 
         game.Run("drag RAT");
         Assert.Null(Title(game));
-        Assert.Equal("ARST", Pan(game));
+        Assert.Equal("ARST", TestGame.Pan(game));
         Assert.Equal("WORD_1: 1\n", game.Run("prefs WORD_1"));
         Assert.Equal("WORD_2: 1\n", game.Run("prefs WORD_2"));
         game.Run("quit");
 
         game = TestGame.Start(data);
         Assert.Null(Title(game));
-        Assert.Equal("ARST", Pan(game));
+        Assert.Equal("ARST", TestGame.Pan(game));
         game.Run("quit");
     }
 
