@@ -68,6 +68,10 @@ public class AdsTests
         game.Run("tap PlayUI.OnPressBack");
         Assert.StartsWith("screens: MainUI\n", game.Run("screen"));
         Assert.True(Shown(AdsType.GAME_EXIT));
+
+        // The remove-ads tip its closing started on the left play screen does not take the shop button with it.
+        game.Run("tap MainUI.OnPressPlayHanlder");
+        Assert.Contains("[tap PlayUI.OnPressShop]", game.Run("screen"));
         game.Run("quit");
     }
 
