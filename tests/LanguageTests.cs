@@ -17,7 +17,7 @@ public class LanguageTests
     public void ChoosingGermanFromTheMenuSwitchesTextsFlagAndLevelList()
     {
         GamePlayer game = TestGame.Start(TestGame.NewDataFolderPastFirstWords());
-        Assert.Contains("PlayUI/Currobj/OnPressHint/Label: Hint\n", game.Run("screen"));
+        Assert.Contains("PlayUI/OnPressHint/Label: Hint\n", game.Run("screen"));
         ChooseFromMenu(game, "OnPressGerman", "Deutsch");
         string screen = game.Run("screen");
         Assert.DoesNotContain("PopUpMainLanguageUI", screen);
@@ -32,8 +32,19 @@ public class LanguageTests
 
         Assert.Equal("", game.Run("tap MainUI.OnPressPlayHanlder"));
         screen = game.Run("screen");
-        Assert.Contains("PlayUI/Currobj/OnPressHint/Label: Tipp\n", screen);
+        Assert.Contains("PlayUI/OnPressHint/Label: Tipp\n", screen);
         Assert.Equal("____| _  | ___", TestGame.Board(game));
+        game.Run("quit");
+    }
+
+    [Fact]
+    public void TheDailyButtonFollowsTheLanguage()
+    {
+        GamePlayer game = TestGame.StartLater(TestGame.NewDataFolder(), DailyController.DAILY_START_LEVEL);
+        Assert.Contains("[tap MainUI.OnPressDailyHanlder]", game.Run("screen"));
+        game.Run("tap MainUI.OnPressLanguage");
+        game.Run("tap PopUpMainLanguageUI.OnPressGerman Deutsch");
+        Assert.DoesNotContain("[tap MainUI.OnPressDailyHanlder]", game.Run("screen"));
         game.Run("quit");
     }
 

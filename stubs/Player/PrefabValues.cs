@@ -31,6 +31,8 @@ namespace Player
             { "PopUpExtraWordUI", new[] { "Title", "extra_words", "OnPressClaimHandler", "claim" } },
             { "PopUpDailyRewardUI", new[] { "Title", "daily_reward", "OnPressReceiveHandler", "claim" } },
             { "PopUpLoadingUI", new[] { "Title", "loading" } },
+            { "PopUpMainSettingUI", new[] { "Hide", "close" } },
+            { "PopUpPlaySettingUI", new[] { "Hide", "close" } },
         };
 
         static void Labels(string prefab, GameObject root)
@@ -48,7 +50,7 @@ namespace Player
                     label.transform.SetSiblingIndex(0);
                 }
                 else
-                    label = PrefabBuilder.Child(panel.GetComponentsInChildren<Button>(true).First(b => b.name == labels[i]).gameObject, "Label");
+                    label = PrefabBuilder.Child(root.GetComponentsInChildren<Button>(true).First(b => b.name == labels[i]).gameObject, "Label");
                 label.AddComponent<Text>();
                 label.AddComponent<LocalizationText>().key = labels[i + 1];
             }
@@ -62,6 +64,7 @@ namespace Player
             Handler(ui, "OnPressCloseMess", ui.DaluPuzzleMes);
             PrefabBuilder.Child(ui.DaluPuzzleMes, "Message").AddComponent<Text>().text = "Come back tomorrow for a new puzzle!";
             PrefabBuilder.Child(ui.FinishDalyPuzzle, "Done").AddComponent<Text>().text = "Done";
+            ui.GuideTitle.transform.SetParent(ui.GuideTitleBG.transform, false);
             ui.GuideBtn = Replace(ui.GuideBtn, Handler(ui, "OnPressGuideBtn", ui.GuideBG.gameObject));
             foreach (GameObject hidden in new[] { ui.DaluPuzzleMes, ui.FinishDalyPuzzle, ui.GuideBG.gameObject, ui.GuideTitleBG.gameObject, ui.GuideTitle.gameObject })
                 hidden.SetActive(false);
@@ -127,6 +130,9 @@ namespace Player
             FreeCoins free = ui.FreeCoinsScript;
             free.transform.Find("OnPressFreeHitAdsHandler").SetParent(free.AdsAni.transform, false);
             free.AdsAni.gameObject.SetActive(false);
+            // TutorialManager gives these back to the PlayUI root, where they sit.
+            foreach (string button in new[] { "OnPressHint", "OnPressShuffle", "OnPressExtraWord", "OnPressShop" })
+                ui.Currobj.transform.Find(button).SetParent(root.transform, false);
         }
 
         // The tutorial dims the screen with its background and lifts the play screen's own buttons onto it; its
@@ -176,6 +182,18 @@ namespace Player
             bees.DailyNumText.transform.SetParent(bees.DailyNumObj.transform, false);
             bees.DailyNumObj.SetActive(false);
             bees.BeeAni.gameObject.SetActive(false);
+        }
+
+        // No script names what the settings pop-ups hold: a close button, as a Unity button can call BaseUI.Hide.
+        static void PopUpMainSettingUI(GameObject root)
+        {
+            BaseUI ui = root.GetComponent<BaseUI>();
+            PrefabBuilder.Child(ui.Currobj, "Hide").AddComponent<Button>().onClick.AddListener(ui.Hide);
+        }
+
+        static void PopUpPlaySettingUI(GameObject root)
+        {
+            PopUpMainSettingUI(root);
         }
 
         // The ad's call to action is the text of the button that passes the click on.
