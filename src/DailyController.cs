@@ -59,12 +59,17 @@ public class DailyController
     }
 
     /// <summary>
-    /// Prefix of the key, with the language index and the date, holding the bees caught in that day's
-    /// puzzle.
+    /// Prefix of the key, with the language index and the date, holding the cells whose bees were caught
+    /// in that day's puzzle, each as x&y followed by |.
     /// </summary>
     public static string PrefKey_BeeCatched = "DailyBeeCatched";
 
     public static int COINS_PER_BEE = 10;
+
+    static string[] getBeeCatchedCells()
+    {
+        return PlayerPrefs.GetString(PrefKey_BeeCatched + JsonManager.Instance.GetLanguageIndex() + getTodayDateString(), string.Empty).Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
+    }
 
     /// <summary>
     /// The bees caught in today's puzzle of the current language; the level pass pop-up reads it after
@@ -72,12 +77,18 @@ public class DailyController
     /// </summary>
     public static int getBeeCatched()
     {
-        return PlayerPrefs.GetInt(PrefKey_BeeCatched + JsonManager.Instance.GetLanguageIndex() + getTodayDateString(), 0);
+        return getBeeCatchedCells().Length;
     }
 
-    public static void setBeeCatched(int num)
+    public static bool isBeeCatched(int x, int y)
     {
-        PlayerPrefs.SetInt(PrefKey_BeeCatched + JsonManager.Instance.GetLanguageIndex() + getTodayDateString(), num);
+        return Array.IndexOf(getBeeCatchedCells(), x + "&" + y) >= 0;
+    }
+
+    public static void setBeeCatched(int x, int y)
+    {
+        string key = PrefKey_BeeCatched + JsonManager.Instance.GetLanguageIndex() + getTodayDateString();
+        PlayerPrefs.SetString(key, PlayerPrefs.GetString(key, string.Empty) + x + "&" + y + "|");
     }
 
     public static int getCoinsPerBee()

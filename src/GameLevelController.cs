@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -57,6 +58,13 @@ public class GameLevelController
         AdsManager.Instance.LoadAds(UIManager.Instance.gameObject, AdsType.CLOSE_SHOP_FREE_HINT);
         ClearLevel(playUI);
         curGameLevel = DictionaryManager.Instance.LoadCurLevel(mIsDaily);
+        // Past the last level of the list there is none to lay out: the main menu opens instead.
+        if (curGameLevel == null)
+        {
+            playUI.Hide();
+            UIManager.Instance.StartCoroutine(ShowMainUI());
+            return;
+        }
         playUI.mIsDaily = mIsDaily;
         GameLevel level = curGameLevel;
         float step = Cell.cellSize + Cell.cellDelta;
@@ -108,11 +116,10 @@ public class GameLevelController
         {
             dailyStepsLeft = DailyController.getInitStepsLeft(level);
             // Bees caught earlier today stay caught; once the steps are used up the others are gone too.
-            int gone = dailyStepsLeft > 0 ? DailyController.getBeeCatched() : level.dailyPosList.Count;
-            for (int i = gone; i < level.dailyPosList.Count; i++)
+            foreach (WordPosition bee in level.dailyPosList)
             {
                 Cell cell;
-                if (cellDic.TryGetValue(level.dailyPosList[i].x * 100 + level.dailyPosList[i].y, out cell))
+                if (dailyStepsLeft > 0 && !DailyController.isBeeCatched(bee.x, bee.y) && cellDic.TryGetValue(bee.x * 100 + bee.y, out cell))
                 {
                     cell.dailyTouchState = Cell.TouchState_NotYet;
                     cell.showDailyIcon();
@@ -136,6 +143,20 @@ public class GameLevelController
         {
             TutorialManager.Instance.EnterGame(curGameLevel);
         }
+    }
+
+    /// <summary>
+    /// Opens the main menu on the next frame, once the menu's own fade-out (after its Play button) is over.
+    /// </summary>
+    IEnumerator ShowMainUI()
+    {
+        yield return null;
+        BaseUI mainUI = UIManager.Instance.DicUI[UIManager.Instance.MainUIName];
+        while (mainUI.gameObject.activeSelf)
+        {
+            yield return null;
+        }
+        UIManager.Instance.Show(UIManager.Instance.MainUIName);
     }
 
     /// <summary>
@@ -317,7 +338,7 @@ public class GameLevelController
             return;
         }
         cell.dailyTouchState = Cell.TouchState_Already;
-        DailyController.setBeeCatched(DailyController.getBeeCatched() + 1);
+        DailyController.setBeeCatched(cell.getColIndex(), cell.getRowIndex());
         Blog.Instance.catch_bee_num = DailyController.getBeeCatched();
         PlayUI playUI = UIManager.Instance.DicUI[UIManager.Instance.PlayUIName] as PlayUI;
         playUI.BeeManagerScript.ShowBeeFlyAni(cell);

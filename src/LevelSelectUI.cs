@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Horizontal stage scroller. It only ever has three LevelItems cards and moves them from one end
+/// Horizontal stage scroller. It has at most three LevelItems cards and moves them from one end
 /// to the other as the grid scrolls.
 /// </summary>
 public class LevelSelectUI : BaseUI
@@ -101,11 +101,15 @@ public class LevelSelectUI : BaseUI
 
     void initScrollview ()
     {
+        // Three cards, or one per stage on a shorter list. The first card's stage keeps the last card
+        // on a stage that exists.
+        int count = Mathf.Min (3, itemCount);
+        int first = Mathf.Min (BigLevel, itemCount - count);
         // With no saved layout, the view opens at BigLevel. Otherwise the snapshot taken by
         // GetLevel is restored.
         if (BigLevel != 0 && level.Count == 0)
         {
-            upIndex = BigLevel;
+            upIndex = first;
             gridRect.anchoredPosition3D = new Vector3 (BigLevel * -itemWidth, gridRect.anchoredPosition3D.y, 0f);
         }
         else
@@ -118,22 +122,22 @@ public class LevelSelectUI : BaseUI
 
         int j = 0;
 
-        // Always exactly three cards. A new card j sits at (BigLevel + j) * itemWidth.
-        for (int i = 0; i < 3; i++)
+        // A new card j sits at (first + j) * itemWidth.
+        for (int i = 0; i < count; i++)
         {
             if (j == ListScript.Count)
             {
                 GameObject obj = Instantiate (prefab, gridRect.transform) as GameObject;
                 obj.SetActive (true);
-                obj.GetComponent<RectTransform> ().anchoredPosition = new Vector2 ((BigLevel + j) * itemWidth, 0);
+                obj.GetComponent<RectTransform> ().anchoredPosition = new Vector2 ((first + j) * itemWidth, 0);
                 obj.transform.localScale = Vector3.one;
                 ListScript.Add (obj.GetComponent<LevelItems> ());
-                ListScript [j].Init (BigLevel + j);
+                ListScript [j].Init (first + j);
             }
             else if (PosY.Count <= 0)
             {
-                ListScript [j].GetComponent<RectTransform> ().anchoredPosition = new Vector2 ((BigLevel + j) * itemWidth, 0);
-                ListScript [j].Init (BigLevel + j);
+                ListScript [j].GetComponent<RectTransform> ().anchoredPosition = new Vector2 ((first + j) * itemWidth, 0);
+                ListScript [j].Init (first + j);
             }
             else
             {

@@ -61,6 +61,7 @@ public class PopUpExtraWordUI : BaseUI
         // Every claim moves the per-language meter index forward by one. All keys carry the
         // language index, so each language keeps its own progress.
         PlayerPrefs.SetInt("ExtraWordIndex" + JsonManager.Instance.GetLanguageIndex(), ExtraWordIndex + 1);
+        playUI.UpdateExtraProgress();
         Blog.Instance.extra_hint++;
         Blog.Instance.extra_coin += (CurrencyController.getCoinsEachExtraWord() * CurrMaxProgress);
         ClaimObj.enabled = false;

@@ -71,7 +71,9 @@ public class PopUpMainLanguageUI : BaseUI
         JsonManager.Instance.ChangeLanguage(language);
         UIManager.Instance.StartCoroutine(DictionaryManager.Instance.ChangeDictionary(language));
         UIManager.Instance.UpDateAllText();
-        (UIManager.Instance.DicUI[UIManager.Instance.MainUIName] as MainUI).UpdateLanguageIcon();
+        MainUI mainUI = UIManager.Instance.DicUI[UIManager.Instance.MainUIName] as MainUI;
+        mainUI.UpdateLanguageIcon();
+        mainUI.refreshDailyButton();
         Close();
     }
 

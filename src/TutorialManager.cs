@@ -206,7 +206,7 @@ public class TutorialManager : MonoBehaviour
                 stateStarted = true;
                 mType = TutorialType.HINT_RESET;
                 // These two hints are granted for the hint tutorial and taken back in EnterReset.
-                tutorialHint += 2;
+                tutorialHint = 2;
                 ChangeState(TutorialState.SHOWING);
             }
 			//if reward hit -------> bonus word

@@ -75,6 +75,23 @@ public class DailyTests
     }
 
     [Fact]
+    public void TheBeesCaughtStayCaughtAfterARelaunch()
+    {
+        string data = TestGame.NewDataFolder();
+        GamePlayer game = OpenDaily(data);
+        game.Run("drag TOP");
+        game.Run("quit");
+
+        game = TestGame.Start(data);
+        game.Run("tap MainUI.OnPressDailyHanlder");
+        Assert.Equal("bees: waiting 2&2 2&0, caught 1", Bees(game));
+        game.Run("drag TOP");
+        game.Run("drag POET");
+        Assert.Equal("bees: waiting 2&0, caught 2", Bees(game));
+        game.Run("quit");
+    }
+
+    [Fact]
     public void EveryWordTriedUsesAStepAndWhenNoneIsLeftTheBeesNotCaughtFlyAway()
     {
         GamePlayer game = OpenDaily(TestGame.NewDataFolder());

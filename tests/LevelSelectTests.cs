@@ -94,6 +94,32 @@ public class LevelSelectTests
         return string.Join(",", cards.Select(c => c.Big_level + 1));
     }
 
+    // The stage in view, then the stages on the cards.
+    static string InView(GamePlayer game)
+    {
+        return Card(game).Split('|')[1].Substring(6) + " " + Cards();
+    }
+
+    [Fact]
+    public void CardsAreMadeOnlyForStagesThatExist()
+    {
+        GamePlayer game = OpenListLater(12);
+        Assert.Equal("3 2,3,4", InView(game));
+        game.Run("tap LevelSelectUI.OnPressLastPage");
+        game.Run("tap LevelSelectUI.OnPressLastPage");
+        Assert.Equal("1 1,2,3", InView(game));
+        game.Run("quit");
+
+        // The German list has two stages.
+        game = TestGame.Start(TestGame.NewDataFolder(), "Germany");
+        game.Run("tap PopUpMainLanguageUI.OnPressGerman Deutsch");
+        Assert.Equal("", game.Run("tap PlayUI.OnPressLevelList"));
+        Assert.Equal("1 1,2", InView(game));
+        game.Run("tap LevelSelectUI.OnPressNextPage");
+        Assert.Equal("2 1,2", InView(game));
+        game.Run("quit");
+    }
+
     [Fact]
     public void PagingMovesTheCardsAlongWithTheStagesInView()
     {
@@ -105,13 +131,13 @@ public class LevelSelectTests
         foreach (string step in forward)
         {
             Assert.Equal("", game.Run("tap LevelSelectUI.OnPressNextPage"));
-            Assert.Equal(step, Card(game).Split('|')[1].Substring(6) + " " + Cards());
+            Assert.Equal(step, InView(game));
         }
         Assert.DoesNotContain("OnPressNextPage", game.Run("screen"));
         foreach (string step in back)
         {
             Assert.Equal("", game.Run("tap LevelSelectUI.OnPressLastPage"));
-            Assert.Equal(step, Card(game).Split('|')[1].Substring(6) + " " + Cards());
+            Assert.Equal(step, InView(game));
         }
         Assert.DoesNotContain("OnPressLastPage", game.Run("screen"));
         game.Run("quit");

@@ -35,6 +35,41 @@ public class PlayTests
         game.Run("quit");
     }
 
+    // STREAM is the last of the server's 18 levels.
+    [Fact]
+    public void PastTheLastLevelTheMainMenuOpensInsteadOfAnEmptyBoard()
+    {
+        string data = TestGame.NewDataFolder();
+        TestGame.SetPref(data, "BONOUS_WORD", 1);
+        GamePlayer game = TestGame.StartLater(data, 17, 17);
+        game.Run("tap MainUI.OnPressPlayHanlder");
+        foreach (string word in new[] { "STREAM", "SEAT", "RATE", "MEAT", "ART" })
+            game.Run("drag " + word);
+        game.Run("wait 5");
+        game.Run("tap PopupLevelPassUI.OnPressNextLevel");
+        Assert.Equal("", game.Run("tap PopUpFreeHintsUI.OnpressNoHandler"));
+        Assert.StartsWith("screens: MainUI\n", game.Run("screen"));
+
+        Assert.Equal("", game.Run("tap MainUI.OnPressPlayHanlder"));
+        Assert.StartsWith("screens: MainUI\n", game.Run("screen"));
+        game.Run("quit");
+    }
+
+    [Fact]
+    public void TheExtraWordMeterAndItsTargetMoveOnWhenClaimed()
+    {
+        GamePlayer game = TestGame.Start(TestGame.NewDataFolderPastFirstWords());
+        foreach (string word in new[] { "TAR", "SAT", "ARTS", "RATS", "TSAR" })
+            game.Run("drag " + word);
+        game.Run("tap PlayUI.OnPressExtraWord");
+        Assert.Equal("", game.Run("tap PopUpExtraWordUI.OnPressClaimHandler"));
+        ExtraProgress meter = ((PlayUI)UIManager.Instance.DicUI["PlayUI"]).ExtraProgressScript;
+        Assert.Equal(new[] { 0f, 8f }, new[] { meter.current, meter.target });
+        game.Run("tap PlayUI.OnPressExtraWord");
+        Assert.Contains("PopUpExtraWordUI/Currobj/ProgressValue: 0 / 8\n", game.Run("screen"));
+        game.Run("quit");
+    }
+
     [Fact]
     public void WordsAreFoundRepeatedExtraOrWrong()
     {

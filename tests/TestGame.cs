@@ -36,6 +36,18 @@ public static class TestGame
         return game;
     }
 
+    // A returning player: a first start caches the server's pack (the bundled 15 levels and 3 more), then a later
+    // start with MaxLevel22 and CurrLevel22 set, on the main menu with today's reward claimed.
+    public static GamePlayer StartLater(string data, int maxLevel, int currLevel = 0)
+    {
+        Start(data).Run("quit");
+        SetPref(data, "MaxLevel22", maxLevel);
+        SetPref(data, "CurrLevel22", currLevel);
+        GamePlayer game = Start(data);
+        game.Run("tap PopUpDailyRewardUI.OnPressReceiveHandler");
+        return game;
+    }
+
     // Edits the prefs file of a data folder while the game is not running (of a new folder too).
     public static void SetPref(string data, string key, int value)
     {

@@ -60,6 +60,19 @@ public class TutorialTests
         Assert.Equal("Coins: 175\n", game.Run("prefs Coins"));
         game.Run("quit");
 
+        // Left for the menu and entered again, it grants the two once.
+        data = TestGame.NewDataFolder();
+        TestGame.SetPref(data, "MaxLevel22", 2);
+        TestGame.SetPref(data, "CurrLevel22", 2);
+        game = TestGame.Start(data);
+        game.Run("tap PlayUI.OnPressBack");
+        game.Run("tap PopUpDailyRewardUI.OnPressReceiveHandler");
+        game.Run("tap MainUI.OnPressPlayHanlder");
+        game.Run("tap PlayUI.OnPressHint");
+        game.Run("tap PlayUI.OnPressHint");
+        Assert.Equal("Coins: 195\n", game.Run("prefs Coins"));
+        game.Run("quit");
+
         // Leaving it with "got it" takes them back too.
         data = TestGame.NewDataFolder();
         TestGame.SetPref(data, "MaxLevel22", 2);
