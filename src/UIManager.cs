@@ -427,8 +427,7 @@ public class UIManager : MonoBehaviour
             StartCoroutine(PopupDailyLoginUI());
         }
         // After a background period longer than 60 s, the very first such resume only sets the
-        // freshman flag; later ones load a game-start ad if no popup is open. With LastPauseTime
-        // at -1, the check always passes.
+        // freshman flag; later ones load a game-start ad if no popup is open.
         if (Time.realtimeSinceStartup - LastPauseTime > 60)
         {
             if (PlayerPrefs.GetInt("freshman", 0) == 0)
