@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The play screen: the grid's lines, the pan, the cell effects and the shop icon that coins fly to.
+/// The play screen: the grid's lines, the pan, the cell effects and the shop icon coins fly to.
 /// </summary>
 public class PlayUI : BaseUI
 {
@@ -20,12 +20,7 @@ public class PlayUI : BaseUI
     public Animation TitleAni;
     public Compliment ComplimentScript;
     public ExtraProgress ExtraProgressScript;
-    public TutorialManager TutorialScript;
-    public Pan PanScript;
-    public LineDrawer LineDrawerScript;
-    public ExtraWord ExtraWordScript;
     public BeeManager BeeManagerScript;
-    public FreeCoins FreeCoinsScript;
     public bool mIsDaily = false;
 
     public override void Show()
@@ -42,7 +37,8 @@ public class PlayUI : BaseUI
     }
 
     /// <summary>
-    /// Shows the extra-word meter: the words found against the current target of the ExtraWordConfig list.
+    /// Shows the extra-word meter: the words found against the current target of the
+    /// ExtraWordConfig list.
     /// </summary>
     public void UpdateExtraProgress()
     {
@@ -128,7 +124,7 @@ public class PlayUI : BaseUI
     }
 
     /// <summary>
-    /// Closing the shop on the play screen offers a free hint for a reward video when one is loaded.
+    /// Closing the shop on the play screen offers a free hint for a loaded reward video.
     /// </summary>
     void OnShopHideComplete()
     {

@@ -101,13 +101,18 @@ namespace Player
         }
 
         // The board above the pan, its effects, praises and the extra-word meter; the tutorial's layer and the
-        // daily puzzle's bee row.
+        // daily puzzle's bee row. The tutorial, the pan, the drawing, the extra words and the free-hint icon are
+        // parts of their own, which no field of PlayUI holds.
         static void PlayUI(GameObject root)
         {
             PlayUI ui = root.GetComponent<PlayUI>();
+            TutorialManager tutorial = PartAfter<TutorialManager>(ui.ExtraProgressScript, "TutorialScript");
+            Pan pan = PartAfter<Pan>(tutorial, "PanScript");
+            PartAfter<ExtraWord>(PartAfter<LineDrawer>(pan, "LineDrawerScript"), "ExtraWordScript");
+            FreeCoins free = PartAfter<FreeCoins>(ui.BeeManagerScript, "FreeCoinsScript");
             ui.LinesTF.sizeDelta = new Vector2(720, 560);
             ui.LinesTF.localPosition = new Vector3(0, 250, 0);
-            ui.PanScript.transform.localPosition = new Vector3(0, -330, 0);
+            pan.transform.localPosition = new Vector3(0, -330, 0);
             ui.ExtraProgressScript.GetComponent<RectTransform>().sizeDelta = new Vector2(200, 20);
             ui.ExtraProgressScript.transform.SetParent(ui.Currobj.transform.Find("OnPressExtraWord"), false);
             ui.CellEct = new GameObject[2];
@@ -119,15 +124,13 @@ namespace Player
             ui.ComplimentScript.sprites = PrefabBuilder.Parts<Animation>(ui.ComplimentScript.gameObject, "Compliment", 3).ToArray();
             foreach (Animation sprite in ui.ComplimentScript.sprites)
                 sprite.gameObject.SetActive(false);
-            TutorialManager tutorial = ui.TutorialScript;
             Transform gotit = tutorial.transform.Find("OnPressGotitButton");
             gotit.SetParent(tutorial.tutorialTitleBGWithBtn.transform, false);
             tutorial.GotitBtn = Replace(tutorial.GotitBtn, gotit.GetComponent<Button>());
             gotit.gameObject.AddComponent<Image>();
             BeeRow(ui.BeeManagerScript);
-            TutorialLayer(ui, tutorial);
+            TutorialLayer(ui, tutorial, pan);
             // The free-hint icon is pressed where it shows, and hidden until a reward video is loaded.
-            FreeCoins free = ui.FreeCoinsScript;
             free.transform.Find("OnPressFreeHitAdsHandler").SetParent(free.AdsAni.transform, false);
             free.AdsAni.gameObject.SetActive(false);
             // TutorialManager gives these back to the PlayUI root, where they sit.
@@ -137,7 +140,7 @@ namespace Player
 
         // The tutorial dims the screen with its background and lifts the play screen's own buttons onto it; its
         // title boxes (one with the "got it" button) and the pan overlay with the pointer lie on the background.
-        static void TutorialLayer(PlayUI ui, TutorialManager tutorial)
+        static void TutorialLayer(PlayUI ui, TutorialManager tutorial, Pan pan)
         {
             tutorial.resetBtn = Button(ui, "OnPressShuffle", tutorial.resetBtn);
             tutorial.hintBtn = Button(ui, "OnPressHint", tutorial.hintBtn);
@@ -156,10 +159,18 @@ namespace Player
                 arrow.transform.SetParent(background, false);
                 arrow.SetActive(false);
             }
-            tutorial.panTutorial.transform.localPosition = ui.PanScript.transform.localPosition;
+            tutorial.panTutorial.transform.localPosition = pan.transform.localPosition;
             tutorial.pointer.transform.SetParent(tutorial.panTutorial.transform, false);
             foreach (Component hidden in new Component[] { tutorial.tutorialTitleBGNoBtn, tutorial.tutorialTitleBGWithBtn, tutorial.pointer })
                 hidden.gameObject.SetActive(false);
+        }
+
+        // A filled part made just after another among its parent's children.
+        static T PartAfter<T>(Component before, string name) where T : Component
+        {
+            T part = PrefabBuilder.Part<T>(before.transform.parent.gameObject, name);
+            part.transform.SetSiblingIndex(before.transform.GetSiblingIndex() + 1);
+            return part;
         }
 
         // The play screen's button wired to that handler, in place of a blank part.
