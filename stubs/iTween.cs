@@ -178,7 +178,6 @@ public class iTweenPath : MonoBehaviour
 {
     public static Dictionary<string, iTweenPath> paths = new Dictionary<string, iTweenPath>();
 
-    public string pathName = "";
     public List<Vector3> nodes = new List<Vector3>();
     public bool pathVisible = true;
 

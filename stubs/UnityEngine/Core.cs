@@ -90,24 +90,9 @@ namespace UnityEngine
             return button == 0 && mouseNow && !mouseBefore;
         }
 
-        public static bool GetMouseButtonUp(int button)
-        {
-            return button == 0 && !mouseNow && mouseBefore;
-        }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return keysNow.Contains(key);
-        }
-
         public static bool GetKeyDown(KeyCode key)
         {
             return keysNow.Contains(key) && !keysBefore.Contains(key);
-        }
-
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return !keysNow.Contains(key) && keysBefore.Contains(key);
         }
 
         internal static void SetMouse(bool pressed, Vector3 position)
@@ -239,11 +224,6 @@ namespace UnityEngine
             Write(message == null ? "Null" : message.ToString());
         }
 
-        public static void LogWarning(object message)
-        {
-            Write("Warning: " + message);
-        }
-
         public static void LogError(object message)
         {
             Write("Error: " + message);
@@ -264,11 +244,6 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random random = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            random = new System.Random(seed);
-        }
 
         public static int Range(int min, int max)
         {

@@ -1,4 +1,7 @@
-// Stand-in for the Unity player loop (Unity engine): the host's handle on the simulated engine, written from the game's calls and DESIGN.md.
+// Stand-in for the Unity player loop (Unity engine), written from the game's calls: the host's handle on the simulated
+// engine. Reset starts it over on a data folder; Step runs one frame (Start before a component's first frame, FixedUpdate
+// at fixedDeltaTime, Update, coroutines on simulated time, LateUpdate; an exception is logged and the frame goes on);
+// prefabs, input, the app's pause and quit come from the host.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,11 +25,6 @@ namespace UnityEngine
         public static RuntimePlatform Platform { get; set; } = RuntimePlatform.Android;
         public static List<Exception> Exceptions { get; } = new List<Exception>();
         public static TextWriter Log { get; set; } = Console.Out;
-
-        public static int FrameCount
-        {
-            get { return Time.frameCount; }
-        }
 
         public static void Reset(string dataPath, string persistentDataPath)
         {

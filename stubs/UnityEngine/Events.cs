@@ -29,11 +29,6 @@ namespace UnityEngine.Events
             return calls[index].Method.Name;
         }
 
-        public void RemoveAllListeners()
-        {
-            calls.Clear();
-        }
-
         // For Instantiate: listeners on objects inside the copied hierarchy move to their copies.
         internal UnityEventBase CopyWith(Dictionary<Object, Object> map)
         {
@@ -59,11 +54,6 @@ namespace UnityEngine.Events
             calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            calls.Remove(call);
-        }
-
         public void Invoke()
         {
             foreach (Delegate d in calls.ToArray())
@@ -77,11 +67,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            calls.Remove(call);
         }
 
         public void Invoke(T0 arg0)

@@ -149,11 +149,6 @@ namespace UnityEngine.Networking
 
         public DownloadHandler downloadHandler { get; private set; }
 
-        public long responseCode
-        {
-            get { return isDone ? result.code : 0; }
-        }
-
         public string error
         {
             get { return isDone ? result.error : null; }

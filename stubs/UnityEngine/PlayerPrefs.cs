@@ -39,11 +39,6 @@ namespace UnityEngine
             values[key] = value;
         }
 
-        public static void SetFloat(string key, float value)
-        {
-            values[key] = value;
-        }
-
         public static void SetString(string key, string value)
         {
             values[key] = value;
@@ -52,16 +47,6 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             return values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            values.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            values.Clear();
         }
 
         public static void Save()
