@@ -35,8 +35,8 @@ public class DailyController
     }
 
     /// <summary>
-    /// Prefix of the key, with the language index and the date, holding the steps left in that day's
-    /// puzzle.
+    /// Prefix of the key, with the language index and the date, holding the steps left in that
+    /// day's puzzle.
     /// </summary>
     public static string PrefKey_StepsLeft = "DailyStepsLeft";
 
@@ -59,8 +59,8 @@ public class DailyController
     }
 
     /// <summary>
-    /// Prefix of the key, with the language index and the date, holding the cells whose bees were caught
-    /// in that day's puzzle, each as x&y followed by |.
+    /// Prefix of the key, with the language index and the date, holding the cells whose bees were
+    /// caught in that day's puzzle, each as x&y followed by |.
     /// </summary>
     public static string PrefKey_BeeCatched = "DailyBeeCatched";
 
@@ -72,8 +72,8 @@ public class DailyController
     }
 
     /// <summary>
-    /// The bees caught in today's puzzle of the current language; the level pass pop-up reads it after
-    /// every level.
+    /// The bees caught in today's puzzle of the current language; the level pass pop-up reads it
+    /// after every level.
     /// </summary>
     public static int getBeeCatched()
     {

@@ -37,7 +37,7 @@ public class GameLevelController
     }
 
     /// <summary>
-    /// The level being played in the current language, 0-based; a daily puzzle has no number of its own.
+    /// The level being played in the current language, 0-based; a daily has no number of its own.
     /// </summary>
     public static int getCurLevel(bool isDaily)
     {
@@ -115,7 +115,7 @@ public class GameLevelController
         if (mIsDaily)
         {
             dailyStepsLeft = DailyController.getInitStepsLeft(level);
-            // Bees caught earlier today stay caught; once the steps are used up the others are gone too.
+            // Bees caught earlier today stay caught; with no steps left the others are gone too.
             foreach (WordPosition bee in level.dailyPosList)
             {
                 Cell cell;
@@ -146,7 +146,7 @@ public class GameLevelController
     }
 
     /// <summary>
-    /// Opens the main menu on the next frame, once the menu's own fade-out (after its Play button) is over.
+    /// Opens the main menu on the next frame, once the menu's own fade-out (after Play) is over.
     /// </summary>
     IEnumerator ShowMainUI()
     {
@@ -187,7 +187,7 @@ public class GameLevelController
     }
 
     /// <summary>
-    /// Checks a word drawn on the pan: an answer, an answer found before, a bonus word or a wrong word.
+    /// Checks a word drawn on the pan: an answer, one found before, a bonus word or a wrong word.
     /// </summary>
     public void CheckWord(string word)
     {
@@ -346,7 +346,7 @@ public class GameLevelController
     }
 
     /// <summary>
-    /// Each word tried in the daily puzzle uses a step; when none is left the bees not caught fly away.
+    /// Each word tried in the daily puzzle uses a step; with none left the uncaught bees fly away.
     /// </summary>
     void UseDailyStep(PlayUI playUI)
     {

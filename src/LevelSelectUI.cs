@@ -101,8 +101,8 @@ public class LevelSelectUI : BaseUI
 
     void initScrollview ()
     {
-        // Three cards, or one per stage on a shorter list. The first card's stage keeps the last card
-        // on a stage that exists.
+        // Three cards, or one per stage on a shorter list. The first card's stage keeps the last
+        // card on a stage that exists.
         int count = Mathf.Min (3, itemCount);
         int first = Mathf.Min (BigLevel, itemCount - count);
         // With no saved layout, the view opens at BigLevel. Otherwise the snapshot taken by

@@ -4,9 +4,10 @@ using System.Globalization;
 using UnityEngine;
 
 /// <summary>
-/// Promotion pop-ups of activity products, configured by JsonManager.SetActivityConfig. After login,
-/// after a level, after an ad and before the shop, each when its flag is on, its interval has passed
-/// and the user is targeted, an activity product of the shop config is picked and promoted.
+/// Promotion pop-ups of activity products, configured by JsonManager.SetActivityConfig. After
+/// login, after a level, after an ad and before the shop, each when its flag is on, its interval
+/// has passed and the user is targeted, an activity product of the shop config is picked and
+/// promoted.
 /// </summary>
 public class PromotionsManager
 {

@@ -137,8 +137,9 @@ public class TutorialManager : MonoBehaviour
         playUI = UIManager.Instance.DicUI[UIManager.Instance.PlayUIName] as PlayUI;
 
         this.gameLevel = gameLevel;
-        // An ad closed on leaving or passing the last level starts the remove-ads tip there; the new level drops it,
-        // so its shop button goes back to the play screen instead of staying on the hidden background.
+        // An ad closed on leaving or passing the last level starts the remove-ads tip there; the
+        // new level drops it, so its shop button goes back to the play screen instead of staying on
+        // the hidden background.
         if (mType == TutorialType.REMOVE_AD)
         {
             shopBtn.transform.parent = playUI.transform;
