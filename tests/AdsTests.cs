@@ -178,7 +178,7 @@ public class AdsTests
         string data = TestGame.NewDataFolder();
         GamePlayer game = TestGame.Start(data);
         WaitForUserId(game);
-        // The server stand-in's user type 2 is even.
+        // TestGame's server gives user type 2, an even one.
         Assert.Equal(EnumPlanType.enumPlanA, AdsManager.Instance.mPlanType);
         game.Run("quit");
 

@@ -28,8 +28,9 @@ public static class TestGame
 
     public static GamePlayer Start(string data, string country = "United States")
     {
+        // Every user of type 2 (ad plan A), not split between the plans by their ids.
         if (server == null)
-            server = new LocalServer();
+            server = new LocalServer { UserType = 2 };
         server.Country = country;
         GamePlayer game = new GamePlayer();
         Assert.Equal("", game.Start(new PlayerOptions { Data = data, Server = server.Url, Log = TextWriter.Null }));

@@ -30,8 +30,9 @@ namespace Server
 
         public string Url { get; private set; }
         public string Country { get; set; }
-        // The user type handed to new and known users alike; an odd one puts them on ad plan B.
-        public int UserType { get; set; } = 2;
+        // The user type handed to new and known users alike; an odd one puts them on ad plan B. Unset, it follows the
+        // user id: 2 for an even id, 3 for an odd one, so that new users alternate between plans A and B.
+        public int? UserType { get; set; }
         public Action<string> Log { get; set; } = line => UnityEngine.Debug.Log(line);
 
         // The data next to the program: ServerData/ and Resources/Json/.
@@ -124,7 +125,8 @@ namespace Server
                     Log("[Server] geoip: " + Country);
                     return JsonConvert.SerializeObject(new { countryName = Country });
                 case "insertrow":
-                    return Data(new { user_id = UserId(Get(q, "device_id")), utype = UserType, tag = "" });
+                    string id = UserId(Get(q, "device_id"));
+                    return Data(new { user_id = id, utype = UserType ?? 2 + int.Parse(id) % 2, tag = "" });
                 case "getnewconfig":
                     return Data(new { content = Bundled("AdsNewConfigure") });
                 case "getconf":
