@@ -2,9 +2,9 @@ using System.Linq;
 using Player;
 using Xunit;
 
-// Today's English daily from the server stand-in: pan POCKET; TOP runs down from (5,2), POKE down from (0,0), POET
-// across row 2 from (2,2), COPE down from (2,0), POCKET across row 0; bees on (5,2), (2,2) and (2,0); KEPT is an extra
-// word. Five words give five steps.
+// Today's English daily, the list's first as TestGame's server dates it: pan POCKET; TOP runs down from (5,2), POKE
+// down from (0,0), POET across row 2 from (2,2), COPE down from (2,0), POCKET across row 0; bees on (5,2), (2,2) and
+// (2,0); KEPT is an extra word. Five words give five steps.
 public class DailyTests
 {
     // A player past the daily's start level, who has done the bee tutorial (TutorialTests has it), opens the daily

@@ -28,9 +28,9 @@ public static class TestGame
 
     public static GamePlayer Start(string data, string country = "United States")
     {
-        // Every user of type 2 (ad plan A), not split between the plans by their ids.
+        // Every user of type 2 (ad plan A), not split between the plans by their ids; today's daily the first one.
         if (server == null)
-            server = new LocalServer { UserType = 2 };
+            server = new LocalServer { UserType = 2, DailyFrom = DateTime.Today };
         server.Country = country;
         GamePlayer game = new GamePlayer();
         Assert.Equal("", game.Start(new PlayerOptions { Data = data, Server = server.Url, Log = TextWriter.Null }));

@@ -33,6 +33,8 @@ namespace Server
         // The user type handed to new and known users alike; an odd one puts them on ad plan B. Unset, it follows the
         // user id: 2 for an even id, 3 for an odd one, so that new users alternate between plans A and B.
         public int? UserType { get; set; }
+        // The day the first bundled daily puzzle falls on (see Dailies).
+        public DateTime? DailyFrom { get; set; }
         public Action<string> Log { get; set; } = line => UnityEngine.Debug.Log(line);
 
         // The data next to the program: ServerData/ and Resources/Json/.
@@ -171,14 +173,17 @@ namespace Server
             return levels.ToString(Formatting.None);
         }
 
-        // The bundled daily bodies, dated from today on.
+        // The bundled daily bodies, dated from today on: a date gets the one as many places after the first as the
+        // date is days after DailyFrom (unset, the first one's own date), the list starting over past its end.
         string Dailies(string language)
         {
             JArray pool = JArray.Parse(Bundled("DailyDictionary" + packSuffix[language]));
+            DateTime from = DailyFrom ?? DateTime.Parse(((string)pool[0]).Substring(0, 10), CultureInfo.InvariantCulture);
+            int days = (DateTime.Today - from).Days;
             JArray dated = new JArray();
             for (int i = 0; i < pool.Count; i++)
             {
-                string level = (string)pool[i];
+                string level = (string)pool[((days + i) % pool.Count + pool.Count) % pool.Count];
                 dated.Add(Today(i) + level.Substring(level.IndexOf('%')));
             }
             return dated.ToString(Formatting.None);
