@@ -98,7 +98,7 @@ public class ServerTests
         Assert.Equal(new[] { 1, 2, 3 }, AndroidNotificator.Scheduled.Select(n => n.Id).OrderBy(x => x));
         Assert.Contains("ART", AndroidNotificator.Scheduled.Single(n => n.Id == 1).Content);
 
-        UnlockScreenReceiver.TakeHints(2);
+        game.Run("window 2");
         game.Run("resume");
         Assert.Equal("Coins: 250\n", game.Run("prefs Coins"));
         Assert.Equal("WindowHint: 2\n", game.Run("prefs WindowHint"));

@@ -23,7 +23,8 @@ namespace Player
     }
 
     // Commands, one a line: wait S, screen, tap Type.Method [text], drag LETTERS, key escape, pause, resume, quit,
-    // prefs KEY. Run returns what the command prints, followed by the exceptions the engine logged meanwhile.
+    // prefs KEY, window N (the user takes N hints in the lock-screen window). Run returns what the command prints,
+    // followed by the exceptions the engine logged meanwhile.
     public partial class GamePlayer
     {
         const int FramesPerSecond = 45;
@@ -110,6 +111,9 @@ namespace Player
                     break;
                 case "prefs":
                     output = Prefs(arg);
+                    break;
+                case "window":
+                    com.calrilio.window.UnlockScreenReceiver.TakeHints(int.Parse(arg));
                     break;
                 default:
                     output = "unknown command: " + words[0] + "\n";
