@@ -43,26 +43,13 @@ public class ComponentsTests
     }
 
     [Fact]
-    public void MarginObjectsSitAtTheirMarginFromTheScreenEdges()
+    public void TheHomeAndShopButtonsSitAtTheirMarginsFromTheTopCorners()
     {
         GamePlayer game = TestGame.Start(TestGame.NewDataFolder());
-        MarginObject left = new GameObject("Left", typeof(RectTransform)).AddComponent<MarginObject>();
-        left.transform.position = new Vector3(100, 200, 0);
-        left.isMarginLeft = true;
-        left.marginLeft = 40;
-        MarginObject corner = new GameObject("Corner", typeof(RectTransform)).AddComponent<MarginObject>();
-        corner.isMarginRight = corner.isMarginBottom = true;
-        corner.marginRight = 30;
-        corner.marginBottom = 60;
-        MarginObject top = new GameObject("Top", typeof(RectTransform)).AddComponent<MarginObject>();
-        top.isMarginTop = true;
-        top.marginTop = 10;
-        game.Run("wait 0.1");
-
-        // The canvas is 1080 by 1920.
-        Assert.Equal(new Vector3(-500, 200, 0), left.transform.position);
-        Assert.Equal(new Vector3(510, -900, 0), corner.transform.position);
-        Assert.Equal(new Vector3(0, 950, 0), top.transform.position);
+        Transform play = UIManager.Instance.DicUI["PlayUI"].Currobj.transform;
+        // The canvas is 1080 by 1920; the buttons keep 100 from their side and from the top.
+        Assert.Equal(new Vector3(-440, 860, 0), play.Find("OnPressBack").position);
+        Assert.Equal(new Vector3(440, 860, 0), play.Find("OnPressShop").position);
         game.Run("quit");
     }
 

@@ -123,6 +123,13 @@ namespace Player
             gotit.gameObject.AddComponent<Image>();
             BeeRow(ui.BeeManagerScript);
             TutorialLayer(ui, tutorial);
+            // The Home and Shop buttons keep to the screen's top-left and top-right corners.
+            MarginObject home = ui.Currobj.transform.Find("OnPressBack").gameObject.AddComponent<MarginObject>();
+            home.isMarginLeft = home.isMarginTop = true;
+            home.marginLeft = home.marginTop = 100;
+            MarginObject shop = ui.Currobj.transform.Find("OnPressShop").gameObject.AddComponent<MarginObject>();
+            shop.isMarginRight = shop.isMarginTop = true;
+            shop.marginRight = shop.marginTop = 100;
             // The free-hint icon is pressed where it shows, and hidden until a reward video is loaded.
             FreeCoins free = ui.FreeCoinsScript;
             free.transform.Find("OnPressFreeHitAdsHandler").SetParent(free.AdsAni.transform, false);
