@@ -46,9 +46,9 @@ public class ComponentsTests
     public void TheHomeAndShopButtonsSitAtTheirMarginsFromTheTopCorners()
     {
         GamePlayer game = TestGame.Start(TestGame.NewDataFolder());
-        Transform play = UIManager.Instance.DicUI["PlayUI"].Currobj.transform;
+        Transform play = UIManager.Instance.DicUI["PlayUI"].transform;
         // The canvas is 1080 by 1920; the buttons keep 100 from their side and from the top.
-        Assert.Equal(new Vector3(-440, 860, 0), play.Find("OnPressBack").position);
+        Assert.Equal(new Vector3(-440, 860, 0), play.Find("Currobj/OnPressBack").position);
         Assert.Equal(new Vector3(440, 860, 0), play.Find("OnPressShop").position);
         game.Run("quit");
     }
