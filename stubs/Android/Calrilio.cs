@@ -9,11 +9,9 @@ namespace com.calrilio.notification
         public class Notification
         {
             public int Id;
-            public string ProductName;
             public string Title;
             public string Content;
             public int DelaySeconds;
-            public bool DailyLoop;
         }
 
         public static List<Notification> Scheduled = new List<Notification>();
@@ -26,7 +24,7 @@ namespace com.calrilio.notification
         public static void ShowNotification(int id, string productName, string title, string content, int delaySeconds, bool dailyLoop)
         {
             Scheduled.RemoveAll(n => n.Id == id);
-            Scheduled.Add(new Notification { Id = id, ProductName = productName, Title = title, Content = content, DelaySeconds = delaySeconds, DailyLoop = dailyLoop });
+            Scheduled.Add(new Notification { Id = id, Title = title, Content = content, DelaySeconds = delaySeconds });
             Debug.Log("[Notify] " + id + " in " + delaySeconds + "s" + (dailyLoop ? " daily" : "") + ": " + title + " / " + content);
         }
 
@@ -54,14 +52,12 @@ namespace com.calrilio.window
         }
 
         public static List<WindowTip> Scheduled = new List<WindowTip>();
-        public static int MaxTimes;
         public static int Hints;
         public static bool Enabled;
 
         public static void Reset()
         {
             Scheduled.Clear();
-            MaxTimes = 0;
             Hints = 0;
             Enabled = false;
         }
@@ -83,9 +79,9 @@ namespace com.calrilio.window
             com.unity3d.player.UnityPlayer.UnitySendMessage("AndroidNotificationListener", "AddHint", hints.ToString());
         }
 
+        // The window's daily cap is the Java side's; nothing here counts the windows shown.
         public static void SaveMaxTimes(int times)
         {
-            MaxTimes = times;
         }
 
         public static int GetHintsAndResetIt()
