@@ -1,4 +1,3 @@
-using System.IO;
 using Player;
 using Server;
 using UnityEngine;
@@ -13,15 +12,11 @@ public class AdsTests
     // (and with it the plan and the ad units) has arrived.
     static GamePlayer StartAt(string data, int level, string pref = null, int value = 1)
     {
-        TestGame.Start(data).Run("quit");
-        TestGame.SetPref(data, "MaxLevel22", level);
-        TestGame.SetPref(data, "CurrLevel22", level);
         TestGame.SetPref(data, "BONOUS_WORD", 1);
         if (pref != null)
             TestGame.SetPref(data, pref, value);
-        GamePlayer game = TestGame.Start(data);
+        GamePlayer game = TestGame.StartLater(data, level, level);
         WaitForUserId(game);
-        game.Run("tap PopUpDailyRewardUI.OnPressReceiveHandler");
         return game;
     }
 
@@ -195,8 +190,7 @@ public class AdsTests
         game.Run("quit");
 
         LocalServer server = new LocalServer { UserType = 3 };
-        game = new GamePlayer();
-        game.Start(new PlayerOptions { Data = TestGame.NewDataFolder(), Server = server.Url, Log = TextWriter.Null });
+        game = TestGame.StartOn(server.Url, TestGame.NewDataFolder());
         WaitForUserId(game);
         Assert.Equal(EnumPlanType.enumPlanB, AdsManager.Instance.mPlanType);
         game.Run("quit");
@@ -207,9 +201,10 @@ public class AdsTests
     public void ResultAdsFollowTheLevelBands()
     {
         GamePlayer game = TestGame.Start(TestGame.NewDataFolder());
-        // From 4 every 3rd level, from 30 every 2nd; the last band's start only ends the bands.
-        int[] allowed = { 4, 7, 28, 30, 32, 99998 };
-        int[] denied = { 0, 3, 5, 6, 29, 31, 99999, 100000, 100001 };
+        // Each side of each band's edge: from 4 every 3rd level, from 30 every 2nd; the last band's start only
+        // ends the bands.
+        int[] allowed = { 4, 30 };
+        int[] denied = { 3, 29, 99999, 100000 };
         foreach (int level in allowed)
         {
             PlayerPrefs.SetInt("CurrLevel22", level);

@@ -11,11 +11,8 @@ public class DailyTests
     // from the main menu, the day's login reward claimed first.
     static GamePlayer OpenDaily(string data)
     {
-        TestGame.Start(data).Run("quit");
-        TestGame.SetPref(data, "MaxLevel22", DailyController.DAILY_START_LEVEL);
         TestGame.SetPref(data, "DAILY_BEE", 1);
-        GamePlayer game = TestGame.Start(data);
-        game.Run("tap PopUpDailyRewardUI.OnPressReceiveHandler");
+        GamePlayer game = TestGame.StartLater(data, DailyController.DAILY_START_LEVEL);
         Assert.Equal("", game.Run("tap MainUI.OnPressDailyHanlder"));
         return game;
     }

@@ -21,11 +21,7 @@ public class LevelSelectTests
     // A later launch, on the four stages of the cached pack: the main menu, its daily reward, then play.
     static GamePlayer OpenListLater(int maxLevel)
     {
-        string data = TestGame.NewDataFolder();
-        TestGame.Start(data).Run("quit");
-        TestGame.SetPref(data, "MaxLevel22", maxLevel);
-        GamePlayer game = TestGame.Start(data);
-        game.Run("tap PopUpDailyRewardUI.OnPressReceiveHandler");
+        GamePlayer game = TestGame.StartLater(TestGame.NewDataFolder(), maxLevel);
         game.Run("tap MainUI.OnPressPlayHanlder");
         Assert.Equal("", game.Run("tap PlayUI.OnPressLevelList"));
         return game;

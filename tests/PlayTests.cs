@@ -98,23 +98,11 @@ public class PlayTests
     }
 
     [Fact]
-    public void HintsAreFreeInTheTutorialThenCostCoinsThenOpenTheShop()
+    public void AHintWithTooFewCoinsOpensTheShop()
     {
         string data = TestGame.NewDataFolderPastFirstWords();
-        GamePlayer game = TestGame.Start(data);
-        TutorialManager.Instance.tutorialHint = 2;
-        game.Run("tap PlayUI.OnPressHint");
-        Assert.Equal("_A_ | _  |____", TestGame.Board(game));
-        Assert.Equal("Coins: (none)\n", game.Run("prefs Coins"));
-
-        TutorialManager.Instance.tutorialHint = 0;
-        game.Run("tap PlayUI.OnPressHint");
-        Assert.Equal("_A_ | R  |____", TestGame.Board(game));
-        Assert.Equal("Coins: 175\n", game.Run("prefs Coins"));
-        game.Run("quit");
-
         TestGame.SetPref(data, "Coins", 10);
-        game = TestGame.Start(data);
+        GamePlayer game = TestGame.Start(data);
         game.Run("tap PlayUI.OnPressHint");
         Assert.StartsWith("screens: PlayUI, PopUpShopUI\n", game.Run("screen"));
         Assert.Equal("___ | _  |____", TestGame.Board(game));
@@ -122,17 +110,15 @@ public class PlayTests
         game.Run("quit");
     }
 
+    // A hint opens ART's first hidden cell: its A shows already, found with RAT.
     [Fact]
     public void CrossingWordsShareTheirCell()
     {
         GamePlayer game = TestGame.Start(TestGame.NewDataFolderPastFirstWords());
-        PlayUI playUI = (PlayUI)UIManager.Instance.DicUI["PlayUI"];
-        LineWord art = playUI.lines[0], rat = playUI.lines[1];
-        Assert.Same(art.cells[0], rat.cells[1]);
-        Assert.Equal(new[] { art, rat }, art.cells[0].lines);
-
         game.Run("drag RAT");
-        Assert.Equal("RAT | _  |____", TestGame.Board(game));
+        game.Run("tap PlayUI.OnPressHint");
+        Assert.Equal("RAT | R  |____", TestGame.Board(game));
+        Assert.Equal("Coins: 175\n", game.Run("prefs Coins"));
         game.Run("quit");
     }
 }

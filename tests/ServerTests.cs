@@ -56,8 +56,7 @@ public class ServerTests
         game.Run("quit");
 
         TestGame.SetPref(data, "CurrLevel22", 15);
-        game = new GamePlayer();
-        Assert.Equal("", game.Start(new PlayerOptions { Data = data, Server = "http://127.0.0.1:9", Log = TextWriter.Null }));
+        game = TestGame.StartOn("http://127.0.0.1:9", data);
         Assert.Equal(18, DictionaryManager.Instance.UseDictionaryList.Count);
         Assert.Contains("pan: ", game.Run("screen"));
         Assert.Equal("ACEMR", new string(GameLevelController.Instance.curGameLevel.word.OrderBy(c => c).ToArray()));

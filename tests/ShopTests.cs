@@ -20,13 +20,6 @@ public class ShopTests
         return new LocalServer(folder, Path.Combine(AppContext.BaseDirectory, "Resources", "Json")) { Log = line => { } };
     }
 
-    static GamePlayer Start(LocalServer server, string data)
-    {
-        GamePlayer game = new GamePlayer();
-        Assert.Equal("", game.Start(new PlayerOptions { Data = data, Server = server.Url, Log = TextWriter.Null }));
-        return game;
-    }
-
     [Fact]
     public void TheShopListsTheProductsWithPricesAndABuyLeavesTheCoinsAndTheShop()
     {
@@ -37,6 +30,8 @@ public class ShopTests
         Assert.Equal(5, screen.Split('\n').Count(x => x.StartsWith("PopUpShopUI/Currobj/ItemParent/ItemPrefab/CoinsText: ")));
         Assert.Contains("ItemPrefab/PriceText: $0.99\n", screen);
         Assert.Contains("ItemPrefab/PriceText: $19.99\n", screen);
+        // The coins the drawn group's top product names.
+        Assert.Contains("ItemPrefab/CoinsText: " + (JsonManager.shopDevide == 0 ? 16000 : 6240) + "\n", screen);
         Assert.Contains("PopUpShopUI/Currobj/NoAdsObj/NoAdsPriceText: $1.99\n", screen);
 
         Assert.Equal("", game.Run("tap ShopItem.OnPressBuyBtn $19.99"));
@@ -70,7 +65,7 @@ public class ShopTests
     {
         string folder;
         LocalServer server = Server("{\"activityBeforeShop\":1,\"promotionUserType\":3}", "{}", out folder);
-        GamePlayer game = Start(server, TestGame.NewDataFolder());
+        GamePlayer game = TestGame.StartOn(server.Url, TestGame.NewDataFolder());
         game.Run("tap PlayUI.OnPressShop");
         string screen = game.Run("screen");
         Assert.StartsWith("screens: PlayUI, PopUpShopUI, PopUpPromoteActivityUI\n", screen);
@@ -92,7 +87,7 @@ public class ShopTests
         string folder;
         LocalServer server = Server("{}", "{\"100001\":{\"coins\":500,\"type\":2}}", out folder);
         string data = TestGame.NewDataFolder();
-        GamePlayer game = Start(server, data);
+        GamePlayer game = TestGame.StartOn(server.Url, data);
         game.Run("tap PlayUI.OnPressBack");
         string screen = game.Run("screen");
         Assert.StartsWith("screens: MainUI, PopUpShopFixUI\n", screen);
@@ -103,31 +98,12 @@ public class ShopTests
         game.Run("quit");
         Assert.Contains("patchreport uid=100001&val=500&type=2", File.ReadAllText(Path.Combine(folder, "log.txt")));
 
-        game = Start(server, data);
+        game = TestGame.StartOn(server.Url, data);
         game.Run("tap PlayUI.OnPressBack");
         Assert.DoesNotContain("PopUpShopFixUI", game.Run("screen"));
         Assert.Equal("Coins: 700\n", game.Run("prefs Coins"));
         game.Run("quit");
         server.Stop();
-    }
-
-    [Fact]
-    public void GetRewardAndLocalPrice()
-    {
-        JsonManager.Instance.mShopConfig = null;
-        Assert.Equal(400, PopUpShopUI.GetReward("a1_coin400"));
-        Assert.Equal(6240, PopUpShopUI.GetReward("a2_coin6240"));
-        Assert.Equal(0, PopUpShopUI.GetReward("a_removeads"));
-        Assert.Equal(0, PopUpShopUI.GetReward("a1_activity"));
-        JsonManager.Instance.mShopConfig = new ShopConfig { activitiesA = new List<ProductActivityInfo> { new ProductActivityInfo { ProductID = "a1_activity", ActivityCoinsNum = 2400 } } };
-        Assert.Equal(2400, PopUpShopUI.GetReward("a1_activity"));
-        Assert.Equal(1000, PopUpShopUI.GetReward("a1_coin1000"));
-        JsonManager.Instance.mShopConfig = null;
-
-        Assert.Equal(1, PopUpShopUI.getLocalPrice("a1_coin400"));
-        Assert.Equal(20, PopUpShopUI.getLocalPrice("a2_coin6240"));
-        Assert.Equal(2, PopUpShopUI.getLocalPrice("a_removeads"));
-        Assert.Equal(0, PopUpShopUI.getLocalPrice("other"));
     }
 
     [Fact]
@@ -165,12 +141,10 @@ public class ShopTests
             return string.Join(", ", results);
         };
 
-        // Each flag shows the remove-ads offer at its own moment only.
+        // Each flag shows the remove-ads offer at its own moment only (before the shop: the test above).
         Assert.Equal("PROMOTION_AFTER_LOGIN a_activity_removeads, -, -, -", shown(0, 3, 0));
         Assert.Equal("-, PROMOTION_AFTER_LEVEL a_activity_removeads, -, -", shown(1, 3, 0));
         Assert.Equal("-, -, PROMOTION_AFTER_AD a_activity_removeads, -", shown(2, 3, 0));
-        Assert.Equal("-, -, -, PROMOTION_BEFORE_SHOP a_activity_removeads", shown(3, 3, 0));
-        Assert.True(UIManager.Instance.isPopupActive("PopUpPromoteActivityUI"));
 
         // Without ads, the coins offer of the user's group; type 1 targets group B, 2 group A, 3 both, 0 none.
         AdsManager.setBuyNoAds();

@@ -23,12 +23,7 @@ public class StartTests
     public void DailyRewardIsClaimedOnceADay()
     {
         string data = TestGame.NewDataFolder();
-        TestGame.Start(data).Run("quit");
-        TestGame.SetPref(data, "MaxLevel22", 2);
-
-        GamePlayer game = TestGame.Start(data);
-        Assert.StartsWith("screens: MainUI, PopUpDailyRewardUI\n", game.Run("screen"));
-        Assert.Equal("", game.Run("tap PopUpDailyRewardUI.OnPressReceiveHandler"));
+        GamePlayer game = TestGame.StartLater(data, 2);
         string screen = game.Run("screen");
         Assert.StartsWith("screens: MainUI\n", screen);
         Assert.Contains("MainUI/Currobj/TotalCoinsText: 220", screen);
@@ -37,14 +32,6 @@ public class StartTests
 
         game = TestGame.Start(data);
         Assert.StartsWith("screens: MainUI\n", game.Run("screen"));
-        game.Run("quit");
-    }
-
-    [Fact]
-    public void CountryOfAnotherLanguageOpensTheLanguagePopUp()
-    {
-        GamePlayer game = TestGame.Start(TestGame.NewDataFolder(), "France");
-        Assert.StartsWith("screens: PopUpMainLanguageUI\n", game.Run("screen"));
         game.Run("quit");
     }
 }

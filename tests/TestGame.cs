@@ -32,20 +32,27 @@ public static class TestGame
         if (server == null)
             server = new LocalServer { UserType = 2, DailyFrom = DateTime.Today };
         server.Country = country;
+        return StartOn(server.Url, data);
+    }
+
+    // A player on another server than TestGame's own.
+    public static GamePlayer StartOn(string url, string data)
+    {
         GamePlayer game = new GamePlayer();
-        Assert.Equal("", game.Start(new PlayerOptions { Data = data, Server = server.Url, Log = TextWriter.Null }));
+        Assert.Equal("", game.Start(new PlayerOptions { Data = data, Server = url, Log = TextWriter.Null }));
         return game;
     }
 
     // A returning player: a first start caches the server's pack (the bundled 15 levels and 3 more), then a later
-    // start with MaxLevel22 and CurrLevel22 set, on the main menu with today's reward claimed.
+    // start with MaxLevel22 and CurrLevel22 set, on the main menu with today's reward claimed. Prefs set before
+    // stay.
     public static GamePlayer StartLater(string data, int maxLevel, int currLevel = 0)
     {
         Start(data).Run("quit");
         SetPref(data, "MaxLevel22", maxLevel);
         SetPref(data, "CurrLevel22", currLevel);
         GamePlayer game = Start(data);
-        game.Run("tap PopUpDailyRewardUI.OnPressReceiveHandler");
+        Assert.Equal("", game.Run("tap PopUpDailyRewardUI.OnPressReceiveHandler"));
         return game;
     }
 
