@@ -128,7 +128,7 @@ namespace Server
                     return JsonConvert.SerializeObject(new { countryName = Country });
                 case "insertrow":
                     string id = UserId(Get(q, "device_id"));
-                    return Data(new { user_id = id, utype = UserType ?? 2 + int.Parse(id) % 2, tag = "" });
+                    return Data(new { user_id = id, utype = UserType ?? (2 + int.Parse(id) % 2), tag = "" });
                 case "getnewconfig":
                     return Data(new { content = Bundled("AdsNewConfigure") });
                 case "getconf":
