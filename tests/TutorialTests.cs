@@ -42,13 +42,19 @@ public class TutorialTests
         game.Run("quit");
     }
 
-    [Fact]
-    public void TheHintTutorialGivesTwoFreeHintsAndTakesThemBackWhenItEnds()
+    // A new player on level 3, where the hint tutorial shows.
+    static GamePlayer StartOnLevel3()
     {
         string data = TestGame.NewDataFolder();
         TestGame.SetPref(data, "MaxLevel22", 2);
         TestGame.SetPref(data, "CurrLevel22", 2);
-        GamePlayer game = TestGame.Start(data);
+        return TestGame.Start(data);
+    }
+
+    [Fact]
+    public void TheHintTutorialGivesTwoFreeHintsAndTakesThemBackWhenItEnds()
+    {
+        GamePlayer game = StartOnLevel3();
         Assert.Equal("Stuck? A hint reveals a letter, or shuffle the letters.", Title(game));
         Assert.Equal(2, TutorialManager.Instance.tutorialHint);
 
@@ -61,10 +67,7 @@ public class TutorialTests
         game.Run("quit");
 
         // Left for the menu and entered again, it grants the two once.
-        data = TestGame.NewDataFolder();
-        TestGame.SetPref(data, "MaxLevel22", 2);
-        TestGame.SetPref(data, "CurrLevel22", 2);
-        game = TestGame.Start(data);
+        game = StartOnLevel3();
         game.Run("tap PlayUI.OnPressBack");
         game.Run("tap PopUpDailyRewardUI.OnPressReceiveHandler");
         game.Run("tap MainUI.OnPressPlayHanlder");
@@ -74,10 +77,7 @@ public class TutorialTests
         game.Run("quit");
 
         // Leaving it with "got it" takes them back too.
-        data = TestGame.NewDataFolder();
-        TestGame.SetPref(data, "MaxLevel22", 2);
-        TestGame.SetPref(data, "CurrLevel22", 2);
-        game = TestGame.Start(data);
+        game = StartOnLevel3();
         game.Run("tap TutorialManager.OnPressGotitButton");
         Assert.Null(Title(game));
         Assert.Equal(0, TutorialManager.Instance.tutorialHint);
