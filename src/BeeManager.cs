@@ -100,17 +100,17 @@ public class BeeManager : MonoBehaviour
     {
         ClearBeeAwayList.Add(cell);
 
-        iTween.MoveTo(cell.BeeAni.gameObject, iTween.Hash("position", Node[NodeIndex].transform.localPosition, "time", 3f, "isLocal", true, "oncomplete", "ClearBeeCallBack", "oncompletetarget", this.gameObject));
-        // Each clear uses the next node; NodeIndex is reset only in ShowBeeFlyAni, so more clears
-        // than nodes without a reset will run past Node.
+        iTween.MoveTo(cell.BeeAni.gameObject, iTween.Hash("position", Node[NodeIndex % Node.Count].transform.localPosition, "time", 3f, "isLocal", true, "oncomplete", "ClearBeeCallBack", "oncompletetarget", this.gameObject));
+        // Each clear uses the next node, going round the nodes; ShowBeeFlyAni starts them again.
         NodeIndex++;
     }
 
     void ClearBeeCallBack()
     {
-        // This expects callbacks to arrive in the order the moves started, pairing the latest
-        // index with the latest cell added.
-        ClearBeeAwayList[NodeIndex - 1].hideDailyIcon();
+        // Every move takes the same time, so the callbacks arrive in the order the moves started:
+        // each one hides the earliest cell still flying.
+        ClearBeeAwayList[0].hideDailyIcon();
+        ClearBeeAwayList.RemoveAt(0);
     }
 
     float delta = 72;

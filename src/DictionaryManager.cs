@@ -315,19 +315,19 @@ public class DictionaryManager
 		}
 
 		//extraWords
-		if (!string.IsNullOrEmpty(ss2[extraWordIndex])) {
+		if (ss2.Length > extraWordIndex && !string.IsNullOrEmpty(ss2[extraWordIndex])) {
 			gl.extraWordsList = new List<string> (ss2 [extraWordIndex].Split ('|'));
 		} else {
 			gl.extraWordsList = new List<string>();
 		}
 
 		//isHaveMarkWord
-	    if (ss2.Length >= 4) {
+	    if (ss2.Length > haveMarkIndex) {
 	        int.TryParse(ss2[haveMarkIndex], out gl.HaveMarkWord);
 	    }
 
 		//dailyPuzzle posList
-		if (ss2.Length >= 5 && !string.IsNullOrEmpty(ss2[dailyPosIndex])) {
+		if (ss2.Length > dailyPosIndex && !string.IsNullOrEmpty(ss2[dailyPosIndex])) {
 			// Only a non-empty position field marks the level as a daily puzzle.
 			gl.bDailyPuzzle = true;
 			string[] posSs = ss2[dailyPosIndex].Split('|');

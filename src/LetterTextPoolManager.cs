@@ -72,6 +72,7 @@ public class LetterTextPoolManager
         letterText.Ani.StopPlayback();
         letterText.Text.SetColorAlpha(1);
         letterText.CanBeTouch = true;
+        letterText.Mask.SetColorAlpha(0);
         letterText.ShowMask = false;
         letterText.Text.transform.localScale = Vector3.one;
         unUsedGameObjectList.Enqueue(gameObject);

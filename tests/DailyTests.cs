@@ -103,14 +103,80 @@ public class DailyTests
         Assert.EndsWith(": 0", Steps(game));
         Assert.Equal("bees: waiting , caught 1", Bees(game));
 
-        // The words over the bees' cells catch nothing now; the pass pays the one bee.
+        // The words over the bees' cells catch nothing now, and the bees flown away are gone; the pass pays the one
+        // bee.
         foreach (string word in new[] { "POET", "COPE", "POCKET" })
             game.Run("drag " + word);
         Assert.Equal("bees: waiting , caught 1", Bees(game));
+        PlayUI ui = (PlayUI)UIManager.Instance.DicUI["PlayUI"];
+        Assert.DoesNotContain(ui.lines.SelectMany(x => x.cells), x => x.BeeAni.gameObject.activeSelf);
         game.Run("wait 6");
         string screen = game.Run("screen");
         Assert.Contains("PopupLevelPassUI/Currobj/BeeNumText: x1\n", screen);
         Assert.Contains("PopupLevelPassUI/Currobj/BeeCoinsText: +10\n", screen);
+        game.Run("quit");
+    }
+
+    // A player who chose German on the first launch: the second gets today's German daily from the server, and
+    // English's is kept from the first. The English daily's three bees fly away after the German daily's three, to
+    // the same five places in turn. Two letters of a pan never make a word.
+    [Fact]
+    public void BeesFlyAwayInTheDailiesOfTwoLanguagesOneAfterTheOther()
+    {
+        string data = TestGame.NewDataFolder();
+        GamePlayer game = TestGame.Start(data);
+        game.Run("tap PlayUI.OnPressBack");
+        game.Run("tap MainUI.OnPressLanguage");
+        game.Run("tap PopUpMainLanguageUI.OnPressGerman Deutsch");
+        game.Run("quit");
+        TestGame.SetPref(data, "MaxLevel33", DailyController.DAILY_START_LEVEL);
+        game = OpenDaily(data);
+        string word = Pan.instance.letterTexts[0].letter + Pan.instance.letterTexts[1].letter;
+        for (int i = 0; i < 5; i++)
+            game.Run("drag " + word);
+        Assert.Equal("bees: waiting , caught 0", Bees(game));
+        game.Run("wait 2");
+        game.Run("tap PlayUI.OnPressBack");
+        game.Run("tap MainUI.OnPressLanguage");
+        game.Run("tap PopUpMainLanguageUI.OnPressEnglish English");
+        game.Run("tap MainUI.OnPressDailyHanlder");
+        Assert.Equal("bees: waiting 5&2 2&2 2&0, caught 0", Bees(game));
+        foreach (string tried in new[] { "ECO", "TEC", "CEP", "OCK", "KOP" })
+            Assert.Equal("", game.Run("drag " + tried));
+        Assert.Equal("bees: waiting , caught 0", Bees(game));
+        game.Run("quit");
+    }
+
+    // The daily's pan has two letters more than level 1's; masked while its pass pop-up showed, they wait in the
+    // pool until level 2 and come back unmasked.
+    [Fact]
+    public void LettersOfTheDailyUsedAgainOnALaterLevelAreNotMasked()
+    {
+        GamePlayer game = OpenDaily(TestGame.NewDataFolder());
+        foreach (string word in new[] { "TOP", "POKE", "POET", "COPE", "POCKET" })
+            game.Run("drag " + word);
+        game.Run("wait 6");
+        game.Run("tap PopupLevelPassUI.OnPressNextLevel");
+        game.Run("tap PopUpFreeHintsUI.OnpressNoHandler");
+        foreach (string word in new[] { "ART", "RAT", "STAR" })
+            game.Run("drag " + word);
+        game.Run("wait 5");
+        game.Run("tap PopupLevelPassUI.OnPressNextLevel");
+        Assert.Equal("ENOT", TestGame.Pan(game));
+        Assert.All(Pan.instance.letterTexts, x => Assert.Equal(0f, x.Mask.color.a));
+        game.Run("quit");
+    }
+
+    // Daily levels from the server with fewer fields: no bee positions, no mark either.
+    [Fact]
+    public void ADailyLevelWithoutItsLastFieldsIsReadWithoutThem()
+    {
+        GamePlayer game = TestGame.Start(TestGame.NewDataFolder());
+        GameLevel level = DictionaryManager.Instance.DealDictionaryString("2026-12-10%CAT&3&1%CAT&0&0&0%ACT%2", true);
+        Assert.Equal(2, level.HaveMarkWord);
+        Assert.False(level.bDailyPuzzle);
+        level = DictionaryManager.Instance.DealDictionaryString("2026-12-10%CAT&3&1%CAT&0&0&0%ACT", true);
+        Assert.Equal(new[] { "ACT" }, level.extraWordsList);
         game.Run("quit");
     }
 }
