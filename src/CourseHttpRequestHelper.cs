@@ -120,7 +120,7 @@ public class CourseHttpRequestHelper
                 break;
             case HttpRequestType.SHOP_CONFIG:
                 {
-                    string url = "https://service.example/wordcourse/getconf?ctype=4?os=ios";
+                    string url = "https://service.example/wordcourse/getconf?ctype=4&os=ios";
                     var request = (HttpWebRequest)WebRequest.Create(new Uri(url));
                     StartHttpWebRequest(request, shopConfigReadCallback);
                 }
@@ -154,7 +154,8 @@ public class CourseHttpRequestHelper
     /// <summary>
     /// Runs the request asynchronously and calls handler on the response thread, not Unity's main
     /// thread. The handler gets the body text, string.Empty when the async state is not an
-    /// HttpWebRequest, or null when there is no response stream. Callbacks treat null as failure.
+    /// HttpWebRequest, or null when the request fails or there is no response stream. Callbacks
+    /// treat null as failure.
     /// </summary>
     void StartHttpWebRequest(HttpWebRequest request, Action<String> handler, bool needGZip = false)
     {
@@ -172,7 +173,16 @@ public class CourseHttpRequestHelper
                 }
                 return;
             }
-            var response = (HttpWebResponse)req.EndGetResponse (asynchronousResult);
+            HttpWebResponse response;
+            try {
+                response = (HttpWebResponse)req.EndGetResponse (asynchronousResult);
+            } catch (WebException) {
+                // An error status or a failed connection: the handler's failure path runs.
+                if (handler != null) {
+                    handler (null);
+                }
+                return;
+            }
             using (var stream = response.GetResponseStream ()) {
                 Stream finalStreamToRead = stream;
                 if (response.ContentEncoding.ToLower ().Contains ("gzip")) {

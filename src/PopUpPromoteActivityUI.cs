@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using JetBrains.Annotations;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 /// <summary>
@@ -148,8 +149,8 @@ public class PopUpPromoteActivityUI : BaseUI
         index = 0;
         for (int i = 0; i < mainText.Length; i++)
         {
-            // Takes digits and dots only, so a comma decimal ("2,99") stops the number at "2".
-            if (Regex.IsMatch(mainText[i].ToString(), @"^(\d+|\.)$"))
+            // Takes digits, dots and commas.
+            if (Regex.IsMatch(mainText[i].ToString(), @"^(\d+|\.|,)$"))
             {
                 index = i;
             }
@@ -171,12 +172,18 @@ public class PopUpPromoteActivityUI : BaseUI
             restStr = mainText.Substring(index);
         }
         float num = 0;
+        // The last dot or comma is the decimal mark, unless three digits follow it, as in "1,299"
+        // or "1.299", where it groups thousands. The result keeps the store's decimal mark.
+        int mark = money.LastIndexOfAny(new[] { '.', ',' });
+        bool grouping = mark >= 0 && money.Length - mark - 1 == 3;
+        string point = mark < 0 || (grouping ? money[mark] == ',' : money[mark] == '.') ? "." : ",";
+        NumberFormatInfo format = new NumberFormatInfo { NumberDecimalSeparator = point, NumberGroupSeparator = point == "." ? "," : "." };
         // If parsing fails, num stays 0 and "0.00" is returned with the prefix and the rest of the
         // string.
-        if (float.TryParse(money, out num))
+        if (float.TryParse(money, NumberStyles.Number, format, out num))
         {
             num = num / dis;
         }
-        return prefix + (num).ToString("F2") + restStr;
+        return prefix + (num).ToString("F2", format) + restStr;
     }
 }

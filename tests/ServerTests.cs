@@ -56,8 +56,11 @@ public class ServerTests
         game.Run("quit");
 
         TestGame.SetPref(data, "CurrLevel22", 15);
-        game = TestGame.StartOn("http://127.0.0.1:9", data);
+        StringWriter log = new StringWriter();
+        game = TestGame.StartOn("http://127.0.0.1:9", data, log);
         Assert.Equal(18, DictionaryManager.Instance.UseDictionaryList.Count);
+        // With no shop config to be had, billing starts again on the bundled products.
+        Assert.Equal(2, log.ToString().Split('\n').Count(x => x.StartsWith("[Billing] init a1_coin400|")));
         Assert.Contains("pan: ", game.Run("screen"));
         Assert.Equal("ACEMR", new string(GameLevelController.Instance.curGameLevel.word.OrderBy(c => c).ToArray()));
         game.Run("quit");

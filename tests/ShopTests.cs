@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Player;
@@ -11,15 +12,6 @@ using Xunit;
 // a2_coin6240 ($19.99); its one activity, a1_activity, gives 2400 coins for $2.99 instead of $9.99.
 public class ShopTests
 {
-    // A server of its own, on a fresh folder (its first user is 100001), with this shop config change and these fixes.
-    static LocalServer Server(string shopConfig, string shopFixes, out string folder)
-    {
-        folder = TestGame.NewDataFolder();
-        Directory.CreateDirectory(folder);
-        File.WriteAllText(Path.Combine(folder, "server.json"), "{\"country\":\"United States\",\"extraLevels\":{},\"shopConfig\":" + shopConfig + ",\"shopFixes\":" + shopFixes + "}");
-        return new LocalServer(folder, Path.Combine(AppContext.BaseDirectory, "Resources", "Json")) { Log = line => { } };
-    }
-
     [Fact]
     public void TheShopListsTheProductsWithPricesAndABuyLeavesTheCoinsAndTheShop()
     {
@@ -64,7 +56,7 @@ public class ShopTests
     public void AShopConfigThatPromotesBeforeTheShopShowsThePromotionFirst()
     {
         string folder;
-        LocalServer server = Server("{\"activityBeforeShop\":1,\"promotionUserType\":3}", "{}", out folder);
+        LocalServer server = TestGame.Server("{}", "{\"activityBeforeShop\":1,\"promotionUserType\":3}", "{}", out folder);
         GamePlayer game = TestGame.StartOn(server.Url, TestGame.NewDataFolder());
         game.Run("tap PlayUI.OnPressShop");
         string screen = game.Run("screen");
@@ -77,6 +69,31 @@ public class ShopTests
 
         game.Run("tap PopUpPromoteActivityUI.OnPressCloseEvent");
         Assert.StartsWith("screens: PlayUI, PopUpShopUI\n", game.Run("screen"));
+
+        // A store price with a decimal comma: the original price worked out from it keeps the comma, as it does a
+        // dot on a device whose own decimal mark is a comma.
+        com.unity3d.player.UnityPlayer.UnitySendMessage("GoogleZendatoIABEventLisener", "onQueryInventoryFinished", "a1_activity!2,99 €#");
+        game.Run("wait 0.1");
+        UIManager.Instance.Show(UIManager.Instance.PopUpPromoteActivityUIName);
+        screen = game.Run("screen");
+        Assert.Contains("PopUpPromoteActivityUI/Currobj/CoinsObj/CurrPriceText: 2,99 €\n", screen);
+        Assert.Contains("PopUpPromoteActivityUI/Currobj/CoinsObj/OriginalPriceText: 9,97 €\n", screen);
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Assert.Equal("$9.97", PopUpPromoteActivityUI.GetOriPrice("$2.99", 0.3f));
+        CultureInfo.CurrentCulture = culture;
+        game.Run("quit");
+        server.Stop();
+
+        // A player drawn into group B on an earlier launch gets the offer meant for group B.
+        server = TestGame.Server("{}", "{\"activityBeforeShop\":1,\"promotionUserType\":1,\"activitiesA\":[{\"ProductID\":\"a2_activity\",\"Price\":0.99,\"PriceOri\":2.99,\"ActivityDis\":0.33,\"ActivityCoinsNum\":720}]}", "{}", out folder);
+        string data = TestGame.NewDataFolder();
+        TestGame.SetPref(data, "shopDevide", 1);
+        game = TestGame.StartOn(server.Url, data);
+        game.Run("tap PlayUI.OnPressShop");
+        screen = game.Run("screen");
+        Assert.StartsWith("screens: PlayUI, PopUpShopUI, PopUpPromoteActivityUI\n", screen);
+        Assert.Contains("PopUpPromoteActivityUI/Currobj/CoinsObj/CoinsNumText: 720\n", screen);
         game.Run("quit");
         server.Stop();
     }
@@ -85,7 +102,7 @@ public class ShopTests
     public void APendingShopFixIsClaimedOnceOnTheMenuAndReported()
     {
         string folder;
-        LocalServer server = Server("{}", "{\"100001\":{\"coins\":500,\"type\":2}}", out folder);
+        LocalServer server = TestGame.Server("{}", "{}", "{\"100001\":{\"coins\":500,\"type\":2}}", out folder);
         string data = TestGame.NewDataFolder();
         GamePlayer game = TestGame.StartOn(server.Url, data);
         game.Run("tap PlayUI.OnPressBack");

@@ -35,12 +35,22 @@ public static class TestGame
         return StartOn(server.Url, data);
     }
 
-    // A player on another server than TestGame's own.
-    public static GamePlayer StartOn(string url, string data)
+    // A player on another server than TestGame's own, what the game prints going to log if given.
+    public static GamePlayer StartOn(string url, string data, TextWriter log = null)
     {
         GamePlayer game = new GamePlayer();
-        Assert.Equal("", game.Start(new PlayerOptions { Data = data, Server = url, Log = TextWriter.Null }));
+        Assert.Equal("", game.Start(new PlayerOptions { Data = data, Server = url, Log = log ?? TextWriter.Null }));
         return game;
+    }
+
+    // A server of its own, on a fresh folder (its first user is 100001), with these extra levels per language index,
+    // this shop config change and these fixes.
+    public static LocalServer Server(string extraLevels, string shopConfig, string shopFixes, out string folder)
+    {
+        folder = NewDataFolder();
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "server.json"), "{\"country\":\"United States\",\"extraLevels\":" + extraLevels + ",\"shopConfig\":" + shopConfig + ",\"shopFixes\":" + shopFixes + "}");
+        return new LocalServer(folder, Path.Combine(AppContext.BaseDirectory, "Resources", "Json")) { Log = line => { } };
     }
 
     // A returning player: a first start caches the server's pack (the bundled 15 levels and 3 more), then a later

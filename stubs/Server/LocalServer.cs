@@ -99,7 +99,6 @@ namespace Server
             context.Response.Close();
         }
 
-        // "getconf?ctype=4?os=ios" keeps "4?os=ios" as the ctype.
         static Dictionary<string, string> Query(string query)
         {
             Dictionary<string, string> values = new Dictionary<string, string>();
@@ -132,7 +131,11 @@ namespace Server
                 case "getnewconfig":
                     return Data(new { content = Bundled("AdsNewConfigure") });
                 case "getconf":
-                    return Data(new { content = Get(q, "ctype").StartsWith("7") ? Bundled("AdsIdConfigure") : ShopConfig() });
+                    if (Get(q, "ctype") == "4")
+                        return Data(new { content = ShopConfig() });
+                    if (Get(q, "ctype") == "7")
+                        return Data(new { content = Bundled("AdsIdConfigure") });
+                    break;
                 case "querytable":
                     return Data(new { qtype = 0, content = Levels(Get(q, "language")), language = int.Parse(Get(q, "language")), qid = "q" + Get(q, "language") });
                 case "getquestion":
