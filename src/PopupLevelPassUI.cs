@@ -51,7 +51,7 @@ public class PopupLevelPassUI : BaseUI
     public Animator CoinsIconAni;
     public Animator CoinsTextAni;
     public Text TotalText;
-    Vector3 DefalutPos;
+    Vector3[] DefalutPos = new Vector3[5];
 
     #region override
     void Start()
@@ -131,9 +131,8 @@ public class PopupLevelPassUI : BaseUI
                 ScoreLasttime = Time.time;
             }
             // Speed grows with the word count. For example, 10 words gives 5 × 5 = 25 points per
-            // second, so it ends in 0.4 seconds. With fewer than 2 words the rate is 0 and the
-            // count never finishes.
-            int t = (int)((Time.time - ScoreLasttime) * 5 * (WordNum / 2));
+            // second, so it ends in 0.4 seconds, as does a single word at 2.5 points per second.
+            int t = (int)((Time.time - ScoreLasttime) * 5 * (WordNum / 2f));
             ScoreText.gameObject.SetActive(true);
             if (t >= WordNum)
             {
@@ -157,6 +156,7 @@ public class PopupLevelPassUI : BaseUI
             int t = (int)((Time.time - BeeLasttime) * 5);
             if (t >= Beenum)
             {
+                BeeLasttime = -1;
                 BeeNumText.text = "x" + Beenum.ToString();
                 StartCoroutine(WaitBeeNumChangeFInish());
             }
@@ -282,7 +282,7 @@ public class PopupLevelPassUI : BaseUI
         {
             ExtraWordIcons[i].SetActive(true);
             ExtraWordIcons[i].transform.SetParent(ShopTF);
-            DefalutPos = ExtraWordIcons[i].transform.localPosition;
+            DefalutPos[i] = ExtraWordIcons[i].transform.localPosition;
             // The waypoint sits halfway across and 50 units below the coin icon, which gives the
             // path its curve.
             Vector3 middlePoint = new Vector3((-Mathf.Abs(ExtraWordIcons[i].transform.localPosition.x + CoinsIconAni.transform.localPosition.x)) / 2, CoinsIconAni.transform.localPosition.y - 50, 0);
@@ -295,7 +295,7 @@ public class PopupLevelPassUI : BaseUI
 
     void MoveFinish()
     {
-        ExtraWordIcons[ExtraWordIconIndex].transform.localPosition = DefalutPos;
+        ExtraWordIcons[ExtraWordIconIndex].transform.localPosition = DefalutPos[ExtraWordIconIndex];
         ExtraWordIcons[ExtraWordIconIndex].SetActive(false);
         // Only the last arriving icon pays the coins and shows the next button. With a count of 0
         // it never runs, though callers check for that first.

@@ -1,5 +1,6 @@
 using System.Linq;
 using Player;
+using Server;
 using Xunit;
 
 // Level 1 of the English list: pan STAR; ART runs down from (1,0), RAT and STAR across rows 0 and 2; TSAR, SAT
@@ -33,6 +34,26 @@ public class PlayTests
         Assert.Equal("ENOT", TestGame.Pan(game));
         Assert.Equal("_  _|_  _|____|_ _ |  _ ", TestGame.Board(game));
         game.Run("quit");
+    }
+
+    // A server whose pack ends in a level of one word, CAT: its score counts up to the total too.
+    [Fact]
+    public void ALevelOfOneWordCountsItsScoreUp()
+    {
+        string folder;
+        LocalServer server = TestGame.Server("{\"22\":[\"CAT&3&1%CAT&0&0&0%ACT%0\"]}", "{}", "{}", out folder);
+        string data = TestGame.NewDataFolderPastFirstWords();
+        TestGame.StartOn(server.Url, data).Run("quit");
+        TestGame.SetPref(data, "MaxLevel22", 15);
+        TestGame.SetPref(data, "CurrLevel22", 15);
+        GamePlayer game = TestGame.StartOn(server.Url, data);
+        game.Run("tap PopUpDailyRewardUI.OnPressReceiveHandler");
+        game.Run("tap MainUI.OnPressPlayHanlder");
+        game.Run("drag CAT");
+        game.Run("wait 5");
+        Assert.Contains("PopupLevelPassUI/Currobj/ScoreText: 1\n", game.Run("screen"));
+        game.Run("quit");
+        server.Stop();
     }
 
     // STREAM is the last of the server's 18 levels.
