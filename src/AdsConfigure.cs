@@ -49,6 +49,7 @@ public class AdsConfigure
     public class LeavelGameConfigure
     {
         public int cd;
+        public float delayTime;
     }
 
     [Serializable]

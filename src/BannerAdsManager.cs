@@ -34,6 +34,11 @@ public class BannerAdsManager
 	{
 		// Marking loading first makes repeated Load calls no-ops until the load fails.
 		bannerViewLoaded = 0;
+		// The view of a failed load is destroyed before a new one replaces it.
+		if (bannerView != null)
+		{
+			bannerView.Destroy();
+		}
 		bannerView = new BannerView(id, AdSize.Banner, AdPosition.Bottom);
 		AdRequest request = new AdRequest.Builder().Build();
 		bannerView.LoadAd(request);

@@ -50,10 +50,10 @@ public class FacebookAdsBase {
             Debug.Log("NativeAd.AdChoicesImageURL:" + NativeAd.AdChoicesImageURL);
             NativeAdsManager.Instance.Refresh(adType, NativeAd.Title, (NativeAd.Body),
                 NativeAd.Subtitle, NativeAd.SocialContext, NativeAd.CallToAction, null, null);
-            // Both start and exit native ads trigger the GAME_START show request.
+            // Start and exit native ads each ask for their own placement to be shown.
             if (adType==AdsType.GAME_START||adType==AdsType.GAME_EXIT)
             {
-                AdsManager.Instance.ShowAd(AdsType.GAME_START);
+                AdsManager.Instance.ShowAd(adType);
             }
             if (adType==AdsType.GAME_RESULT)
             {

@@ -82,6 +82,8 @@ public class InterstitialAdsManager
 
         if (dic.ContainsKey(adsType))
         {
+            // The ad it replaces may still be loading; destroyed, it raises no load event.
+            dic[adsType].Destroy();
             dic[adsType] = interstitial;
         }else
         {
@@ -97,9 +99,9 @@ public class InterstitialAdsManager
     {
         if (type == AdsType.GAME_EXIT)
         {
-            if (JsonManager.Instance.adsConfigure.gameResult.delayTime != 0)
+            if (JsonManager.Instance.adsConfigure.leavelGame.delayTime != 0)
             {
-                yield return new WaitForSeconds(JsonManager.Instance.adsConfigure.gameResult.delayTime);
+                yield return new WaitForSeconds(JsonManager.Instance.adsConfigure.leavelGame.delayTime);
             }
             AdsManager.Instance.ShowAd(AdsType.GAME_EXIT);
             // The event is logged only once the Facebook SDK is initialized.
@@ -142,8 +144,8 @@ public class InterstitialAdsManager
             if (item.adType == AdsType.GAME_EXIT || item.adType == AdsType.GAME_START)
             {
                 // Runs on UIManager because this class is not a MonoBehaviour and cannot start
-                // coroutines.
-                UIManager.Instance.StartCoroutine(ShowAdsDelay(item.adType));
+                // coroutines, and is queued for the main thread, as load events can arrive off it.
+                UIManager.Instance.AddActionNeedRunInMainThread(() => UIManager.Instance.StartCoroutine(ShowAdsDelay(item.adType)));
             }
         }
 

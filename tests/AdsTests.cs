@@ -148,6 +148,12 @@ public class AdsTests
     {
         GamePlayer game = StartAt(TestGame.NewDataFolder(), 3, "adDivideType", 0);
         Assert.Equal(EnumPlanType.enumPlanB, AdsManager.Instance.mPlanType);
+        // A native exit ad shows as the exit ad once loaded.
+        NativeAdsManager.Instance.LoadAds(AdsType.GAME_EXIT);
+        game.Run("wait 1");
+        Assert.True(Shown(AdsType.GAME_EXIT));
+        game.Run("tap PopupAdsUI.OnPressClose");
+
         NativeAdsManager.Instance.LoadAds(AdsType.GAME_RESULT);
         game.Run("wait 1");
         Assert.True(NativeAdsManager.Instance.IsLoaded(AdsType.GAME_RESULT));

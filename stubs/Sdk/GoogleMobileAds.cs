@@ -48,6 +48,7 @@ namespace GoogleMobileAds.Api
     public class BannerView
     {
         string adUnitId;
+        bool destroyed;
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdOpening;
@@ -61,7 +62,12 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             Debug.Log("[Ads] load banner " + adUnitId);
-            EngineHost.RunOnMainThread(() => { if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty); });
+            EngineHost.RunOnMainThread(() => { if (!destroyed && OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty); });
+        }
+
+        public void Destroy()
+        {
+            destroyed = true;
         }
 
         public void Show()
