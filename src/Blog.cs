@@ -72,8 +72,6 @@ public class Blog
 	public int coin_left_end=0;
 	public long userid=0;
 
-	private byte[] data;
-	
 	private System.Net.HttpWebRequest req;
 
     public float last_start_time;
@@ -183,20 +181,20 @@ public class Blog
 		if (dic!=null) {
 			StringBuilder sb = new StringBuilder();
 			int i = 0;
-			// Pairs are joined as key=value with '&' and no escaping, so {"row": json} becomes the
-			// body row={...}.
+			// Pairs are joined as key=value with '&' and the values form-encoded, so {"row": json}
+			// becomes the body row=%7B...%7D.
 			foreach (KeyValuePair<string, string> pair in dic) {
 				if (i > 0) {
 					sb.Append ("&");
 				}
-				sb.AppendFormat ("{0}={1}", pair.Key, pair.Value);
+				sb.AppendFormat ("{0}={1}", pair.Key, WebUtility.UrlEncode (pair.Value));
 				i++;
 			}
-			data = Encoding.UTF8.GetBytes (sb.ToString ());
+			byte[] data = Encoding.UTF8.GetBytes (sb.ToString ());
 			req.ContentLength = data.Length;
-			// The body bytes live in the data field, which ReadCallback writes once the request
-			// stream opens.
-			req.BeginGetRequestStream (new AsyncCallback(ReadCallback), req);
+			// The body bytes go with this request to ReadCallback, which writes them once the
+			// request stream opens.
+			req.BeginGetRequestStream (result => ReadCallback (result, data), req);
 		}
 	}
 
@@ -217,19 +215,28 @@ public class Blog
                 {
                     sb.Append("&");
                 }
-                sb.AppendFormat("{0}={1}", pair.Key, pair.Value);
+                sb.AppendFormat("{0}={1}", pair.Key, WebUtility.UrlEncode(pair.Value));
                 i++;
             }
-            data = Encoding.UTF8.GetBytes(sb.ToString());
+            byte[] data = Encoding.UTF8.GetBytes(sb.ToString());
             req.ContentLength = data.Length;
             // Same flow as Post, but the response is handled by DailyRewardReadCallback.
-            req.BeginGetRequestStream(new AsyncCallback(PostDailyRewardRequest), req);
+            req.BeginGetRequestStream(result => PostDailyRewardRequest(result, data), req);
         }
     }
      void DailyRewardReadCallback (IAsyncResult asynchronousResult)
     {
         HttpWebRequest myRequest = (HttpWebRequest)asynchronousResult.AsyncState;
-        HttpWebResponse myResponse = (HttpWebResponse)myRequest.EndGetResponse(asynchronousResult);
+        HttpWebResponse myResponse;
+        try
+        {
+            myResponse = (HttpWebResponse)myRequest.EndGetResponse(asynchronousResult);
+        }
+        catch (WebException)
+        {
+            // The stats server is unreachable or answered an error: the row is dropped.
+            return;
+        }
         using (StreamReader httpwebStreamReader = new StreamReader(myResponse.GetResponseStream()))
         {
             string resultString = httpwebStreamReader.ReadToEnd();
@@ -246,14 +253,22 @@ public class Blog
             });
         }
     }
-     void PostDailyRewardRequest(IAsyncResult asynchronousResult)
+     void PostDailyRewardRequest(IAsyncResult asynchronousResult, byte[] data)
     {
         HttpWebRequest myRequest = (HttpWebRequest)asynchronousResult.AsyncState;
-        Stream newStream = myRequest.EndGetRequestStream(asynchronousResult);
+        Stream newStream;
+        try
+        {
+            newStream = myRequest.EndGetRequestStream(asynchronousResult);
+        }
+        catch (WebException)
+        {
+            return;
+        }
 
         newStream.Write(data, 0, data.Length);
         newStream.Close();
-        req.BeginGetResponse(new AsyncCallback(DailyRewardReadCallback), req);
+        myRequest.BeginGetResponse(new AsyncCallback(DailyRewardReadCallback), myRequest);
     }
 
 
@@ -288,10 +303,15 @@ public class Blog
 		
 	}
 	
-	void ReadCallback (IAsyncResult asynchronousResult)
+	void ReadCallback (IAsyncResult asynchronousResult, byte[] data)
 	{
 		HttpWebRequest myRequest = (HttpWebRequest)asynchronousResult.AsyncState;
-		Stream newStream = myRequest.EndGetRequestStream (asynchronousResult);
+		Stream newStream;
+		try {
+			newStream = myRequest.EndGetRequestStream (asynchronousResult);
+		} catch (WebException) {
+			return;
+		}
 		
 		
 		
@@ -302,12 +322,18 @@ public class Blog
 		newStream.Close ();
 		
 		
-		req.BeginGetResponse (new AsyncCallback (BlogReadCallback), req);
+		myRequest.BeginGetResponse (new AsyncCallback (BlogReadCallback), myRequest);
 	}
     void BlogReadCallback (IAsyncResult asynchronousResult)
     {
 		HttpWebRequest myRequest = (HttpWebRequest)asynchronousResult.AsyncState;
-		HttpWebResponse myResponse = (HttpWebResponse)myRequest.EndGetResponse (asynchronousResult);
+		HttpWebResponse myResponse;
+		try {
+			myResponse = (HttpWebResponse)myRequest.EndGetResponse (asynchronousResult);
+		} catch (WebException) {
+			// The stats server is unreachable or answered an error: the row is dropped.
+			return;
+		}
 		using (StreamReader httpwebStreamReader = new StreamReader (myResponse.GetResponseStream ())) {
 			string resultString = httpwebStreamReader.ReadToEnd ();
 			
@@ -334,14 +360,21 @@ public class Blog
 		// may only be used there.
 		UIManager.Instance.AddActionNeedRunInMainThread (() => {
 			HttpWebRequest myRequest = (HttpWebRequest)asynchronousResult.AsyncState;
-			HttpWebResponse myResponse = (HttpWebResponse)myRequest.EndGetResponse (asynchronousResult);
+			HttpWebResponse myResponse;
+			try {
+				myResponse = (HttpWebResponse)myRequest.EndGetResponse (asynchronousResult);
+			} catch (WebException) {
+				// No answer: the country stays unknown until a later launch asks again.
+				return;
+			}
 			using (StreamReader httpwebStreamReader = new StreamReader (myResponse.GetResponseStream ())) {
 				string resultString = httpwebStreamReader.ReadToEnd ();
 				Console.WriteLine (resultString);
 				JsonData root = JsonMapper.ToObject (resultString);
-				// The response must be a JSON object with a countryName field. Caching it means
+				// The response must be a JSON object; a countryName field in it is cached, so
 				// init skips the lookup on later runs.
-				PlayerPrefs.SetString ("country", root ["countryName"].ToString ());
+				if (root.ContainsKey ("countryName"))
+					PlayerPrefs.SetString ("country", root ["countryName"].ToString ());
 				
 				country = PlayerPrefs.GetString ("country");
 			}

@@ -269,7 +269,16 @@ public class Luancher : MonoBehaviour
         UIManager.Instance.AddActionNeedRunInMainThread (() =>
         {
             var httpWebRequest = (HttpWebRequest) asynchronousResult.AsyncState;
-            var webResponse = (HttpWebResponse) httpWebRequest.EndGetResponse (asynchronousResult);
+            HttpWebResponse webResponse;
+            try
+            {
+                webResponse = (HttpWebResponse) httpWebRequest.EndGetResponse (asynchronousResult);
+            }
+            catch (WebException)
+            {
+                // No answer: the country stays unknown, and no language pop-up follows from it.
+                return;
+            }
 
             using (StreamReader sr = new StreamReader (webResponse.GetResponseStream ()))
             {
@@ -278,7 +287,8 @@ public class Luancher : MonoBehaviour
                 //以下为解析代码：
                 JsonData jsondata = JsonMapper.ToObject (responeseResult);
                 // Read by checkNeedPopLanguageSetting.
-                PlayerPrefs.SetString ("country", jsondata["countryName"].ToString ());
+                if (jsondata.ContainsKey ("countryName"))
+                    PlayerPrefs.SetString ("country", jsondata["countryName"].ToString ());
             }
         });
     }
