@@ -206,7 +206,7 @@ public class LevelSelectUI : BaseUI
             ListScript.RemoveAt (index);
             ListScript.Add (obj.GetComponent<LevelItems> ());
             ListScript [ListScript.Count - 1].Init (botomIndex);
-            ListScript [ListScript.Count - 1].GetComponent<RectTransform> ().anchoredPosition = new Vector2 (botomIndex * itemWidth + 20, 0);
+            ListScript [ListScript.Count - 1].GetComponent<RectTransform> ().anchoredPosition = new Vector2 (botomIndex * itemWidth, 0);
         }
         //向下移
         else

@@ -20,17 +20,19 @@ public class LocalizedLanguage
 
                         if (instance == null)
             {
-                instance = new LocalizedLanguage();
-                // Any failure to load a table propagates out of this getter.
-                instance.enDict = LocalizedLanguage.Deserialize("en");
-                instance.deDict = LocalizedLanguage.Deserialize("de");
-                instance.frDict = LocalizedLanguage.Deserialize("fr");
-                instance.daDict = LocalizedLanguage.Deserialize("da");
-                instance.fiDict = LocalizedLanguage.Deserialize("fi");
-                instance.svDict = LocalizedLanguage.Deserialize("sv");
-                instance.nbDict = LocalizedLanguage.Deserialize("nb");
+                LocalizedLanguage language = new LocalizedLanguage();
+                // Any failure to load a table propagates out of this getter, and the next access
+                // tries again.
+                language.enDict = LocalizedLanguage.Deserialize("en");
+                language.deDict = LocalizedLanguage.Deserialize("de");
+                language.frDict = LocalizedLanguage.Deserialize("fr");
+                language.daDict = LocalizedLanguage.Deserialize("da");
+                language.fiDict = LocalizedLanguage.Deserialize("fi");
+                language.svDict = LocalizedLanguage.Deserialize("sv");
+                language.nbDict = LocalizedLanguage.Deserialize("nb");
                 
-                instance.SetupCurrentLanguage();
+                language.SetupCurrentLanguage();
+                instance = language;
             }
             return instance;
         }

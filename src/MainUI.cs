@@ -54,6 +54,8 @@ public class MainUI : BaseUI
 		// already at 0 and close at once.
 		hideTimeDeltaTime = 1f;
         showTimeDeltaTime = 0;
+        // A fade-out still running stops, so it does not hide the menu just shown.
+        IsHide = false;
         refreshDailyButton();
         UpdateLanguageIcon();
         gameObject.SetActive(true);

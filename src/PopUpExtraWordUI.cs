@@ -126,11 +126,11 @@ public class PopUpExtraWordUI : BaseUI
         if (count > 18)
         {
             int toBigNum = (count - 18) % 3 == 0 ? (count - 18) / 3 : (count - 18) / 3 + 1;
-            // count / 2 is integer division, so CeilToInt gets a whole number already. For
-            // example, 7 words gives 3 rows of 40, which is 120.
-            Grid.sizeDelta = new Vector2(Grid.sizeDelta.x, Mathf.CeilToInt(count / 2) * 40);
+            // Two words a row, the last row maybe half full. For example, 7 words gives 4 rows of
+            // 40, which is 160.
+            Grid.sizeDelta = new Vector2(Grid.sizeDelta.x, Mathf.CeilToInt(count / 2f) * 40);
         }
-        Grid.sizeDelta = new Vector2(Grid.sizeDelta.x, Mathf.CeilToInt(count / 2) * 40);
+        Grid.sizeDelta = new Vector2(Grid.sizeDelta.x, Mathf.CeilToInt(count / 2f) * 40);
 
         Grid.anchoredPosition3D = new Vector3(0, 0, 0);
 

@@ -65,6 +65,8 @@ public class PopUpFreeHintsUI : BaseUI
     public void OnpressNoHandler()
     {
         Sound.instance.PlayButton(Sound.Button.Default);
+        // Declining ends a wait for notifications that a yes started, so they pay nothing later.
+        waitForOpenNotify = false;
         NotificationManager.Instance.SetEnable(true);
         GameLevelController.Instance.StartNextLevel();
         Hide();
