@@ -104,7 +104,6 @@ public class DictionaryManager
 
 	//all dictionaryMassage
 	public void InitAllDictionary() {
-		var a = Time.time;
 		// The slot order must match getMessageIndex, because every lookup indexes AllDictionary
 		// through it.
 		AllDictionary[0] = new DictionaryMessage();
@@ -145,7 +144,6 @@ public class DictionaryManager
 		// Runs after the bundled lists are in place, so cached downloads for the saved language
 		// can replace them.
 		UIManager.Instance.StartCoroutine(ChangeDictionary(PlayerPrefs.GetString(PrefKeyLan, PrefValueEng)));
-		var b = Time.time;
 	}
 
 	/// <summary>
@@ -574,7 +572,6 @@ public class DictionaryManager
 				{
 					LevelList.Clear();
 					Big_Level.Clear();
-					System.DateTime importStartTime = System.DateTime.UtcNow;
 					for (int i = 0; i < UseDictionaryList.Count; i++)
 					{
 						// A level string whose last character is '2' closes a chapter; in the
@@ -608,7 +605,6 @@ public class DictionaryManager
 		{
 			LevelList.Clear();
 			Big_Level.Clear();
-			System.DateTime importStartTime = System.DateTime.UtcNow;
 			for (int i = 0; i < UseDictionaryList.Count; i++)
 			{
 				if (UseDictionaryList[i].Length > 0 && UseDictionaryList[i][UseDictionaryList[i].Length - 1] == '2')
@@ -665,13 +661,13 @@ public class DictionaryManager
     }
 
     /// <summary>
-    /// Index of the first level in chapter Big_Level, the sum of all earlier chapter sizes; with
+    /// Index of the first level in chapter chapterIndex, the sum of all earlier chapter sizes; with
     /// LevelList [5, 5, 6], TotalLevel(2) is 10.
     /// </summary>
-    int TotalLevel(int Big_Level)
+    int TotalLevel(int chapterIndex)
     {
         int num = 0;
-        for (int i = 0; i < Big_Level; i++)
+        for (int i = 0; i < chapterIndex; i++)
         {
             num += LevelList[i];
         }
@@ -708,8 +704,8 @@ public class DictionaryManager
                         {
                             continue;
                         }
-                        num = array[0].ToString().Length;
-                        list.Add(array[0].ToString().Length);
+                        num = array[0].Length;
+                        list.Add(array[0].Length);
                     }
                 }
             }
