@@ -63,7 +63,7 @@ public class DealUpToSerVerFile
             else
             {
                 // Counts words per direction d 0..3. An out-of-range d is logged and not counted.
-                int[] arr = new int[4];
+                int[] directionCounts = new int[4];
                 for (int j = 0; j < levelConfigData.wordsList.Count; j++)
                 {
                     if (levelConfigData.wordsList[j].word == null || levelConfigData.wordsList[j].word == string.Empty)
@@ -76,15 +76,15 @@ public class DealUpToSerVerFile
                     }
                     if (levelConfigData.wordsList[j].d >= 0 && levelConfigData.wordsList[j].d < 4)
                     {
-                        arr[levelConfigData.wordsList[j].d]++;
+                        directionCounts[levelConfigData.wordsList[j].d]++;
                     }
                 }
                 // Logged when every word lies in directions 0 and 2, or every word in 1 and 3.
-                if (arr[0] + arr[2] == levelConfigData.wordsList.Count || arr[1] + arr[3] == levelConfigData.wordsList.Count)
+                if (directionCounts[0] + directionCounts[2] == levelConfigData.wordsList.Count || directionCounts[1] + directionCounts[3] == levelConfigData.wordsList.Count)
                 {
                     Debug.Log("i:" + i + "_一个方向 error");
                 }
-                else if (arr[2] + arr[3] >= 2)
+                else if (directionCounts[2] + directionCounts[3] >= 2)
                 {
                     Debug.Log("i:" + i + "_特殊词超过两个");
                 }
@@ -126,12 +126,11 @@ public class DealUpToSerVerFile
     /// </summary>
     public void FindDiffInTwoDictionary(List<string> beforeList, List<string> afterlist)
     {
-        if ((object)beforeList == null || (object)afterlist == null || beforeList.Count == 0 || afterlist.Count == 0)
+        if (beforeList == null || afterlist == null || beforeList.Count == 0 || afterlist.Count == 0)
         {
             return;
         }
         Dictionary<string, string> dictionaryMap = new Dictionary<string, string>();
-        List<string> list = new List<string>();
 
         for (int i = 0; i < beforeList.Count; i++)
         {

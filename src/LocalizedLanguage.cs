@@ -116,8 +116,7 @@ public class LocalizedLanguage
         string value;
         if (this.curDict.TryGetValue(key, out value))
         {
-            string str = value.Replace("\\n", "\n");
-            return str;
+            return value.Replace("\\n", "\n");
         }
 
         return defStr;
@@ -156,11 +155,10 @@ public class LocalizedLanguage
 	public static void Serialize(Dictionary<string, string> dic, string name)
     {
 		string filePath = RootPath + name + ".bytes";
-        string Path1 = RootPath;
 
-        if (!Directory.Exists(Path1))
+        if (!Directory.Exists(RootPath))
         {
-            Directory.CreateDirectory(Path1);
+            Directory.CreateDirectory(RootPath);
         }
 		else if (File.Exists(filePath))
         {
