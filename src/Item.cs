@@ -69,8 +69,8 @@ public class Item : MonoBehaviour {
 
     public void OnPressPlayUI()
     {
-        LevelSelectUI evelSelectUI = UIManager.Instance.DicUI[UIManager.Instance.LevelSelectUIUIIName] as LevelSelectUI;
-        evelSelectUI.GetLevel();
+        LevelSelectUI levelSelectUI = UIManager.Instance.DicUI[UIManager.Instance.LevelSelectUIUIIName] as LevelSelectUI;
+        levelSelectUI.GetLevel();
         GameLevelController.saveCurLevel(false, Level);
         GameLevelController.Instance.mIsDaily = false;
         GameLevelController.Instance.InitLevel();

@@ -49,7 +49,7 @@ public class LevelItems : BaseUI
             // numbered from 1.
             if (index == ItemList.Count)
             {
-                GameObject obj = GameObject.Instantiate (Prefab, ParentTF) as GameObject;
+                GameObject obj = GameObject.Instantiate (Prefab, ParentTF);
                 obj.transform.localScale = Vector3.one;
                 ItemList.Add (obj.GetComponent<Item> ());
                 ItemList [index++].Init (index, Big_level);

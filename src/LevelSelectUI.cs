@@ -24,7 +24,7 @@ public class LevelSelectUI : BaseUI
     private int botomIndex;
     private int oldMoveIndex;
     private int postionX;
-    private int scrollRectHeight;
+    private int scrollRectWidth;
     private int BigLevel;
 
     public int MoveToPosx;
@@ -39,7 +39,7 @@ public class LevelSelectUI : BaseUI
     private float MinPox;
     private float GridPosX;
     private List<int> level = new List<int> ();
-    private List<float> PosY = new List<float> ();
+    private List<float> PosX = new List<float> ();
 
     public override void Show ()
     {
@@ -48,9 +48,8 @@ public class LevelSelectUI : BaseUI
         ChangeLangueHandle ();
         GetCurrBigLevel ();
         itemCount = DictionaryManager.Instance.LevelList.Count;
-        // This holds the viewport width (sizeDelta.x). It is used as the visible span in the
-        // backward-scroll bound.
-        scrollRectHeight = (int) scrollRect.GetComponent<RectTransform> ().sizeDelta.x;
+        // The viewport width is the visible span in the backward-scroll bound.
+        scrollRectWidth = (int) scrollRect.GetComponent<RectTransform> ().sizeDelta.x;
         // Replacing the event drops earlier listeners, so showing the screen again does not add a
         // second handler.
         scrollRect.onValueChanged = new ScrollRect.ScrollRectEvent ();
@@ -86,7 +85,7 @@ public class LevelSelectUI : BaseUI
             }
             ListScript.Clear ();
             level.Clear ();
-            PosY.Clear ();
+            PosX.Clear ();
             GridPosX = 0;
         }
         lastLangugeIndex = JsonManager.Instance.GetLanguageIndex ();
@@ -127,23 +126,23 @@ public class LevelSelectUI : BaseUI
         {
             if (j == ListScript.Count)
             {
-                GameObject obj = Instantiate (prefab, gridRect.transform) as GameObject;
+                GameObject obj = Instantiate (prefab, gridRect.transform);
                 obj.SetActive (true);
                 obj.GetComponent<RectTransform> ().anchoredPosition = new Vector2 ((first + j) * itemWidth, 0);
                 obj.transform.localScale = Vector3.one;
                 ListScript.Add (obj.GetComponent<LevelItems> ());
                 ListScript [j].Init (first + j);
             }
-            else if (PosY.Count <= 0)
+            else if (PosX.Count <= 0)
             {
                 ListScript [j].GetComponent<RectTransform> ().anchoredPosition = new Vector2 ((first + j) * itemWidth, 0);
                 ListScript [j].Init (first + j);
             }
             else
             {
-                // PosY and level are sorted separately, so the j-th smallest x is paired with the
+                // PosX and level are sorted separately, so the j-th smallest x is paired with the
                 // j-th smallest stage.
-                ListScript [j].GetComponent<RectTransform> ().anchoredPosition = new Vector2 (PosY [j], 0);
+                ListScript [j].GetComponent<RectTransform> ().anchoredPosition = new Vector2 (PosX [j], 0);
                 ListScript [j].Init (level [j]);
             }
             j++;
@@ -173,9 +172,9 @@ public class LevelSelectUI : BaseUI
     {
         int moveOffset = (int) -gridRect.anchoredPosition.x;
         int moveIndex = Mathf.FloorToInt (Mathf.Abs (gridRect.anchoredPosition.x / itemWidth));
-        int temp = Mathf.Abs (moveIndex - oldMoveIndex);
+        int moveCount = Mathf.Abs (moveIndex - oldMoveIndex);
 
-        for (int i = 0; i < temp; i++)
+        for (int i = 0; i < moveCount; i++)
         {
             if (moveOffset > itemWidth && moveOffset > postionX && botomIndex < itemCount - 1)
             {
@@ -184,7 +183,7 @@ public class LevelSelectUI : BaseUI
                 botomIndex++;
                 updateListviewPos (true);
             }
-            else if (moveOffset >= 0 && moveOffset < postionX && upIndex > 0 && moveOffset + scrollRectHeight < (itemCount - 1) * itemWidth)
+            else if (moveOffset >= 0 && moveOffset < postionX && upIndex > 0 && moveOffset + scrollRectWidth < (itemCount - 1) * itemWidth)
             {
                 oldMoveIndex = moveIndex;
                 upIndex--;
@@ -309,14 +308,14 @@ public class LevelSelectUI : BaseUI
     public void GetLevel ()
     {
         level.Clear ();
-        PosY.Clear ();
+        PosX.Clear ();
         for (int i = 0; i < ListScript.Count; i++)
         {
             level.Add (ListScript [i].Big_level);
-            PosY.Add (ListScript [i].GetComponent<RectTransform> ().anchoredPosition3D.x);
+            PosX.Add (ListScript [i].GetComponent<RectTransform> ().anchoredPosition3D.x);
         }
         level.Sort ();
-        PosY.Sort ();
+        PosX.Sort ();
         GridPosX = gridRect.anchoredPosition3D.x;
     }
 
