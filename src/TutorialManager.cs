@@ -177,7 +177,7 @@ public class TutorialManager : MonoBehaviour
             });
             // This is the first line with a reward hit. If there is none, the bonus word tutorial
             // is skipped.
-            LineWord xLine = playUI.lines.Find(x => x.IsRewardHit);
+            LineWord rewardLine = playUI.lines.Find(x => x.IsRewardHit);
             //if the MaxLevel is zero
             if (maxLevelDoing == 0 && isNeedTutorial(TutorialType.WORD_1))
             {
@@ -211,10 +211,10 @@ public class TutorialManager : MonoBehaviour
                 ChangeState(TutorialState.SHOWING);
             }
 			//if reward hit -------> bonus word
-            else if (xLine != null && isNeedTutorial(TutorialType.BONOUS_WORD))
+            else if (rewardLine != null && isNeedTutorial(TutorialType.BONOUS_WORD))
             {
                 stateStarted = true;
-                currentLine = xLine;
+                currentLine = rewardLine;
                 mType = TutorialType.BONOUS_WORD;
                 ChangeState(TutorialState.SHOWING);
             }
@@ -331,8 +331,8 @@ public class TutorialManager : MonoBehaviour
                 EnableAllLines(false);
                 currentLine = playUI.lines[GetMinLenBeeLine()];
                 EnableCurrentLine();
-                string str = string.Format("<color=#ce3702>{0}</color>", currentLine.answer);
-                tutorialTitle.text = string.Format(LocalizedLanguage.Instance.GetLocalStr("spell_the_word_to_cath_bee", string.Empty), str);
+                string coloredAnswer = string.Format("<color=#ce3702>{0}</color>", currentLine.answer);
+                tutorialTitle.text = string.Format(LocalizedLanguage.Instance.GetLocalStr("spell_the_word_to_cath_bee", string.Empty), coloredAnswer);
                 adjustHintTextPosition();
                 MoveWordRegion(true);
                 break;
@@ -482,18 +482,18 @@ public class TutorialManager : MonoBehaviour
 
     void EnableLineAtIndex(int i)
     {
-        string str = string.Empty;
+        string format = string.Empty;
         if (i == 0)
         {
-            str = LocalizedLanguage.Instance.GetLocalStr("draw_first_word", string.Empty);
+            format = LocalizedLanguage.Instance.GetLocalStr("draw_first_word", string.Empty);
         }
         else if (i == 1)
         {
-            str = LocalizedLanguage.Instance.GetLocalStr("good_job_draw_line", string.Empty);
+            format = LocalizedLanguage.Instance.GetLocalStr("good_job_draw_line", string.Empty);
         }
         currentLine = playUI.lines[i];
-        string str2 = string.Format("<color=#ce3702>{0}</color>", currentLine.answer.ToUpper());
-        tutorialTitle.text = string.Format(str, str2);
+        string coloredAnswer = string.Format("<color=#ce3702>{0}</color>", currentLine.answer.ToUpper());
+        tutorialTitle.text = string.Format(format, coloredAnswer);
         EnableCurrentLine();
     }
 
@@ -513,9 +513,9 @@ public class TutorialManager : MonoBehaviour
 
     void EnableAllLines(bool enable)
     {
-        foreach (LineWord current in playUI.lines)
+        foreach (LineWord line in playUI.lines)
         {
-            current.isCheckable = enable;
+            line.isCheckable = enable;
         }
     }
 
@@ -535,9 +535,9 @@ public class TutorialManager : MonoBehaviour
                 panIndex = 4;
                 Pan.instance.transform.parent = backGround.transform;
             }
-            foreach (Cell current in currentLine.cells)
+            foreach (Cell cell in currentLine.cells)
             {
-                current.transform.parent = backGround.transform;
+                cell.transform.parent = backGround.transform;
             }
         }
         else
@@ -547,9 +547,9 @@ public class TutorialManager : MonoBehaviour
                 Pan.instance.transform.parent = playUI.transform;
                 Pan.instance.transform.SetSiblingIndex(panIndex);
             }
-            foreach (Cell current2 in currentLine.cells)
+            foreach (Cell cell in currentLine.cells)
             {
-                current2.transform.parent = currentLine.transform;
+                cell.transform.parent = currentLine.transform;
             }
         }
     }
@@ -674,13 +674,13 @@ public class TutorialManager : MonoBehaviour
         int result = 0;
         // The search starts from line 0 whether or not that line has a bee. A later line replaces
         // it only when it has a bee and a strictly shorter answer, so ties keep the earlier line.
-        int num = playUI.lines[0].answer.Length;
+        int minLength = playUI.lines[0].answer.Length;
         for (int i = 1; i < playUI.lines.Count; i++)
         {
-            if (playUI.lines[i].hasBee() && playUI.lines[i].answer.Length < num)
+            if (playUI.lines[i].hasBee() && playUI.lines[i].answer.Length < minLength)
             {
                 result = i;
-                num = playUI.lines[i].answer.Length;
+                minLength = playUI.lines[i].answer.Length;
             }
         }
         return result;
@@ -739,8 +739,8 @@ public class TutorialManager : MonoBehaviour
 
     void adjustHintTextPosition()
     {
-        Vector3 vector = Vector3.zero;
-        Vector3 vector2 = Vector3.zero;
+        Vector3 lastCellPos = Vector3.zero;
+        Vector3 firstCellPos = Vector3.zero;
         if (currentLine != null)
         {
             try
@@ -751,17 +751,17 @@ public class TutorialManager : MonoBehaviour
                 {
                     Cell cell = currentLine.cells[currentLine.cells.Count - 1];
                     //position for the last cell in the line
-                    vector = currentLine.transform.localPosition + cell.transform.localPosition;
+                    lastCellPos = currentLine.transform.localPosition + cell.transform.localPosition;
                     //position for the first cell in the line
-                    vector2 = currentLine.transform.localPosition + currentLine.cells[0].transform.localPosition;
+                    firstCellPos = currentLine.transform.localPosition + currentLine.cells[0].transform.localPosition;
                 }
                 else
                 {
-                    vector2 = (vector = currentLine.transform.localPosition);
+                    firstCellPos = (lastCellPos = currentLine.transform.localPosition);
                 }
                 // Only the x scale is applied, so this assumes uniform scaling of the line.
-                vector *= currentLine.transform.localScale.x;
-                vector2 *= currentLine.transform.localScale.x;
+                lastCellPos *= currentLine.transform.localScale.x;
+                firstCellPos *= currentLine.transform.localScale.x;
             }
             catch (Exception ex)
             {
@@ -776,13 +776,13 @@ public class TutorialManager : MonoBehaviour
             // Low lines, below y -290, put the box 165 above plus the line's vertical span.
             // Otherwise the box sits at -20. For example, a last cell at -300 and a first cell at
             // -200 give 165 + 100 = 265.
-            localPosition.y = (vector.y < -290f) ? (165f + (vector2.y - vector.y)) : -20f;
+            localPosition.y = (lastCellPos.y < -290f) ? (165f + (firstCellPos.y - lastCellPos.y)) : -20f;
         }
         else if (mType == TutorialType.BONOUS_WORD)
         {
             // The same rule as above applies with a -230 threshold, giving 185 plus the span, else
             // 50.
-            localPosition.y = (vector.y < -230f) ? (185f + (vector2.y - vector.y)) : 50f;
+            localPosition.y = (lastCellPos.y < -230f) ? (185f + (firstCellPos.y - lastCellPos.y)) : 50f;
         }
         else if (mType == TutorialType.DAILY_STEP_LEFT)
         {
