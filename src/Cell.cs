@@ -177,7 +177,7 @@ public class Cell : MonoBehaviour
             {
                 // Only the first shown line through this cell is looked up. Source language comes
                 // from the saved setting, target from the device, and the word is lowercased.
-                Application.OpenURL("https://translate.google.cn/#" + GetLange() + "/" + FTNativeUtil.GetNativeLanguageCode() + "/" + lines[i].answer.ToLower());
+                Application.OpenURL("https://translate.google.cn/#" + GetLanguageCode() + "/" + FTNativeUtil.GetNativeLanguageCode() + "/" + lines[i].answer.ToLower());
                 break;
             }
         }
@@ -188,7 +188,7 @@ public class Cell : MonoBehaviour
     /// Maps the saved "Languages" preference to a two-letter code. Unset or unknown values fall
     /// back to "en".
     /// </summary>
-    private string GetLange()
+    private string GetLanguageCode()
     {
         if (PlayerPrefs.GetString("Languages") == "English")
         {
@@ -271,7 +271,7 @@ public class Cell : MonoBehaviour
 
     private void CoinsMoveFinish()
     {
-        playUI.CoinsAniScript.SetParameter(true, (int)((float)CurrencyController.getCoinsEachRewardCharacter()+0.5f));
+        playUI.CoinsAniScript.SetParameter(true, (int)(CurrencyController.getCoinsEachRewardCharacter()+0.5f));
 
         HItImage.transform.SetParent(transform);
         HItImage.transform.localPosition = HitImageDefaultPos;

@@ -42,13 +42,12 @@ public class CellPoolManager
         // the pool grows to peak demand.
         if (unUsedCellList.Count == 0)
         {
-            var cell = GameObject.Instantiate(MonoUtils.instance.cell);
-            return cell;
+            return GameObject.Instantiate(MonoUtils.instance.cell);
         }
 
-        Cell cell1 = unUsedCellList.Dequeue();
-        cell1.gameObject.SetActive(true);
-        return cell1;
+        Cell cell = unUsedCellList.Dequeue();
+        cell.gameObject.SetActive(true);
+        return cell;
     }
     public void DestroyItem(Cell cell)
     {

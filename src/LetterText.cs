@@ -58,8 +58,8 @@ public class LetterText : MonoBehaviour
     {
         // Stores the letter upper-cased for comparison, but shows the text exactly as given.
         this.letter = letter.ToUpper();
-        Mask.text = letter.ToString();
-        Text.text = letter.ToString();
+        Mask.text = letter;
+        Text.text = letter;
     }
 
     public void SetScale(float scale)

@@ -44,13 +44,12 @@ public class LetterTextPoolManager
     {
         if (unUsedGameObjectList.Count == 0)
         {
-            var go = GameObject.Instantiate(MonoUtils.instance.letter);
-            return go;
+            return GameObject.Instantiate(MonoUtils.instance.letter);
         }
 
-        GameObject cell1 = unUsedGameObjectList.Dequeue();
-        cell1.gameObject.SetActive(true);
-        return cell1;
+        GameObject letter = unUsedGameObjectList.Dequeue();
+        letter.gameObject.SetActive(true);
+        return letter;
     }
 
     public void DestroyItem(GameObject gameObject)

@@ -26,8 +26,7 @@ public class LineWordPoolManager {
 		//不够了，创建一个
 		if (unUsedLineList.Count == 0) {//list is be used up
 			// This row is not queued; it joins the pool only when passed to DestroyItem.
-			LineWord line = GameObject.Instantiate (MonoUtils.instance.lineWord);
-			return line;
+			return GameObject.Instantiate (MonoUtils.instance.lineWord);
 		}
 		LineWord lineNew = unUsedLineList.Dequeue ();
 		lineNew.transform.localPosition = Vector3.zero;

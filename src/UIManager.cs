@@ -70,7 +70,7 @@ public class UIManager : MonoBehaviour
 
     public List<LocalizationText> AllLocalText = new List<LocalizationText>();
     bool isPlaying = false;
-    private WaitForSeconds wfeof = new WaitForSeconds(0.1f);
+    private WaitForSeconds waitForLoad = new WaitForSeconds(0.1f);
 
     public bool IsNeedFixShop = false;
     public int NeedFixShopCoinsNum = 0;
@@ -320,7 +320,7 @@ public class UIManager : MonoBehaviour
         ResourceRequest request = Resources.LoadAsync("Prefab/UI/" + name);
         while (!request.isDone)
         {
-            yield return wfeof;
+            yield return waitForLoad;
         }
         DicUI[name] = ((GameObject)Instantiate(request.asset)).GetComponent<BaseUI>();
         RectTransform rectTrans = DicUI[name].gameObject.GetComponent<RectTransform>();
