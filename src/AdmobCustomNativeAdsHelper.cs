@@ -75,10 +75,9 @@ public class AdmobCustomNativeAdsHelper
     /// <returns>正常为true</returns>
     public bool IsLoaded()
     {
-        bool b = true;
         // True only after a load callback with no failure since then. A failure after a success
         // makes this false, even though nativeAd still holds the earlier ad.
-        return !faildLoaded && isLoaded == b;
+        return !faildLoaded && isLoaded;
     }
     /// <summary>
     /// This always issues a new request. There is no already-loaded check here.

@@ -273,13 +273,13 @@ public class AdsManager
                 }
                 return RewardVideoManager.Instance.isLoaded(type);
             case AdsType.GAME_EXIT:
-                int cd1 = JsonManager.Instance.adsConfigure.leavelGame.cd;
+                int cdGameExit = JsonManager.Instance.adsConfigure.leavelGame.cd;
                 if (mLastAdsShowTime.ContainsKey(AdsType.GAME_EXIT))
                 {
 
-                    if ((DateTime.UtcNow - mLastAdsShowTime[AdsType.GAME_EXIT]).TotalSeconds < cd1)
+                    if ((DateTime.UtcNow - mLastAdsShowTime[AdsType.GAME_EXIT]).TotalSeconds < cdGameExit)
                     {
-                        Debug.Log("IsLoaded GAME_EXIT false , cd1 = " + cd1);
+                        Debug.Log("IsLoaded GAME_EXIT false , cdGameExit = " + cdGameExit);
                         return false;
                     }
 
@@ -310,7 +310,7 @@ public class AdsManager
             case AdsType.GAME_RESULT:
                 // These two values are read but the gate is checkResultAdsLevelAllow.
                 int startLevelGameResult = JsonManager.Instance.adsConfigure.gameResult.startLevel;
-                int CdGameResult = JsonManager.Instance.adsConfigure.gameResult.cd;
+                int cdGameResult = JsonManager.Instance.adsConfigure.gameResult.cd;
 
                 if(!checkResultAdsLevelAllow())
                 {
@@ -326,10 +326,10 @@ public class AdsManager
                 }
             case AdsType.GAME_START:
 
-                int cdGameStop = JsonManager.Instance.adsConfigure.startGame.cd;
+                int cdGameStart = JsonManager.Instance.adsConfigure.startGame.cd;
                 if (mLastAdsShowTime.ContainsKey(type))
                 {
-                    if ((DateTime.UtcNow - mLastAdsShowTime[type]).TotalSeconds < cdGameStop)
+                    if ((DateTime.UtcNow - mLastAdsShowTime[type]).TotalSeconds < cdGameStart)
                     {
                         return false;
                     }
@@ -347,7 +347,7 @@ public class AdsManager
                     return InterstitialAdsManager.Instance.IsLoaded(type);
                 }
             case AdsType.BANNER:
-                return BannerAdsManager.Inastance.IsLoaded();
+                return BannerAdsManager.Instance.IsLoaded();
 
             default:
                 return false;
@@ -532,7 +532,7 @@ public class AdsManager
                 }
                 if (adsKeyAdmob != null)
                 {
-                    BannerAdsManager.Inastance.Load(adsKeyAdmob);
+                    BannerAdsManager.Instance.Load(adsKeyAdmob);
                 }
                 break;
             default:
@@ -607,7 +607,7 @@ public class AdsManager
                 }
                 break;
             case AdsType.BANNER:
-                BannerAdsManager.Inastance.Show();
+                BannerAdsManager.Instance.Show();
                 break;
             default:
                 break;
@@ -620,7 +620,7 @@ public class AdsManager
         switch (type)
         {
             case AdsType.BANNER:
-                BannerAdsManager.Inastance.Hide();
+                BannerAdsManager.Instance.Hide();
                 break;
             case AdsType.FREE_HINT_ICON:
                 FreeCoins.instance.HideAdsIcon();

@@ -14,7 +14,7 @@ public class BannerAdsManager
 
 	private int bannerViewLoaded = -1;
 
-	public static BannerAdsManager Inastance
+	public static BannerAdsManager Instance
 	{
 		get
 		{

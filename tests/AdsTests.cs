@@ -43,7 +43,7 @@ public class AdsTests
     public void PassingALevelInTheResultBandShowsTheResultAdUnderTheBanner()
     {
         GamePlayer game = StartAt(TestGame.NewDataFolder(), 3);
-        Assert.True(BannerAdsManager.Inastance.IsLoaded());
+        Assert.True(BannerAdsManager.Instance.IsLoaded());
         game.Run("tap MainUI.OnPressPlayHanlder");
         Assert.True(InterstitialAdsManager.Instance.IsLoaded(AdsType.GAME_RESULT));
         Assert.False(Shown(AdsType.GAME_RESULT));
@@ -240,7 +240,7 @@ public class AdsTests
         GamePlayer game = StartAt(TestGame.NewDataFolder(), 6, AdsManager.PrefKey_PaidPlayers);
         game.Run("tap MainUI.OnPressPlayHanlder");
         game.Run("wait 3");
-        Assert.False(BannerAdsManager.Inastance.IsLoaded());
+        Assert.False(BannerAdsManager.Instance.IsLoaded());
         Assert.False(InterstitialAdsManager.Instance.IsLoaded(AdsType.GAME_RESULT));
         Assert.DoesNotContain("FreeCoins", game.Run("screen"));
         // The shop's free hint video ignores purchases.
