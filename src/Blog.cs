@@ -172,7 +172,6 @@ public class Blog
     }
 	public void Post(string url,Dictionary<string, string> dic = null)
 	{
-		string frameValue = string.Empty;
 		req = (HttpWebRequest)WebRequest.Create(url);
 		req.Method = "POST";
 		
@@ -192,15 +191,14 @@ public class Blog
 			}
 			byte[] data = Encoding.UTF8.GetBytes (sb.ToString ());
 			req.ContentLength = data.Length;
-			// The body bytes go with this request to ReadCallback, which writes them once the
+			// The body bytes go with this request to PostRequest, which writes them once the
 			// request stream opens.
-			req.BeginGetRequestStream (result => ReadCallback (result, data), req);
+			req.BeginGetRequestStream (result => PostRequest (result, data), req);
 		}
 	}
 
     public void PostDailyReward(string url, Dictionary<string, string> dic = null)
     {
-        string frameValue = string.Empty;
         req = (HttpWebRequest)WebRequest.Create(url);
         req.Method = "POST";
 
@@ -303,7 +301,7 @@ public class Blog
 		
 	}
 	
-	void ReadCallback (IAsyncResult asynchronousResult, byte[] data)
+	void PostRequest (IAsyncResult asynchronousResult, byte[] data)
 	{
 		HttpWebRequest myRequest = (HttpWebRequest)asynchronousResult.AsyncState;
 		Stream newStream;
@@ -351,10 +349,10 @@ public class Blog
     }
 	public void  AsyncGetWithWebRequest(string url) {
 		HttpWebRequest http = (HttpWebRequest)WebRequest.Create(new Uri(url));
-		http.BeginGetResponse (new AsyncCallback(ReadCallback1), http);
+		http.BeginGetResponse (new AsyncCallback(CountryReadCallback), http);
 		
 	}
-	void ReadCallback1 (IAsyncResult asynchronousResult)
+	void CountryReadCallback (IAsyncResult asynchronousResult)
 	{
 		// The whole handler, including EndGetResponse, runs on the main thread because PlayerPrefs
 		// may only be used there.
@@ -390,13 +388,13 @@ public class Blog
 		{
 			return;
 		}
-		string frameValue = JsonUtility.ToJson (data);
+		string row = JsonUtility.ToJson (data);
 		
-		Debug.Log ("uploadBuyBlog, str =" + frameValue);
-		if (!string.IsNullOrEmpty (frameValue)) {
+		Debug.Log ("uploadBuyBlog, str =" + row);
+		if (!string.IsNullOrEmpty (row)) {
 			Dictionary<string, string> dic = new Dictionary<string, string> ();
 			
-			dic.Add ("row", frameValue);
+			dic.Add ("row", row);
 			UIManager.Instance.StartCoroutine (PostBlog ("http://stats.example/wordcourse/buyreport", dic));
 		}
 	}
@@ -411,14 +409,14 @@ public class Blog
         {
             return;
         }
-        string frameValue = JsonUtility.ToJson(dailyRewardStruct);
+        string row = JsonUtility.ToJson(dailyRewardStruct);
 
-        Debug.Log("uploadDailyReward, str =" + frameValue);
-        if (!string.IsNullOrEmpty(frameValue))
+        Debug.Log("uploadDailyReward, str =" + row);
+        if (!string.IsNullOrEmpty(row))
         {
             Dictionary<string, string> dic = new Dictionary<string, string>();
 
-            dic.Add("row", frameValue);
+            dic.Add("row", row);
             PostDailyReward("http://stats.example/wordcourse/insertdaily", dic);
         }
     }
@@ -595,11 +593,11 @@ public class Blog
 			writer.Write(catch_bee_num);
 			writer.WriteObjectEnd();
 
-			string frameValue = writer.ToString();
+			string row = writer.ToString();
 			
 			Dictionary<string, string> dic = new Dictionary<string, string> ();
 			
-			dic.Add ("row", frameValue);
+			dic.Add ("row", row);
 			if (Facebook.Unity.FB.IsInitialized) {
 				FB.LogAppEvent ("log", 0f);
 			}

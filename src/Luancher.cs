@@ -214,7 +214,7 @@ public class Luancher : MonoBehaviour
         // Gives 1 - step^count, which nears 1 without reaching it. The clamp keeps step within
         // 0.01 to 0.99, so the bar always moves. For example, step 0.8 and count 5 give 0.672.
         step = Math.Min (0.99f, Math.Max (0.01f, step));
-        double p = 1 - Math.Pow ((double) step, (double) count);
+        double p = 1 - Math.Pow (step, count);
         return (float) p;
     }
 
@@ -259,10 +259,10 @@ public class Luancher : MonoBehaviour
     {
         HttpWebRequest req = (HttpWebRequest) WebRequest.Create (new Uri (url));
         req.BeginGetResponse (
-            new AsyncCallback (ReadCallback1), req);
+            new AsyncCallback (CountryReadCallback), req);
     }
 
-    void ReadCallback1 (IAsyncResult asynchronousResult)
+    void CountryReadCallback (IAsyncResult asynchronousResult)
     {
         // The callback runs off the main thread, so the PlayerPrefs work is posted to the main
         // thread.

@@ -35,10 +35,10 @@ public class PopUpShopFixUI : BaseUI
         CoinsFixNum = UIManager.Instance.NeedFixShopCoinsNum;
 
         string desc = LocalizedLanguage.Instance.GetLocalStr("shop_fix_desc", "Here is {0} coins you have bought. The problem of purchase has been fixed. We wish you a happy game!");
-        string fix1 = string.Format("<color=#ce3702>{0}</color>", CoinsFixNum.ToString());
-        string fix2 = string.Format("<color=#ce3702>+{0}</color>", CoinsFixNum.ToString());
-        TitleText.text = fix2;
-        DescText.text = string.Format(desc, fix1);
+        string coloredCoins = string.Format("<color=#ce3702>{0}</color>", CoinsFixNum.ToString());
+        string coloredPlusCoins = string.Format("<color=#ce3702>+{0}</color>", CoinsFixNum.ToString());
+        TitleText.text = coloredPlusCoins;
+        DescText.text = string.Format(desc, coloredCoins);
     }
     #endregion
 
