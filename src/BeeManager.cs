@@ -53,9 +53,7 @@ public class BeeManager : MonoBehaviour
                 // A three-point path: start, 100 units straight up, then the slot, which gives the
                 // flight an upward arc.
                 Vector3 p = new Vector3(BeeAni.transform.localPosition.x, BeeAni.transform.localPosition.y + 100, 0);
-                Vector3[] path = { BeeAni.transform.localPosition, p, ListBeeItem[BeeNum].transform.localPosition };
-
-                paths = path;
+                paths = new Vector3[] { BeeAni.transform.localPosition, p, ListBeeItem[BeeNum].transform.localPosition };
 
                 IsMove = true;
 

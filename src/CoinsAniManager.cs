@@ -18,8 +18,8 @@ public class CoinsAniManager : MonoBehaviour
     private bool PlayCoinsFlyInAnimate;
     private long CoinsAdd;
 
-    private long tempLong;
-    private int tempI;
+    private long coinsPerStep;
+    private int step;
 
 
     private float CoinsAnimatePlayLastTime;
@@ -82,26 +82,26 @@ public class CoinsAniManager : MonoBehaviour
 
         if (CoinsAdd > divisions)
         {
-            tempLong = CoinsAdd / divisions;
+            coinsPerStep = CoinsAdd / divisions;
         }
         else
         {
             // For amounts of 20 or less each step adds 1, so 0 gives no steps.
             divisions = (int)CoinsAdd;
-            tempLong = 1;
+            coinsPerStep = 1;
         }
 
-        tempI = 0;
+        step = 0;
 
-        while (tempI < divisions)
+        while (step < divisions)
         {
             // The cast to int will overflow for steps above int.MaxValue.
-            CurrencyController.increaseCoins((int)tempLong);
+            CurrencyController.increaseCoins((int)coinsPerStep);
 
-            CoinsAdd -= tempLong;
+            CoinsAdd -= coinsPerStep;
 
             yield return waitForSeconds;
-            tempI++;
+            step++;
         }
 
         if (CoinsAdd > 0)

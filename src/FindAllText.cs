@@ -17,8 +17,8 @@ public class FindAllText : MonoBehaviour
     private void FindText()
     {
         // FindObjectsOfTypeAll includes inactive labels, so hidden text refreshes too.
-        LocalizationText[] gameObj = (LocalizationText[])Resources.FindObjectsOfTypeAll(typeof(LocalizationText));
-        foreach (LocalizationText item in gameObj)
+        LocalizationText[] texts = (LocalizationText[])Resources.FindObjectsOfTypeAll(typeof(LocalizationText));
+        foreach (LocalizationText item in texts)
         {
             item.UpdateText();
         }

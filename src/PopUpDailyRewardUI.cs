@@ -84,12 +84,12 @@ public class PopUpDailyRewardUI : BaseUI
         // is paid.
         if (dayNum >= 0 && dayNum <= 6)
         {
-            StartCoroutine(WaitForExtraWordReward());
+            StartCoroutine(WaitForDailyReward());
             DailyLoginController.onFinishPop(dayNum);
         }
     }
 
-    public IEnumerator WaitForExtraWordReward()
+    public IEnumerator WaitForDailyReward()
     {
         IconIndex = 0;
         for (int i = 0; i < 5; i++)

@@ -63,7 +63,7 @@ public class PopupLevelPassUI : BaseUI
             if (skeletonAnimation.AnimationName == "appear")
             {
                 ChangeScore = true;
-                if (CheckReset())
+                if (IsFurthestLevel())
                 {
                     skeletonAnimation.AnimationName = "adle";
                     skeletonAnimation.timeScale = 1.2f;
@@ -174,12 +174,12 @@ public class PopupLevelPassUI : BaseUI
             // Alpha drops by 0.06 per frame, so the fade takes about 17 frames whatever the frame
             // rate.
             hideTimeDeltaTime -= 0.06f;
-            float tA = hideTimeDeltaTime < 0 ? 0 : hideTimeDeltaTime;
+            float alpha = hideTimeDeltaTime < 0 ? 0 : hideTimeDeltaTime;
             for (int i = 0; i < NeedSetAlpha.Length; i++)
             {
-                NeedSetAlpha[i].SetColorAlpha(tA);
+                NeedSetAlpha[i].SetColorAlpha(alpha);
             }
-            if (tA == 0)
+            if (alpha == 0)
             {
                 HideUI();
                 IsHide = false;
@@ -317,7 +317,7 @@ public class PopupLevelPassUI : BaseUI
         skeletonAnimation.timeScale = 0.8f;
     }
 
-    bool CheckReset()
+    bool IsFurthestLevel()
     {
         // True when the level just finished is the furthest one reached; this adds the extra
         // "adle" animation loop.
