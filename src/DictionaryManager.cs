@@ -247,12 +247,12 @@ public class DictionaryManager
 	}
 
 	//translate String to GameLevel obj for loading
-	public  GameLevel DealDictionaryString(string ss,bool daily)
+	public  GameLevel DealDictionaryString(string levelString,bool daily)
 	{
 		GameLevel gl = new GameLevel();
-        string[] ss2 = ss.Split('%');
+        string[] fields = levelString.Split('%');
         // Strings with fewer than 3 '%' fields yield an empty GameLevel rather than null.
-        if (ss2 == null || ss2.Length < 3)
+        if (fields == null || fields.Length < 3)
 			return gl;
 		int dateIndex = 0;
 		int wordIndex = 0;
@@ -271,23 +271,23 @@ public class DictionaryManager
 		}
 
 		if (daily) {
-			gl.dailyDateStr = ss2[dateIndex];
+			gl.dailyDateStr = fields[dateIndex];
 		}
-		gl.word = ss2[wordIndex];
+		gl.word = fields[wordIndex];
 
 		if (!string.IsNullOrEmpty (gl.word)) {
-			string[] ss3 = gl.word.Split ('&');
-			if (ss3 != null && ss3.Length >= 3) {
-				gl.word = ss3 [0];
+			string[] wordParts = gl.word.Split ('&');
+			if (wordParts != null && wordParts.Length >= 3) {
+				gl.word = wordParts [0];
 				// TryParse leaves 0 when a number does not parse, so a bad width or height becomes
 				// 0 instead of throwing.
-				int.TryParse (ss3 [1], out gl.w);
-				int.TryParse (ss3 [2], out gl.h);
+				int.TryParse (wordParts [1], out gl.w);
+				int.TryParse (wordParts [2], out gl.h);
 			}
 		}
 
 		//answers
-		gl.answers = ss2[answerIndex];
+		gl.answers = fields[answerIndex];
 
 		if (!string.IsNullOrEmpty(gl.answers))
 		{
@@ -313,22 +313,22 @@ public class DictionaryManager
 		}
 
 		//extraWords
-		if (ss2.Length > extraWordIndex && !string.IsNullOrEmpty(ss2[extraWordIndex])) {
-			gl.extraWordsList = new List<string> (ss2 [extraWordIndex].Split ('|'));
+		if (fields.Length > extraWordIndex && !string.IsNullOrEmpty(fields[extraWordIndex])) {
+			gl.extraWordsList = new List<string> (fields [extraWordIndex].Split ('|'));
 		} else {
 			gl.extraWordsList = new List<string>();
 		}
 
 		//isHaveMarkWord
-	    if (ss2.Length > haveMarkIndex) {
-	        int.TryParse(ss2[haveMarkIndex], out gl.HaveMarkWord);
+	    if (fields.Length > haveMarkIndex) {
+	        int.TryParse(fields[haveMarkIndex], out gl.HaveMarkWord);
 	    }
 
 		//dailyPuzzle posList
-		if (ss2.Length > dailyPosIndex && !string.IsNullOrEmpty(ss2[dailyPosIndex])) {
+		if (fields.Length > dailyPosIndex && !string.IsNullOrEmpty(fields[dailyPosIndex])) {
 			// Only a non-empty position field marks the level as a daily puzzle.
 			gl.bDailyPuzzle = true;
-			string[] posSs = ss2[dailyPosIndex].Split('|');
+			string[] posSs = fields[dailyPosIndex].Split('|');
 			if (posSs != null) {
 				gl.dailyPosList = new List<WordPosition>();
 				for (int i = 0; i < posSs.Length; i++)
@@ -679,27 +679,27 @@ public class DictionaryManager
 	/// answers field). Returns 0 when there are fewer than 3 '%' fields; answers with fewer than 4
 	/// '&amp;' parts are skipped.
 	/// </summary>
-	int GetLength(string ss)
+	int GetLength(string levelString)
     {
         List<int> list = new List<int>();
         list.Clear();
-        string[] ss2 = ss.Split('%');
-        if (ss2 == null || ss2.Length < 3)
+        string[] fields = levelString.Split('%');
+        if (fields == null || fields.Length < 3)
         {
             return 0;
         }
         int num = 0;
 
         {
-            string ss3 = ss2[1];
-            if (!String.IsNullOrEmpty(ss3))
+            string answers = fields[1];
+            if (!String.IsNullOrEmpty(answers))
             {
-                string[] ss4 = ss3.Split('|');
-                if (ss4 != null)
+                string[] answerSs = answers.Split('|');
+                if (answerSs != null)
                 {
-                    for (int i = 0; i < ss4.Length; i++)
+                    for (int i = 0; i < answerSs.Length; i++)
                     {
-                        string[] array = ss4[i].Split('&');
+                        string[] array = answerSs[i].Split('&');
                         if (array.Length < 4)
                         {
                             continue;
