@@ -154,8 +154,7 @@ public class AdsManager
     public static int getLastAdsShowLevel()
     {
         // -1 means no result ad has been recorded for this language yet.
-        int level = PlayerPrefs.GetInt(getPrefkey_GameResultAdsLevel(), -1);
-        return level;
+        return PlayerPrefs.GetInt(getPrefkey_GameResultAdsLevel(), -1);
     }
     #endregion
     /// <summary>
