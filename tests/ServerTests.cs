@@ -98,7 +98,7 @@ public class ServerTests
 
         game.Run("pause");
         Assert.Equal(new[] { 1, 2, 3 }, AndroidNotificator.Scheduled.Select(n => n.Id).OrderBy(x => x));
-        Assert.Contains("ART", AndroidNotificator.Scheduled.Single(n => n.Id == 1).Content);
+        Assert.Contains("ART", AndroidNotificator.Scheduled.Single(n => n.Id == (int)NotificationManager.NotifiationName.Answer).Content);
 
         game.Run("window 2");
         game.Run("resume");
